@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class HintRewardDialog : Dialog
+{
+    /// <summary>
+    /// Adds one normal hint each time this dialog starts, whichever way it is later closed.
+    /// </summary>
+    private void Start () {
+        AppFacade.Instance.GetDataManager ().SkillData.AddNormalHintCount (1);
+    }
+}
