@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Overlay;
 using Firebase.Database;
 using Facebook.Unity;
-using static EventUtil;
+using EventUtil;
 using Newtonsoft.Json;
 using Database;
 using Database.Data;

@@ -5,7 +5,6 @@ using EventUtil;
 using FlyWordComponent;
 using UnityEngine;
 using UnityEngine.UI;
-using Timer = BetaLog.Timer;
 
 /// <summary>
 /// One letter slot of the puzzle grid; flies its letter in when a word is found or hinted, can

@@ -8,7 +8,6 @@ using PlayLogic;
 using UnityEngine;
 using UnityEngine.UI;
 using ZKWCryptoPlayerPrefs;
-using Timer = BetaLog.Timer;
 using Tweener = DG.Tweening.Tweener;
 
 /// <summary>

@@ -7,7 +7,7 @@ public class UserLevelConfigResponse
     public UserLevelConfigData data;
 }
 
-public class DataManager : MonoBehaviour
+public class DataManager : MonoSingleton<DataManager>
 {
     public WordData WordData
     {

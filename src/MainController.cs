@@ -292,11 +292,11 @@ public class MainController : BaseController
         // subworld shares one ("2_4").
         if (world == 0 && subWorld == 0)
         {
-            EventDispatcher.TriggerEvent(GlobalEvents.BackgroundChanged, string.Format("{0}_{1}_{2}", world + 1, subWorld + 1, level + 1), null);
+            EventDispatcher.TriggerEvent<string, System.Action>(GlobalEvents.BackgroundChanged, string.Format("{0}_{1}_{2}", world + 1, subWorld + 1, level + 1), null);
         }
         else
         {
-            EventDispatcher.TriggerEvent(GlobalEvents.BackgroundChanged, string.Format("{0}_{1}", world + 1, subWorld + 1), null);
+            EventDispatcher.TriggerEvent<string, System.Action>(GlobalEvents.BackgroundChanged, string.Format("{0}_{1}", world + 1, subWorld + 1), null);
         }
 
         if (GlobalGameValue.instance != null && GlobalGameValue.instance.isDailyLevel)//防止遍历的时候出现问题

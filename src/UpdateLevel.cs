@@ -14,7 +14,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using ZKWCrypto;
 using zcode.AssetBundlePacker;
-using Timer = zcode.AssetBundlePacker.Timer;
 using Sequence = DG.Tweening.Sequence;
 using TweenCallback = DG.Tweening.TweenCallback;
 

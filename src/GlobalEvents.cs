@@ -1,0 +1,74 @@
+/// <summary>
+/// 全局事件名，与 EventUtil.EventDispatcher 一起使用
+/// </summary>
+public static class GlobalEvents
+{
+    public const string ActivityPanelShow = "ActivityPanelShow";
+    public const string AddHintHalfTime = "AddHintHalfTime";
+    public const string AddMultiHintCount = "AddMultiHintCount";
+    public const string AddMultiHintHalfTime = "AddMultiHintHalfTime";
+    public const string AddNormalHintCount = "AddNormalHintCount";
+    public const string AddSpecificHintCount = "AddSpecificHintCount";
+    public const string AddSpecificHintHalfTime = "AddSpecificHintHalfTime";
+    public const string BackgroundChanged = "BackgroundChanged";
+    public const string BackgroundReset = "BackgroundReset";
+    public const string BlurEffect = "BlurEffect";
+    public const string BusinessConfigDataLocalInit = "BusinessConfigDataLocalInit";
+    public const string BusinessConfigDataRequestFail = "BusinessConfigDataRequestFail";
+    public const string BusinessConfigDataRequestSuccess = "BusinessConfigDataRequestSuccess";
+    public const string ClaimBonusWordReward = "ClaimBonusWordReward";
+    public const string ClaimCoinDialogClose = "ClaimCoinDialogClose";
+    public const string ComboScoreAdded = "ComboScoreAdded";
+    public const string ComboStateShow = "ComboStateShow";
+    public const string DataManagerInitFinish = "DataManagerInitFinish";
+    public const string DialogOverlayHide = "DialogOverlayHide";
+    public const string DialogOverlayShow = "DialogOverlayShow";
+    public const string FaceBookLoginedSuccessful = "FaceBookLoginedSuccessful";
+    public const string FaceBookNeedRefreshGift = "FaceBookNeedRefreshGift";
+    public const string FaceBookUserInfoLoaded = "FaceBookUserInfoLoaded";
+    public const string FacebookInviteFriendData = "FacebookInviteFriendData";
+    public const string HideBanner = "HideBanner";
+    public const string HideSkills = "HideSkills";
+    public const string IapNetDataLoadFail = "IapNetDataLoadFail";
+    public const string IapNetDataLoadSuccess = "IapNetDataLoadSuccess";
+    public const string LanguageChanged = "LanguageChanged";
+    public const string LeaveGameCanvas = "LeaveGameCanvas";
+    public const string LifeCountChange = "LifeCountChange";
+    public const string LimitSaleEnd = "LimitSaleEnd";
+    public const string LimitSaleStart = "LimitSaleStart";
+    public const string LimitSaleTagChange = "LimitSaleTagChange";
+    public const string LineDrawerShow = "LineDrawerShow";
+    public const string LoadJson = "LoadJson";
+    public const string LoadServerJson = "LoadServerJson";
+    public const string MapAlphaChange = "MapAlphaChange";
+    public const string MapSceneDailyShow = "MapSceneDailyShow";
+    public const string NetDataLoadFail = "NetDataLoadFail";
+    public const string NetDataLoadSuccess = "NetDataLoadSuccess";
+    public const string OnHideScoreSlide = "OnHideScoreSlide";
+    public const string OnSettingSlideShow = "OnSettingSlideShow";
+    public const string PassLevelItemShake = "PassLevelItemShake";
+    public const string PiggyBankClaim = "PiggyBankClaim";
+    public const string PiggyBankFinish = "PiggyBankFinish";
+    public const string PlayTagChange = "PlayTagChange";
+    public const string PlayerScoreChanged = "PlayerScoreChanged";
+    public const string PurchaseFailed = "PurchaseFailed";
+    public const string PurchaseInitFailer = "PurchaseInitFailer";
+    public const string PurchaseInitSuccessful = "PurchaseInitSuccessful";
+    public const string PurchaseRecordChanged = "PurchaseRecordChanged";
+    public const string PurchaseSuccessful = "PurchaseSuccessful";
+    public const string ReadyUnlockNewSubword = "ReadyUnlockNewSubword";
+    public const string RemoveAd = "RemoveAd";
+    public const string RewardVideoAvailabilityChanged = "RewardVideoAvailabilityChanged";
+    public const string RewardVideoRunOutOf = "RewardVideoRunOutOf";
+    public const string RubyBalanceSet = "RubyBalanceSet";
+    public const string SelectACell = "SelectACell";
+    public const string ShopCoinAniPack = "ShopCoinAniPack";
+    public const string ShowBanner = "ShowBanner";
+    public const string ShowDailyReawrd = "ShowDailyReawrd";
+    public const string ShowPromoteDialog = "ShowPromoteDialog";
+    public const string SignFinished = "SignFinished";
+    public const string StartAppLoading = "StartAppLoading";
+    public const string StartSpine = "StartSpine";
+    public const string SubscriptionBeginTimer = "SubscriptionBeginTimer";
+    public const string UnlockNewSubword = "UnlockNewSubword";
+}
