@@ -1,0 +1,16 @@
+// Stand-in for the Adjust attribution SDK's Unity component (com.adjust.sdk.Adjust), which the game
+// adds to its manager object. Not the real SDK and no network: starting is recorded and printed
+// (UnityStandIn.AdjustStandIn).
+using UnityEngine;
+using UnityStandIn;
+
+namespace com.adjust.sdk
+{
+    public class Adjust : MonoBehaviour
+    {
+        void Awake()
+        {
+            AdjustStandIn.Record("start");
+        }
+    }
+}

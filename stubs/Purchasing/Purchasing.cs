@@ -1,0 +1,432 @@
+// Stand-in for Unity IAP (UnityEngine.Purchasing): the store the game buys through. Not the real
+// service and no billing: the store initialises with exactly the products the game configured and
+// answers every purchase declined (user cancelled), unless a test's own call approved the next one
+// (UnityStandIn.StoreStandIn). Answers come on a later frame, as the real store's do.
+using System;
+using System.Collections.Generic;
+using StandInSupport;
+using UnityStandIn;
+
+namespace UnityEngine.Purchasing
+{
+    public enum ProductType
+    {
+        Consumable = 0,
+        NonConsumable = 1,
+        Subscription = 2
+    }
+
+    public enum PurchaseProcessingResult
+    {
+        Complete,
+        Pending
+    }
+
+    public enum InitializationFailureReason
+    {
+        PurchasingUnavailable,
+        NoProductsAvailable,
+        AppNotKnown
+    }
+
+    public enum PurchaseFailureReason
+    {
+        PurchasingUnavailable,
+        ExistingPurchasePending,
+        ProductUnavailable,
+        SignatureInvalid,
+        UserCancelled,
+        PaymentDeclined,
+        DuplicateTransaction,
+        Unknown
+    }
+
+    public interface IPurchasingModule
+    {
+    }
+
+    public interface IStoreConfiguration
+    {
+    }
+
+    public interface IStoreExtension
+    {
+    }
+
+    public interface IGooglePlayConfiguration : IStoreConfiguration
+    {
+        void SetPublicKey(string key);
+    }
+
+    public interface IAppleExtensions : IStoreExtension
+    {
+        void RestoreTransactions(Action<bool> callback);
+    }
+
+    public interface IExtensionProvider
+    {
+        T GetExtension<T>() where T : IStoreExtension;
+    }
+
+    public interface IStoreController
+    {
+        ProductCollection products { get; }
+        void InitiatePurchase(Product product);
+        void InitiatePurchase(string productId);
+    }
+
+    public interface IStoreListener
+    {
+        void OnInitialized(IStoreController controller, IExtensionProvider extensions);
+        void OnInitializeFailed(InitializationFailureReason error);
+        PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
+        void OnPurchaseFailed(Product i, PurchaseFailureReason p);
+    }
+
+    public class StandardPurchasingModule : IPurchasingModule
+    {
+        static StandardPurchasingModule instance;
+
+        StandardPurchasingModule()
+        {
+        }
+
+        public static StandardPurchasingModule Instance()
+        {
+            if (instance == null)
+            {
+                instance = new StandardPurchasingModule();
+            }
+            return instance;
+        }
+    }
+
+    /// <summary>What the game tells the store before it initialises: its products and settings.</summary>
+    public class ConfigurationBuilder
+    {
+        readonly List<ProductDefinition> products = new List<ProductDefinition>();
+        readonly GooglePlayConfiguration google = new GooglePlayConfiguration();
+
+        ConfigurationBuilder()
+        {
+        }
+
+        public static ConfigurationBuilder Instance(IPurchasingModule first, params IPurchasingModule[] rest)
+        {
+            return new ConfigurationBuilder();
+        }
+
+        public T Configure<T>() where T : IStoreConfiguration
+        {
+            if (google is T)
+            {
+                return (T)(object)google;
+            }
+            throw new ArgumentException("The store stand-in has no configuration " + typeof(T).Name);
+        }
+
+        /// <summary>Adds a product; the same id again replaces the first.</summary>
+        public ConfigurationBuilder AddProduct(string id, ProductType type)
+        {
+            products.RemoveAll(p => p.id == id);
+            products.Add(new ProductDefinition(id, id, type));
+            return this;
+        }
+
+        internal List<ProductDefinition> Definitions
+        {
+            get { return products; }
+        }
+
+        internal string PublicKey
+        {
+            get { return google.Key; }
+        }
+
+        sealed class GooglePlayConfiguration : IGooglePlayConfiguration
+        {
+            public string Key;
+
+            public void SetPublicKey(string key)
+            {
+                Key = key;
+            }
+        }
+    }
+
+    public static class UnityPurchasing
+    {
+        /// <summary>
+        /// Answers on a later frame: OnInitialized with a controller holding the configured products,
+        /// or OnInitializeFailed when a test made the store unavailable or nothing was configured.
+        /// </summary>
+        public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
+        {
+            if (listener == null || builder == null)
+            {
+                throw new ArgumentNullException(listener == null ? "listener" : "builder");
+            }
+            StoreStandIn.NoteInitialize(builder.Definitions, builder.PublicKey);
+            List<ProductDefinition> definitions = new List<ProductDefinition>(builder.Definitions);
+            StandInDispatcher.NextFrame("UnityPurchasing.Initialize", () =>
+            {
+                if (StoreStandIn.Unavailable)
+                {
+                    listener.OnInitializeFailed(InitializationFailureReason.PurchasingUnavailable);
+                    return;
+                }
+                if (definitions.Count == 0)
+                {
+                    listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
+                    return;
+                }
+                List<Product> products = new List<Product>();
+                foreach (ProductDefinition d in definitions)
+                {
+                    products.Add(new Product(d, StoreStandIn.MetadataFor(d.id)));
+                }
+                StoreController controller = new StoreController(listener, new ProductCollection(products));
+                listener.OnInitialized(controller, new ExtensionProvider());
+            });
+        }
+    }
+
+    public class ProductDefinition
+    {
+        public ProductDefinition(string id, string storeSpecificId, ProductType type)
+        {
+            this.id = id;
+            this.storeSpecificId = storeSpecificId;
+            this.type = type;
+        }
+
+        public string id { get; private set; }
+        public string storeSpecificId { get; private set; }
+        public ProductType type { get; private set; }
+
+        public override bool Equals(object obj)
+        {
+            ProductDefinition other = obj as ProductDefinition;
+            return other != null && other.id == id;
+        }
+
+        public override int GetHashCode()
+        {
+            return id == null ? 0 : id.GetHashCode();
+        }
+    }
+
+    public class ProductMetadata
+    {
+        public ProductMetadata(string priceString, string title, string description, string currencyCode, decimal localizedPrice)
+        {
+            localizedPriceString = priceString;
+            localizedTitle = title;
+            localizedDescription = description;
+            isoCurrencyCode = currencyCode;
+            this.localizedPrice = localizedPrice;
+        }
+
+        public string localizedPriceString { get; private set; }
+        public string localizedTitle { get; private set; }
+        public string localizedDescription { get; private set; }
+        public string isoCurrencyCode { get; private set; }
+        public decimal localizedPrice { get; private set; }
+    }
+
+    public class Product
+    {
+        internal Product(ProductDefinition definition, ProductMetadata metadata)
+        {
+            this.definition = definition;
+            this.metadata = metadata;
+            availableToPurchase = true;
+        }
+
+        public ProductDefinition definition { get; private set; }
+        public ProductMetadata metadata { get; private set; }
+        public bool availableToPurchase { get; private set; }
+        /// <summary>The receipt JSON of the last purchase of this product, or null.</summary>
+        public string receipt { get; internal set; }
+        public string transactionID { get; internal set; }
+
+        public bool hasReceipt
+        {
+            get { return !string.IsNullOrEmpty(receipt); }
+        }
+    }
+
+    public class ProductCollection
+    {
+        readonly List<Product> products;
+
+        internal ProductCollection(List<Product> products)
+        {
+            this.products = products;
+        }
+
+        public Product[] all
+        {
+            get { return products.ToArray(); }
+        }
+
+        public Product WithID(string id)
+        {
+            return products.Find(p => p.definition.id == id);
+        }
+    }
+
+    public class PurchaseEventArgs
+    {
+        internal PurchaseEventArgs(Product purchasedProduct)
+        {
+            this.purchasedProduct = purchasedProduct;
+        }
+
+        public Product purchasedProduct { get; private set; }
+    }
+
+    sealed class StoreController : IStoreController
+    {
+        readonly IStoreListener listener;
+        readonly ProductCollection collection;
+        bool purchasing;
+
+        internal StoreController(IStoreListener listener, ProductCollection collection)
+        {
+            this.listener = listener;
+            this.collection = collection;
+        }
+
+        public ProductCollection products
+        {
+            get { return collection; }
+        }
+
+        public void InitiatePurchase(Product product)
+        {
+            if (product == null)
+            {
+                return;
+            }
+            InitiatePurchase(product.definition.id);
+        }
+
+        /// <summary>
+        /// Declined (user cancelled) on a later frame, unless a test approved the next purchase:
+        /// then the product gets a receipt and ProcessPurchase is called with it.
+        /// </summary>
+        public void InitiatePurchase(string productId)
+        {
+            Product product = collection.WithID(productId);
+            if (product == null)
+            {
+                Product unknown = new Product(new ProductDefinition(productId, productId, ProductType.Consumable), StoreStandIn.MetadataFor(productId));
+                StoreStandIn.NotePurchase(productId, "unavailable");
+                StandInDispatcher.NextFrame("IAP purchase", () => listener.OnPurchaseFailed(unknown, PurchaseFailureReason.ProductUnavailable));
+                return;
+            }
+            if (purchasing)
+            {
+                StoreStandIn.NotePurchase(productId, "pending");
+                StandInDispatcher.NextFrame("IAP purchase", () => listener.OnPurchaseFailed(product, PurchaseFailureReason.ExistingPurchasePending));
+                return;
+            }
+            purchasing = true;
+            bool approved = StoreStandIn.TakeApproval();
+            StoreStandIn.NotePurchase(productId, approved ? "approved" : "declined");
+            StandInDispatcher.NextFrame("IAP purchase", () =>
+            {
+                purchasing = false;
+                if (!approved)
+                {
+                    listener.OnPurchaseFailed(product, PurchaseFailureReason.UserCancelled);
+                    return;
+                }
+                string transaction = StoreStandIn.NextTransactionId();
+                product.transactionID = transaction;
+                product.receipt = StoreStandIn.Receipt(product, transaction);
+                PurchaseProcessingResult result = listener.ProcessPurchase(new PurchaseEventArgs(product));
+                StoreStandIn.NoteProcessed(productId, result);
+            });
+        }
+    }
+
+    sealed class ExtensionProvider : IExtensionProvider
+    {
+        readonly AppleExtensions apple = new AppleExtensions();
+
+        public T GetExtension<T>() where T : IStoreExtension
+        {
+            if (apple is T)
+            {
+                return (T)(object)apple;
+            }
+            return default(T);
+        }
+
+        sealed class AppleExtensions : IAppleExtensions
+        {
+            /// <summary>Nothing was bought before: answers true on a later frame, no purchases.</summary>
+            public void RestoreTransactions(Action<bool> callback)
+            {
+                StoreStandIn.NoteRestore();
+                StandInDispatcher.NextFrame("IAP restore", () =>
+                {
+                    if (callback != null)
+                    {
+                        callback(true);
+                    }
+                });
+            }
+        }
+    }
+
+    /// <summary>
+    /// The parts of a Google Play purchase read from a Unity IAP receipt (its Payload's "json"):
+    /// order id, product id, purchase token. Empty when the receipt is null or not of that shape.
+    /// </summary>
+    public class GooglePurchaseData
+    {
+        public string orderId;
+        public string packageName;
+        public string productId;
+        public string purchaseToken;
+        public bool autoRenewing;
+
+        public GooglePurchaseData(string receipt)
+        {
+            if (string.IsNullOrEmpty(receipt))
+            {
+                return;
+            }
+            try
+            {
+                Newtonsoft.Json.Linq.JObject wrapper = Newtonsoft.Json.Linq.JObject.Parse(receipt);
+                string payload = (string)wrapper["Payload"];
+                if (string.IsNullOrEmpty(payload))
+                {
+                    return;
+                }
+                Newtonsoft.Json.Linq.JObject inner = Newtonsoft.Json.Linq.JObject.Parse(payload);
+                string json = (string)inner["json"];
+                if (string.IsNullOrEmpty(json))
+                {
+                    return;
+                }
+                Newtonsoft.Json.Linq.JObject data = Newtonsoft.Json.Linq.JObject.Parse(json);
+                orderId = (string)data["orderId"];
+                packageName = (string)data["packageName"];
+                productId = (string)data["productId"];
+                purchaseToken = (string)data["purchaseToken"];
+                autoRenewing = (bool?)data["autoRenewing"] ?? false;
+            }
+            catch (Newtonsoft.Json.JsonException)
+            {
+            }
+            catch (InvalidCastException)
+            {
+            }
+        }
+    }
+}
