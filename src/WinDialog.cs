@@ -83,7 +83,7 @@ public class WinDialog : Dialog
 		base.Start();
 	}
 
-	protected override void ReActive()
+	public override void ReActive()
 	{
 		base.ReActive();
 		if (_winFriendComp != null)

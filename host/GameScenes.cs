@@ -1,0 +1,15 @@
+using UnityStandIn;
+
+/// <summary>
+/// The scenes of the build, in build order. Each builder in Scenes/ makes that scene's objects and
+/// the prefabs they instantiate.
+/// </summary>
+public static class GameScenes
+{
+    public const string First = "Skip";
+
+    public static void Register()
+    {
+        Scenes.Register("Skip", SkipScene.Build);
+    }
+}
