@@ -35,7 +35,7 @@ public class AppResetDataManager : MonoBehaviour
                 AppFacade.Instance.GetAdManager().Init();
                 break;
             case "PlayScene":
-                if (AppFacade.Instance.GetDataManager().LevelData.gameMode == GameMode.Casual)
+                if ((GameMode)AppFacade.Instance.GetDataManager().LevelData.gameMode == GameMode.Casual)
                 {
                     GetAppStartFrom();
                 }
