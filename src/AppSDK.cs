@@ -55,7 +55,7 @@ public class AppSDK
         yield return CUtils.SetLoadText(55);
         NETSubTimeUtils.StopWatchRecord("Startapp init 55");
 
-        AppFacade.Instance.AddManager<AdManager>("AdManager"); //初始化广告
+        AppFacade.Instance.AddManager<ChannelAdsController>("AdManager"); //初始化广告
         NETSubTimeUtils.StopWatchRecord("Startapp init AdManager");
         AppFacade.Instance.AddManager<LocalNotificationManager>("LocalNotificationManager");
         AppFacade.Instance.AddManager<AppResetDataManager>("AppResetDataManager");

@@ -186,7 +186,7 @@ public class DownloadController : MonoSingleton<DownloadController>
 
     #region Local
 
-    private string GetLocalPath(string url)
+    protected string GetLocalPath(string url)
     {
         try
         {
