@@ -11,5 +11,6 @@ public static class GameScenes
     public static void Register()
     {
         Scenes.Register("Skip", SkipScene.Build);
+        Scenes.Register("Init", InitScene.Build);
     }
 }

@@ -1,0 +1,348 @@
+using System;
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandIn;
+
+/// <summary>
+/// The loading scene: Main shows the bar while StartApp starts the game. The persistent
+/// GameManagers object holds the scene singletons every later scene uses (StartApp with its
+/// AppConnectSer, StaticUI with the settings panel, DialogController with one prefab per
+/// DialogType, Sound, Music, Toast, ConsoleManager, PromoteController, MonoUtils, DialogOverlay,
+/// the coin balance); LoginBg keeps the login background.
+/// </summary>
+public static class InitScene
+{
+    public static void Build()
+    {
+        BuildMain();
+        BuildGameManagers();
+        BuildLoginBg();
+    }
+
+    private static void BuildMain()
+    {
+        GameObject root = new GameObject("Main", typeof(Canvas));
+        Main main = root.AddComponent<Main>();
+        main.loading = Child(root, "Loading").AddComponent<Image>();
+        main.loading.fillAmount = 0f;
+        main.progressText = Child(root, "ProgressText").AddComponent<Text>();
+    }
+
+    private static void BuildGameManagers()
+    {
+        GameObject root = new GameObject("GameManagers");
+        root.AddComponent<GameManagers>();
+
+        // StartApp lives here, not in the scene: its 0.3 s Facebook timer and the AppConnectSer that
+        // Facebook's start reports to must outlive "Init".
+        GameObject startApp = Child(root, "StartApp");
+        startApp.AddComponent<AppConnectSer>();
+        startApp.AddComponent<StartApp>();
+
+        StaticUI staticUI = Child(root, "StaticUI", typeof(Canvas)).AddComponent<StaticUI>();
+        staticUI.settingPanel = BuildSettingPanel(staticUI.gameObject);
+
+        Child(root, "DialogController").AddComponent<DialogController>().baseDialogs = BuildDialogs();
+
+        GameObject soundObject = Child(root, "Sound");
+        Sound sound = soundObject.AddComponent<Sound>();
+        sound.audioSource = soundObject.AddComponent<AudioSource>();
+        sound.buttonClips = Clips(typeof(Sound.Button));
+        sound.othersClips = Clips(typeof(Sound.Others));
+
+        GameObject musicObject = Child(root, "Music");
+        Music music = musicObject.AddComponent<Music>();
+        music.audioSource = musicObject.AddComponent<AudioSource>();
+        music.musicClips = Clips(typeof(Music.Type));
+
+        Toast toast = Child(root, "Toast", typeof(Canvas)).AddComponent<Toast>();
+        toast.panel = Child(toast.gameObject, "ToastPanel");
+        toast.messageText = Child(toast.panel, "Message").AddComponent<Text>();
+        toast.panel.SetActive(false);
+
+        Child(root, "ConsoleManager").AddComponent<ConsoleManager>();
+        Child(root, "PromoteController").AddComponent<PromoteController>();
+
+        MonoUtils monoUtils = Child(root, "MonoUtils").AddComponent<MonoUtils>();
+        monoUtils.rubyFly = Prefabs.Build(() =>
+        {
+            GameObject fly = new GameObject("RubyFly");
+            fly.AddComponent<RubyFly>()._sprite = fly.AddComponent<SpriteRenderer>();
+            return fly;
+        });
+        monoUtils.rubypar_shop = Prefabs.Build(() => new GameObject("RubyParShop", typeof(ParticleSystem)));
+        monoUtils.currentlevelpar = Child(monoUtils.gameObject, "CurrentLevelPar", typeof(ParticleSystem));
+        monoUtils.currentlevelpar.SetActive(false);
+
+        GameObject overlayObject = Child(root, "DialogOverlay", typeof(Image));
+        Canvas overlayCanvas = overlayObject.AddComponent<Canvas>();
+        overlayCanvas.sortingOrder = -1;
+        overlayObject.GetComponent<Image>().enabled = false;
+        overlayObject.AddComponent<DialogOverlay>().overlayCanvas = overlayCanvas;
+
+        GameObject balance = Child(root, "CoinBalance", typeof(Canvas));
+        AdsOnSaleIconCtrl coins = balance.AddComponent<AdsOnSaleIconCtrl>();
+        coins.coinTransform = Child(balance, "Coin", typeof(Image)).transform;
+        coins.rubyAni = balance.AddComponent<Animator>();
+        coins.saleIcon = Child(balance, "SaleIcon", typeof(Image));
+        coins.saleIcon.SetActive(false);
+    }
+
+    /// <summary>
+    /// The settings menu: its content slides over the panel; inactive until StaticUI.InitStatUI.
+    /// </summary>
+    private static SettingPanel BuildSettingPanel(GameObject parent)
+    {
+        GameObject panelObject = Child(parent, "SettingPanel");
+        ((RectTransform)panelObject.transform).sizeDelta = new Vector2(1080f, 1920f);
+        SettingPanel panel = panelObject.AddComponent<SettingPanel>();
+        panel.canvasGroup = panelObject.AddComponent<CanvasGroup>();
+        panel.canvasGroup.alpha = 0f;
+        panel.OverMask = Child(panelObject, "OverMask").AddComponent<Image>();
+
+        panel.content = Child(panelObject, "Content");
+        ((RectTransform)panel.content.transform).sizeDelta = new Vector2(800f, 1920f);
+        AddButton(panel.content, "HowToPlayButton", panel, "ClickSelectHowToPlay");
+        panel.ConsoleEntryGameObject = AddButton(panel.content, "ConsoleButton", panel, "ClickCommondButton");
+        AddButton(panel.content, "ShopButton", panel, "OnClickShop");
+        AddButton(panel.content, "EmailButton", panel, "OnClickEmail");
+        AddButton(panel.content, "FacebookButton", panel, "OnClickFaceBook");
+        panel.rateButton = AddButton(panel.content, "RateButton", panel, "OnClickRate");
+        panel.RestoreButton = AddButton(panel.content, "RestoreButton", panel, "RestoreButtonClick");
+        panel.EmailGift = AddButton(panel.content, "EmailGift", panel, "EmailGiftClick");
+        panel.EmailGift.SetActive(false);
+        AddButton(panel.content, "CloseButton", panel, "CloseSetting");
+        GameObject bottom = AddButton(panel.content, "BottomButton", panel, "BottomButtonClick");
+        panel.bottomButton = bottom.GetComponent<Button>();
+        panel.bottomButtonFatherImage = bottom.GetComponent<Image>();
+        panel.bottomButtonImage = Child(bottom, "Icon").AddComponent<Image>();
+        panel.backSprite = NewSprite("Back");
+        panel.homeSprite = NewSprite("Home");
+        panel.logoSprite = NewSprite("Logo");
+        panel.close_Iphonex = Child(panel.content, "CloseIphoneX");
+        panel.close_Iphonex.SetActive(false);
+        panel.VersionText = Child(panel.content, "Version").AddComponent<Text>();
+
+        panelObject.SetActive(false);
+        return panel;
+    }
+
+    private static void BuildLoginBg()
+    {
+        GameObject root = new GameObject("LoginBg");
+        LoginBgController controller = root.AddComponent<LoginBgController>();
+        Child(root, "Background", typeof(Image));
+        controller.animator = Child(root, "Spine").AddComponent<SkeletonAnimation>();
+    }
+
+    // ---- dialogs ----
+
+    /// <summary>
+    /// One prefab per DialogType, named after it, holding the dialog's class (a plain Dialog where
+    /// the game has none) on a Canvas, a CloseButton and the button of its main action.
+    /// </summary>
+    private static Dialog[] BuildDialogs()
+    {
+        Dialog[] dialogs = new Dialog[Enum.GetValues(typeof(DialogType)).Length];
+
+        void Put<T>(DialogType type, string action = null, Action<T> setup = null) where T : Dialog
+        {
+            dialogs[(int)type] = Prefabs.Build(() =>
+            {
+                GameObject go = new GameObject(type.ToString(), typeof(Canvas));
+                T dialog = go.AddComponent<T>();
+                AddButton(go, "CloseButton", dialog, type == DialogType.Shop ? "CloseButtonClick" : "CloseButton");
+                if (action != null)
+                    AddButton(go, action + "Button", dialog, action);
+                if (setup != null)
+                    setup(dialog);
+                return go;
+            }).GetComponent<Dialog>();
+        }
+
+        Put<AnswerDialog>(DialogType.AnswerDialog, "Claim");
+        Put<BackDialog>(DialogType.BackDialog, "Claim");
+        Put<Dialog>(DialogType.ChooseSyncDataDialog);
+        Put<ConsoleDialog>(DialogType.ConsoleDialog, "ClickCommond", d =>
+        {
+            InputField input = Child(d.gameObject, "CommandInput").AddComponent<InputField>();
+            d.commondText = Child(input.gameObject, "Text").AddComponent<Text>();
+            input.textComponent = d.commondText;
+        });
+        Put<DailyRewardCoinDialog>(DialogType.DailyRewardCoinDialog, "Claim");
+        Put<DailyRewardCostLessDialog>(DialogType.DailyRewardCostLessDialog, "Claim");
+        Put<DailyWinDialog>(DialogType.DailyWinDialog, "NextButton");
+        Put<Dialog>(DialogType.FBLoginFail);
+        Put<Dialog>(DialogType.FBLoginGift);
+        Put<FBSignInDialog>(DialogType.FBSignIn, "Login");
+        Put<Dialog>(DialogType.Friends, null, d =>
+        {
+            InviteSuccessGift gift = Child(d.gameObject, "InviteSuccessGift").AddComponent<InviteSuccessGift>();
+            gift.inviteCount = new int[5];
+            gift.coinCount = new int[5];
+            gift.buttons = new Button[5];
+            gift.buttonValue = new Text[5];
+            gift.buttonDes = new Text[5];
+            gift.check = new GameObject[5];
+            for (int i = 0; i < 5; i++)
+            {
+                GameObject tier = Child(gift.gameObject, "Tier" + i, typeof(Image));
+                gift.buttons[i] = tier.AddComponent<Button>();
+                gift.buttonValue[i] = Child(tier, "Value").AddComponent<Text>();
+                gift.buttonDes[i] = Child(tier, "Des").AddComponent<Text>();
+                gift.check[i] = Child(tier, "Check");
+            }
+        });
+        Put<GiftDialog>(DialogType.Gift, "Claim");
+        Put<HintRewardDialog>(DialogType.HintRewardDialog);
+        Put<HowToPlayDialog>(DialogType.HowToPlayGoodScoreDialog);
+        Put<InviteFriendDialog>(DialogType.InviteFriends, "SendAll", d =>
+        {
+            d.tap = new Toggle[] { Child(d.gameObject, "InviteTap").AddComponent<Toggle>(), Child(d.gameObject, "FriendsTap").AddComponent<Toggle>() };
+            d.panel = new GameObject[] { Child(d.gameObject, "InvitePanel"), Child(d.gameObject, "FriendsPanel") };
+            d.viewport = new Transform[] { Child(d.gameObject, "ViewportTop").transform, Child(d.gameObject, "ViewportBottom").transform };
+        });
+        Put<LimitSaleDialog>(DialogType.LimitSale);
+        Put<LuckyDialog>(DialogType.LuckyDialog);
+        Put<MultiHintGuideDialog>(DialogType.MultiHintGuideDialog);
+        Put<OldRateDialog>(DialogType.OldRateDialog, "OnClickRate", d =>
+        {
+            d.toggles = new Toggle[5];
+            for (int i = 0; i < 5; i++)
+                d.toggles[i] = Child(d.gameObject, "Star" + i).AddComponent<Toggle>();
+        });
+        Put<PromoteDialog>(DialogType.PromotionFreeHint);
+        Put<PromoteDialog>(DialogType.PromotionHalfHint);
+        Put<Dialog>(DialogType.PromotionIphoneX);
+        Put<PromoteDialog>(DialogType.PromotionNoAds);
+        Put<PromoteDialog>(DialogType.PromotionNormal);
+        Put<Dialog>(DialogType.PushContinueDialog);
+        Put<Dialog>(DialogType.PushDialog);
+        Put<Dialog>(DialogType.PushDisAbleDialog);
+        Put<Dialog>(DialogType.QuitDialog);
+        Put<GiftDialog>(DialogType.RateGiftDialog, "Claim");
+        // The shop's video offer: its button plays the shop video and closes the dialog (the older
+        // RewardedVideoDialog class credits coins on any close, so it is not this prefab's).
+        Put<Dialog>(DialogType.RewardVideoDialog, null, d =>
+        {
+            GameObject watch = Child(d.gameObject, "RewardedButton", typeof(Image));
+            RewardedButton rewarded = watch.AddComponent<RewardedButton>();
+            rewarded.rewardButton = watch;
+            rewarded.buttonType = RewardedButton.RewardVideoType.ShopVideo;
+            watch.AddComponent<Button>().onClick.AddPersistentListener(rewarded, "OnClick");
+        });
+        Put<Dialog>(DialogType.SelectHowToPlayDialog, null, d =>
+        {
+            GameObject score = Child(d.gameObject, "ScoreButton", typeof(Image));
+            score.AddComponent<Button>().onClick.AddPersistentListener(score.AddComponent<HowToPlayLogic>(), "ScoreClick");
+        });
+        Put<ShareScoreDialog>(DialogType.ShareScoreDialog, "HelpClick");
+        Put<StoreDialog>(DialogType.Shop, null, d =>
+        {
+            d.listPrefabs = new System.Collections.Generic.List<GameObject>
+            {
+                ShopRow<ShopBaseItem>("NormalItem"),
+                ShopRow<ShopRemoveAdItem>("NoAdsItem"),
+                ShopRow<ShopSaleItem>("PromotionItem"),
+                ShopRow<ShopSaleItem>("HalfHintItem"),
+                ShopRow<ShopSaleItem>("FreeHintItem"),
+                PlainRow("SaleTitle"),
+                ShopRow<ShopSaleItem>("PromotionNoAdsItem"),
+                PlainRow("RegularDivider"),
+                ShopRow<ShopSubscriptionItem>("SubscriptionItem"),
+                ShopRow<ShopSaleItem>("FestivalItem")
+            };
+            d.content = Child(d.gameObject, "Content");
+            d.saleBg = (RectTransform)Child(d.content, "SaleBg", typeof(Image)).transform;
+            d.scrollRect = Child(d.content, "ScrollView").AddComponent<ScrollRect>();
+            d.scrollRect.viewport = (RectTransform)Child(d.scrollRect.gameObject, "Viewport").transform;
+            d.scrollContent = Child(d.scrollRect.viewport.gameObject, "ScrollContent").transform;
+            d.scrollRect.content = (RectTransform)d.scrollContent;
+        });
+        Put<ShopAccountSuccessDialog>(DialogType.ShopAccountSuccessDialog, "Claim");
+        Put<Dialog>(DialogType.ShopPiggyBankDialog, null, d =>
+        {
+            ShopRowIn<ShopPiggyBankItem>(d.gameObject, "PiggyBankItem").sprites = new Sprite[] { NewSprite("Cat0"), NewSprite("Cat1"), NewSprite("Cat2") };
+            ShopRowIn<ShopPiggyBankClaimItem>(d.gameObject, "PiggyBankClaimItem");
+        });
+        Put<ShopSuccessDialog>(DialogType.ShopSuccessDialog, "Claim");
+        Put<Dialog>(DialogType.SpecialLevelDialog);
+        Put<HalfHintDialog>(DialogType.SpecialOfferGift);
+        Put<StoneClickDialog>(DialogType.StoneDialog);
+        Put<SubscriptionDialog>(DialogType.SubscriptionDialog, "ShowSubscriptionPrivilegeDialog");
+        Put<SubscriptionPrivilegeDialog>(DialogType.SubscriptionPrivilegeDialog);
+        Put<WaitDialog>(DialogType.WaitDialog);
+        Put<WinDialog>(DialogType.Win, "NextClick");
+        Put<WinVideoRewardDialog>(DialogType.WinVideoRewardDialog, "ClaimButtonClick");
+        Put<CommentDialog>(DialogType.rate, "OnClickComment");
+        return dialogs;
+    }
+
+    /// <summary>
+    /// A shop row prefab: the row's item class with its buy button.
+    /// </summary>
+    private static GameObject ShopRow<T>(string name) where T : Component
+    {
+        return Prefabs.Build(() =>
+        {
+            GameObject row = new GameObject(name, typeof(Image));
+            row.AddComponent<T>();
+            Child(row, "BuyButton", typeof(Image)).AddComponent<Button>();
+            return row;
+        });
+    }
+
+    private static T ShopRowIn<T>(GameObject parent, string name) where T : Component
+    {
+        GameObject row = Child(parent, name, typeof(Image));
+        Child(row, "BuyButton", typeof(Image)).AddComponent<Button>();
+        return row.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// A row without an item: the sale title and the divider, shown through their children.
+    /// </summary>
+    private static GameObject PlainRow(string name)
+    {
+        return Prefabs.Build(() =>
+        {
+            GameObject row = new GameObject(name, typeof(Image));
+            Child(row, "Title").AddComponent<Text>();
+            return row;
+        });
+    }
+
+    // ---- helpers ----
+
+    private static GameObject Child(GameObject parent, string name, params Type[] components)
+    {
+        GameObject child = new GameObject(name, components);
+        child.transform.SetParent(parent.transform, false);
+        return child;
+    }
+
+    /// <summary>
+    /// A button wired, as the editor would, to a method of target.
+    /// </summary>
+    private static GameObject AddButton(GameObject parent, string name, UnityEngine.Object target, string method)
+    {
+        GameObject go = Child(parent, name, typeof(Image));
+        go.AddComponent<Button>().onClick.AddPersistentListener(target, method);
+        return go;
+    }
+
+    private static AudioClip[] Clips(Type names)
+    {
+        string[] values = Enum.GetNames(names);
+        AudioClip[] clips = new AudioClip[values.Length];
+        for (int i = 0; i < values.Length; i++)
+            clips[i] = new AudioClip { name = values[i] };
+        return clips;
+    }
+
+    private static Sprite NewSprite(string name)
+    {
+        return new Sprite { name = name };
+    }
+}
