@@ -103,7 +103,7 @@ public class LevelButton : MonoBehaviour
 		DataManager.Instance.LevelData.CurrentWorld = world;
 		DataManager.Instance.LevelData.CurrentSubWorld = subWorld;
 		DataManager.Instance.LevelData.CurrentLevel = level;
-		MainController.instance.SlideOptAtOnce(isLeft: false);
+		MainController.instance.SlideOptAtOnce(isIn: false);
 		MyCanvasController.instance.ShowCanvas(MyCanvasType.Game);
 		Sound.instance.PlayButton(Sound.Button.Default);
 	}

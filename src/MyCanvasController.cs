@@ -109,6 +109,21 @@ public class MyCanvasController : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// Shows the daily reward if one is due; true when a reward dialog opened. DailyReward opens
+    /// none.
+    /// </summary>
+    public bool _DailyReward()
+    {
+        DailyReward();
+        return false;
+    }
+
+    public void DailyRewardDelayShow(float delay)
+    {
+        Invoke("DailyReward", delay);
+    }
+
     void OperateOldUserScore()
     {
         ScoreController.Instance.CountLastScore();

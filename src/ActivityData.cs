@@ -1,0 +1,6 @@
+/// <summary>
+/// The data of an activity response (JsonActivityData.data).
+/// </summary>
+public class ActivityData
+{
+}
