@@ -12,5 +12,7 @@ public static class GameScenes
     {
         Scenes.Register("Skip", SkipScene.Build);
         Scenes.Register("Init", InitScene.Build);
+        Scenes.Register("Login", LoginScene.Build);
+        Scenes.Register("Map", MapScene.Build);
     }
 }
