@@ -26,6 +26,7 @@ public static class GameHost
     {
         Directory.CreateDirectory(dataPath);
         Player.Boot(dataPath, Path.Combine(AppContext.BaseDirectory, "Resources"));
+        GameServerStandIn.Install();
         GameScenes.Register();
         Scenes.LoadFirst(GameScenes.First);
     }

@@ -8,6 +8,8 @@ public class CheckWord : MonoBehaviour
     WordLib wordlib1;
     WordLib Dailywordlib;
     public Text text;
+    // The word-check server's host: this machine.
+    public string wordCheckHost = "localhost";
     private int num;
     // Start is called before the first frame update
     void Start()
@@ -124,7 +126,7 @@ public class CheckWord : MonoBehaviour
         form.AddField("belongs", belongs);
         // The request is started and not awaited; its result is never read, so failures go
         // unnoticed.
-        WWW www = new WWW("http://203.0.113.10/word/thinkphp_5.0.11/public/index.php/test/Wordchecks/wordcheck", form);
+        WWW www = new WWW("http://" + wordCheckHost + "/word/thinkphp_5.0.11/public/index.php/test/Wordchecks/wordcheck", form);
 
     }
 }

@@ -159,7 +159,9 @@ public class FireBaseController : MonoBehaviour {
 
         FireBaseGragh.GetJsonFormFirebaseData(path, (result) =>
         {
-
+            // Nothing recorded yet (no invite sent) counts nothing.
+            if (result == null)
+                return;
             Dictionary<string, string> data = JsonConvert.DeserializeObject<Dictionary<string, string>>(result);
 
             for (int i = 0; i < friendsId.Count; i++)

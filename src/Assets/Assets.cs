@@ -1,0 +1,4 @@
+// The namespace DailyGiftButton imports and takes nothing from.
+namespace Assets
+{
+}

@@ -1,0 +1,4 @@
+// The namespace the sale dialogs (LimitSaleDialog, NoAdsOnSaleDialog, LevelOnSaleDialog) import.
+namespace BaseFramework
+{
+}

@@ -1,0 +1,45 @@
+/// <summary>
+/// Base of the dialogs that sell: the shop and the promotion dialogs. Init fills the dialog from
+/// the config (and dialogData) at Start, and again each time a kept dialog is shown anew; the rows
+/// show the loader while a purchase is asked.
+/// </summary>
+public class ShopBaseDialog : Dialog
+{
+    private bool started;
+
+    protected override void Start()
+    {
+        base.Start();
+        Init();
+        started = true;
+    }
+
+    public override void ReActive()
+    {
+        base.ReActive();
+        if (started)
+        {
+            Init();
+        }
+    }
+
+    protected virtual void Init()
+    {
+    }
+
+    public virtual void StartLoading()
+    {
+    }
+
+    public virtual void StopLoading()
+    {
+    }
+
+    protected virtual void OnDisable()
+    {
+    }
+
+    protected virtual void OnDestroy()
+    {
+    }
+}

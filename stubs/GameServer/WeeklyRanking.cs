@@ -1,0 +1,93 @@
+// Stands in for the game's weekly rank server: the score table behind uploadScore and getList.
+// Weeks start on Monday. Each upload adds its score (the gain since the device's last upload) to
+// the device's row of that week and keeps the row's latest name and picture.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace UnityStandIn
+{
+    internal static class WeeklyRanking
+    {
+        // A Monday: week numbers count from it.
+        static readonly DateTime firstMonday = new DateTime(2018, 1, 1);
+        // How many of last week's best players getList sends.
+        const int LastWeekCount = 10;
+
+        static readonly Dictionary<int, Dictionary<string, JObject>> weeks = new Dictionary<int, Dictionary<string, JObject>>();
+
+        internal static int WeekOf(DateTime time)
+        {
+            return (int)Math.Floor((time.Date - firstMonday).TotalDays / 7);
+        }
+
+        internal static void Clear()
+        {
+            weeks.Clear();
+        }
+
+        internal static void Add(JObject row, int week)
+        {
+            Dictionary<string, JObject> table;
+            if (!weeks.TryGetValue(week, out table))
+            {
+                table = new Dictionary<string, JObject>();
+                weeks[week] = table;
+            }
+            string deviceId = (string)row["deviceId"] ?? string.Empty;
+            JObject entry;
+            int score = 0;
+            if (table.TryGetValue(deviceId, out entry))
+            {
+                score = Score(entry);
+            }
+            score += Score(row);
+            entry = new JObject
+            {
+                ["deviceId"] = deviceId,
+                ["fbId"] = row["fbId"],
+                ["fbName"] = row["fbName"],
+                ["headUrl"] = row["headUrl"],
+                ["tempName"] = row["tempName"],
+                ["score"] = score.ToString()
+            };
+            table[deviceId] = entry;
+        }
+
+        /// <summary>
+        /// {"data":{"gloInfoList":[this week, best first],"lastWeekgloInfoList":[last week's best],
+        /// "myRanking":the device's place this week, 0 if it has none}}.
+        /// </summary>
+        internal static string List(string deviceId, int week)
+        {
+            List<JObject> now = Sorted(week);
+            List<JObject> last = Sorted(week - 1).Take(LastWeekCount).ToList();
+            int place = now.FindIndex(x => (string)x["deviceId"] == deviceId) + 1;
+            JObject data = new JObject
+            {
+                ["gloInfoList"] = new JArray(now),
+                ["lastWeekgloInfoList"] = new JArray(last),
+                ["myRanking"] = place
+            };
+            return new JObject { ["data"] = data }.ToString(Newtonsoft.Json.Formatting.None);
+        }
+
+        static List<JObject> Sorted(int week)
+        {
+            Dictionary<string, JObject> table;
+            if (!weeks.TryGetValue(week, out table))
+            {
+                return new List<JObject>();
+            }
+            return table.Values.OrderByDescending(Score).ToList();
+        }
+
+        static int Score(JObject row)
+        {
+            int score;
+            int.TryParse((string)row["score"], out score);
+            return score;
+        }
+    }
+}
