@@ -11,5 +11,7 @@ public static class GameScenes
     public static void Register()
     {
         Scenes.Register("Skip", SkipScene.Build);
+        Scenes.Register("PlayScene", PlaySceneScene.Build);
+        Scenes.Register("DailyGameScene", DailyGameSceneScene.Build);
     }
 }

@@ -19,7 +19,7 @@ public class ClassicGame : BaseGame
     [Header("玩法特有")]
     public ExtraWordComponent _extraWord;
     public GameObject _extraWordIcon;
-    public WinDialog winDialog;
+    public PlayLogic.WinDialog winDialog;
     //单词答案
     private string _word;
     
@@ -69,7 +69,7 @@ public class ClassicGame : BaseGame
             {
                 Timer.Schedule(this, 1.5f, () =>
                 {
-                    LevelMaster.instance.userGuide.InitUserGuide(UserGuid.GuideType.ChallengeWord);
+                    LevelMaster.instance.userGuide.InitUserGuide(PlayLogic.UserGuid.GuideType.ChallengeWord);
                     CPlayerPrefs.SetBool("noviceguidance_challengeword", true);
                 });
             }
@@ -246,7 +246,7 @@ public class ClassicGame : BaseGame
             if (AppFacade.Instance.GetDataManager().LevelData.CurrentAbsLevel == 1 &&
                 !CPlayerPrefs.GetBool("noviceguidance_firstlevel", false))
             {
-                LevelMaster.instance.userGuide.InitUserGuide(UserGuid.GuideType.FirstWord);
+                LevelMaster.instance.userGuide.InitUserGuide(PlayLogic.UserGuid.GuideType.FirstWord);
             }
             
         
@@ -426,8 +426,8 @@ public class ClassicGame : BaseGame
             return;
         }
         
-        WinDialog.isSubWorldLastLevel = AppFacade.Instance.GetDataManager().LevelData.IsSubWorldLastLevel();
-        WinDialog.isLastLevel = AppFacade.Instance.GetDataManager().LevelData.IsLastLevel();
+        PlayLogic.WinDialog.isSubWorldLastLevel = AppFacade.Instance.GetDataManager().LevelData.IsSubWorldLastLevel();
+        PlayLogic.WinDialog.isLastLevel = AppFacade.Instance.GetDataManager().LevelData.IsLastLevel();
 
         int subWorldIndex = AppFacade.Instance.GetDataManager().LevelData.CurrentSubWorld;
         int worldIndex = AppFacade.Instance.GetDataManager().LevelData.CurrentWorld;

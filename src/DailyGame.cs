@@ -15,7 +15,7 @@ public class DailyGame : BaseGame {
     [Header("玩法特有")]
     public DailyProgressBar _dailyProgressComp;
     public GameObject ButterflyGameObject;
-    public DailyWinDialog dailyWinDialog;
+    public PlayLogic.DailyWinDialog dailyWinDialog;
 
     private GameObject sceneButterfly;  //场景内的蝴蝶
     private Cell butterFlyCell; //吃掉蝴蝶时候的字母格子
@@ -436,7 +436,7 @@ public class DailyGame : BaseGame {
             _dailyProgressComp.CatchedButterfly(1);
             GoNextWord();
             AppFacade.Instance.GetDataManager().CurrencyData.CreditBalance(5);
-            LevelMaster.instance.userGuide.InitUserGuide(UserGuid.GuideType.DailyMore);
+            LevelMaster.instance.userGuide.InitUserGuide(PlayLogic.UserGuid.GuideType.DailyMore);
         }
     }
 
@@ -454,7 +454,7 @@ public class DailyGame : BaseGame {
         // The daily tutorial is shown only once per device, tracked by a saved flag.
         if (!CPlayerPrefs.GetBool("noviceguidance_dailyword", false))
         {
-            LevelMaster.instance.userGuide.InitUserGuide(UserGuid.GuideType.DailyWord);
+            LevelMaster.instance.userGuide.InitUserGuide(PlayLogic.UserGuid.GuideType.DailyWord);
             CPlayerPrefs.SetBool("noviceguidance_dailyword", true);
         }
     }

@@ -7,7 +7,7 @@ public class FakeWorldItem : MonoBehaviour
 
     private int world;
     private int subWorld;
-    GameInfoNew info;
+    GameInfo info;
 
 	void Start ()
     {

@@ -192,7 +192,7 @@ public class GameController : MonoBehaviour
     {
         try
         {
-            GameLevelNew gl = GameLib.Instance.GetWordLib().worldlist[MonoSingleton<DataManager>.Instance.LevelData.UnlockedWorld].subworldlist[MonoSingleton<DataManager>.Instance.LevelData.UnlockedSubWorld].gamelevellist[MonoSingleton<DataManager>.Instance.LevelData.UnlockedLevel];
+            GameLevel gl = GameLib.Instance.GetWordLib().worldlist[MonoSingleton<DataManager>.Instance.LevelData.UnlockedWorld].subworldlist[MonoSingleton<DataManager>.Instance.LevelData.UnlockedSubWorld].gamelevellist[MonoSingleton<DataManager>.Instance.LevelData.UnlockedLevel];
             List<string> answerList = CUtils.BuildListFromString<string>(DESEncrypt.DesDecrypt(gl.answers), '|');
             string[] progress = MonoSingleton<DataManager>.Instance.LevelData.LevelProgress;
             string msg = string.Empty;

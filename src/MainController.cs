@@ -48,8 +48,8 @@ public class MainController : BaseController
     //防止重复调用OnComplete
     private bool isGameComplete;
 
-    GameLevelNew gameLevel;
-    GameInfoNew gameInfo;
+    GameLevel gameLevel;
+    GameInfo gameInfo;
 
     public bool needDeskAni = true;
 

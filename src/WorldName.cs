@@ -7,7 +7,7 @@ public class WorldName : MonoBehaviour {
 
     Text text;
 
-    GameInfoNew info;
+    GameInfo info;
     void Start () {
         text = GetComponent<Text>();
         // Reads the world name from the first sub-world of this world; world must be a valid index
