@@ -95,9 +95,12 @@ public static class PlaySceneScene
         pan.panLetterPool = letterPool;
         game._pan = pan;
 
-        BuildHints(game, levelMaster, baseGroup, wordRegion);
+        AnimationStatus skillBar = Make<AnimationStatus>("SkillBar", baseGroup);
+        skillBar.transform.localPosition = new Vector3(0, -180, 0);
+        skillBar.hideOffsetY = -300f;
+        BuildHints(game, levelMaster, skillBar.transform, wordRegion);
         GameAniComp gameAniComp = BuildEffects(game, baseGroup, canvas.transform, rubyFly);
-        gameAniComp.animationList = new[] { topBar, Make<AnimationStatus>("SkillBar", baseGroup) };
+        gameAniComp.animationList = new[] { topBar, skillBar };
         gameAniComp.scoreAnimation = scoreBar;
         gameAniComp.rubyBalanceAnimation = coinBar;
         gameAniComp.wordRegion = wordRegion.gameObject;
@@ -127,9 +130,9 @@ public static class PlaySceneScene
         }
     }
 
-    private static void BuildHints(BaseGame game, LevelMaster levelMaster, Transform baseGroup, Transform wordRegion)
+    private static void BuildHints(BaseGame game, LevelMaster levelMaster, Transform skillBar, Transform wordRegion)
     {
-        SkillManager skillManager = Make<SkillManager>("SkillManager", baseGroup);
+        SkillManager skillManager = Make<SkillManager>("SkillManager", skillBar);
         skillManager.BackSkill = Make<Transform>("BackSkill", skillManager.transform).gameObject;
 
         NormalHint normalHint = Hint<NormalHint>("NormalHint", skillManager.transform);
