@@ -14,5 +14,7 @@ public static class GameScenes
         Scenes.Register("Init", InitScene.Build);
         Scenes.Register("Login", LoginScene.Build);
         Scenes.Register("Map", MapScene.Build);
+        Scenes.Register("PlayScene", PlaySceneScene.Build);
+        Scenes.Register("DailyGameScene", DailyGameSceneScene.Build);
     }
 }
