@@ -9,11 +9,10 @@ public class FacebookController : MonoBehaviour
 {
     public static FacebookController Instance = null;
 
-    // The signed-in user, the friend list and the gifts live in DataManager.FireBaseData; these names read and write it.
-    public static string FBUsername { get { return AppFacade.Instance.GetDataManager().FireBaseData.FBUsername; } set { AppFacade.Instance.GetDataManager().FireBaseData.FBUsername = value; } }
-    public static string FBUserID { get { return AppFacade.Instance.GetDataManager().FireBaseData.FBUserID; } set { AppFacade.Instance.GetDataManager().FireBaseData.FBUserID = value; } }
-    public static string playerImgUrl { get { return AppFacade.Instance.GetDataManager().FireBaseData.FaceBookImageUrl; } set { AppFacade.Instance.GetDataManager().FireBaseData.FaceBookImageUrl = value; } }
-    public static Dictionary<string, FBFriendItem> listFriend { get { return AppFacade.Instance.GetDataManager().FireBaseData.listFriend; } }
+    public static string FBUsername = string.Empty;
+    public static string FBUserID = string.Empty;
+    public static string playerImgUrl= string.Empty;
+    public static Dictionary<string, FBFriendItem> listFriend = new Dictionary<string, FBFriendItem>();
     public static List<FBFriendItem> Scores
     {
         get
@@ -33,7 +32,7 @@ public class FacebookController : MonoBehaviour
     public static Dictionary<string, Texture> FriendImages = new Dictionary<string, Texture>();
     public static Texture FBUserTexture;
     public static List<FBFriendItem> InvitableFriends = new List<FBFriendItem>();
-    public static List<Gift> Gifts { get { return AppFacade.Instance.GetDataManager().FireBaseData.Gifts; } set { AppFacade.Instance.GetDataManager().FireBaseData.Gifts = value; } }
+    public static List<Gift> Gifts = new List<Gift>();
     public static bool FacebookFriendGiftLoad = false;
 
     private static List<FBFriendItem> s_scores;

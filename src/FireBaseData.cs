@@ -73,6 +73,7 @@ public class FireBaseData : IData
     public List<Gift> Gifts
     {
         get { return FacebookController.Gifts; }
+        set { FacebookController.Gifts = value; }
     }
 
     /// <summary>

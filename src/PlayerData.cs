@@ -373,6 +373,13 @@ public class PlayerData : IData
         return list;
     }
 
+    public void AddExtraWord(int world, int subWorld, int level, string word)
+    {
+        List<string> list = GetExtraWords(world, subWorld, level);
+        list.Add(word);
+        CPlayerPrefs.SetString(string.Format("extra_words_{0}_{1}_{2}", world, subWorld, level), string.Join(",", list.ToArray()));
+    }
+
     /// <summary>
     /// 旧版体力：数量和上次恢复的时间
     /// </summary>

@@ -83,7 +83,7 @@ public class PushLogic : MonoBehaviour {
         {
             DialogController.instance.ShowDialog(DialogType.PushContinueDialog);
             //打开系统设置
-            MonoSingleton<StaticUI>.Instance.ShowSetting(setIsClockState: false);
+            MonoSingleton<StaticUI>.Instance.ShowSetting(true);
         }
         else if (pushState == 2) //android
         {

@@ -82,6 +82,25 @@ public class winFriendComp : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// The win dialog shows again: the strip is set up as at Start.
+    /// </summary>
+    public void ReActive()
+    {
+        Start();
+    }
+
+    /// <summary>
+    /// The win dialog closes: the scrolling stops.
+    /// </summary>
+    public void Leave()
+    {
+        if (selfTween != null)
+            selfTween.Kill();
+        if (friendsTween != null)
+            friendsTween.Kill();
+    }
+
     public void FBButtonClick()
     {
         ButtonClickFB.Instance.OnButtonClick();

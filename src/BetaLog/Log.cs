@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace BetaLog
 {
@@ -11,6 +12,11 @@ namespace BetaLog
         public static void Info(object message)
         {
             Debug.Log(message);
+        }
+
+        public static void Info(object message, Object context)
+        {
+            Debug.Log(message, context);
         }
 
         public static void Error(object message)
