@@ -14,7 +14,7 @@ public class DialogController : MonoBehaviour
 
     public Dialog[] baseDialogs;
 
-    [HideInInspector]
+    [System.NonSerialized]
     public Dialog current;
 
     private Stack<Dialog> dialogs = new Stack<Dialog>();
