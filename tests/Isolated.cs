@@ -14,14 +14,24 @@ static class Isolated
 
     public static void Run(Action body)
     {
+        Invoke(body.Method, null);
+    }
+
+    /// <summary>The same, handing the body a string, e.g. the save folder two boots share.</summary>
+    public static void Run(string argument, Action<string> body)
+    {
+        Invoke(body.Method, new object[] { argument });
+    }
+
+    static void Invoke(MethodInfo method, object[] arguments)
+    {
         var load = new FreshLoad();
         try
         {
-            var method = body.Method;
             var type = load.LoadFromAssemblyPath(typeof(Isolated).Assembly.Location).GetType(method.DeclaringType.FullName, true);
             var target = method.IsStatic ? null : Activator.CreateInstance(type, true);
             var copy = type.GetMethod(method.Name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance);
-            copy.Invoke(target, null);
+            copy.Invoke(target, arguments);
         }
         catch (TargetInvocationException e)
         {

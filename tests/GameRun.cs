@@ -1,0 +1,35 @@
+using UnityEngine.SceneManagement;
+
+/// <summary>Drives the game through the host as a player would, and reads its state.</summary>
+static class GameRun
+{
+    /// <summary>Boots on the save folder and runs the start.</summary>
+    public static void Start(string folder)
+    {
+        GameHost.Boot(folder);
+        GameHost.Wait(GameHost.StartSeconds);
+    }
+
+    public static DataManager Data
+    {
+        get { return AppFacade.Instance.GetDataManager(); }
+    }
+
+    public static string Scene
+    {
+        get { return SceneManager.GetActiveScene().name; }
+    }
+
+    /// <summary>A typed host command, e.g. "send Pan PlayWord CALM".</summary>
+    public static void Type(string line)
+    {
+        GameHost.Command(line);
+    }
+
+    /// <summary>Draws every answer of the level on screen.</summary>
+    public static void SolveLevel()
+    {
+        foreach (string answer in Data.LevelData.gameLevelData.answerList.ToArray())
+            Type("send Pan PlayWord " + answer);
+    }
+}
