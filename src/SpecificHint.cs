@@ -41,6 +41,8 @@ public class SpecificHint : HintBase
     public override void InitStatus()
     {
         base.InitStatus();
+        // Absolute level 4 is the guided level: the first time it is played the hint is free.
+        freeTime = AppFacade.Instance.GetDataManager().LevelData.CurrentAbsLevel == 4 && AppFacade.Instance.GetDataManager().LevelData.IsLastLevel();
     
         int _specificHintCost = AppFacade.Instance.GetDataManager().SkillData.SpecificHintCost;
         _hintHalfComp.coinCost.text = _specificHintCost.ToString();
@@ -259,6 +261,7 @@ public class SpecificHint : HintBase
             }
             Sound.instance.Play(Sound.Others.SpecificHint, 1);
             ReportDataManager.PostUseHint_new(AppFacade.Instance.GetDataManager().LevelData.CurrentAbsLevel.ToString(),"hint2");
+            MonoSingleton<StaticUI>.Instance.isSpecialHintShowing = true;
         }
         else
         {
@@ -279,8 +282,6 @@ public class SpecificHint : HintBase
         }
 
         ReportDataManager.GamePlayBtnHintSpecific();
-        // Set on both paths, including the shop path, so Escape can still run a cancel afterwards.
-        MonoSingleton<StaticUI>.Instance.isSpecialHintShowing = true;
     }
 
     /// <summary>

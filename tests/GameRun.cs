@@ -32,4 +32,19 @@ static class GameRun
         foreach (string answer in Data.LevelData.gameLevelData.answerList.ToArray())
             Type("send Pan PlayWord " + answer);
     }
+
+    /// <summary>
+    /// Opens a level as the newest one, as if the levels before it were solved (which clears the
+    /// saved progress), and loads PlayScene as the map does.
+    /// </summary>
+    public static void OpenLevel(int level)
+    {
+        LevelData data = Data.LevelData;
+        CPlayerPrefs.DeleteKey("level_progress");
+        data.UnlockedLevel = level;
+        data.CurrentLevel = level;
+        Data.LevelData.gameMode = LevelData.GameMode.Classic;
+        AppFacade.Instance.GetSceneLoadManager().LoadSceneAsync("PlayScene");
+        GameHost.Wait(2);
+    }
 }
