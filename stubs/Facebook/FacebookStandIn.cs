@@ -499,38 +499,11 @@ namespace Facebook.Unity
             }
             try
             {
-                return Plain(JToken.Parse(json));
+                return Firebase.Database.DatabaseTree.Plain(JToken.Parse(json));
             }
             catch (Newtonsoft.Json.JsonException)
             {
                 return null;
-            }
-        }
-
-        static object Plain(JToken token)
-        {
-            switch (token.Type)
-            {
-                case JTokenType.Object:
-                    Dictionary<string, object> dict = new Dictionary<string, object>();
-                    foreach (JProperty p in ((JObject)token).Properties())
-                    {
-                        dict[p.Name] = Plain(p.Value);
-                    }
-                    return dict;
-                case JTokenType.Array:
-                    List<object> list = new List<object>();
-                    foreach (JToken item in (JArray)token)
-                    {
-                        list.Add(Plain(item));
-                    }
-                    return list;
-                case JTokenType.Integer: return token.Value<long>();
-                case JTokenType.Float: return token.Value<double>();
-                case JTokenType.Boolean: return token.Value<bool>();
-                case JTokenType.Null:
-                case JTokenType.Undefined: return null;
-                default: return token.ToString();
             }
         }
 

@@ -29,7 +29,7 @@ namespace UnityStandIn
             Dictionary<string, object> update = new Dictionary<string, object>();
             foreach (JProperty p in obj.Properties())
             {
-                update[p.Name] = ToPlain(p.Value);
+                update[p.Name] = Firebase.Database.DatabaseTree.Plain(p.Value);
             }
             FirebaseDatabase.DefaultInstance.GetReference(path).UpdateChildrenAsync(update);
         }
@@ -50,13 +50,13 @@ namespace UnityStandIn
         /// <summary>The bytes stored at a storage path, or null.</summary>
         public static byte[] GetFile(string path)
         {
-            byte[] bytes = StorageFiles.Get(StorageFiles.Normalize(path));
+            byte[] bytes = StorageFiles.Get(Firebase.Database.DatabaseTree.Normalize(path));
             return bytes == null ? null : (byte[])bytes.Clone();
         }
 
         public static void PutFile(string path, byte[] bytes)
         {
-            StorageFiles.Put(StorageFiles.Normalize(path), bytes, null);
+            StorageFiles.Put(Firebase.Database.DatabaseTree.Normalize(path), bytes, null);
         }
 
         /// <summary>Every path that holds a storage file, in order.</summary>
@@ -65,30 +65,5 @@ namespace UnityStandIn
             get { return StorageFiles.Paths().AsReadOnly(); }
         }
 
-        static object ToPlain(JToken token)
-        {
-            switch (token.Type)
-            {
-                case JTokenType.Object:
-                    Dictionary<string, object> dict = new Dictionary<string, object>();
-                    foreach (JProperty p in ((JObject)token).Properties())
-                    {
-                        dict[p.Name] = ToPlain(p.Value);
-                    }
-                    return dict;
-                case JTokenType.Array:
-                    List<object> list = new List<object>();
-                    foreach (JToken item in (JArray)token)
-                    {
-                        list.Add(ToPlain(item));
-                    }
-                    return list;
-                case JTokenType.Integer: return token.Value<long>();
-                case JTokenType.Float: return token.Value<double>();
-                case JTokenType.Boolean: return token.Value<bool>();
-                case JTokenType.Null: return null;
-                default: return token.ToString();
-            }
-        }
     }
 }

@@ -46,7 +46,7 @@ namespace Firebase.Storage
 
         public StorageReference GetReference(string location)
         {
-            return new StorageReference(this, StorageFiles.Normalize(location));
+            return new StorageReference(this, Firebase.Database.DatabaseTree.Normalize(location));
         }
 
         public StorageReference GetReferenceFromUrl(string fullUrl)
@@ -111,7 +111,7 @@ namespace Firebase.Storage
 
         public StorageReference Child(string pathString)
         {
-            string child = StorageFiles.Normalize(pathString);
+            string child = Firebase.Database.DatabaseTree.Normalize(pathString);
             return new StorageReference(storage, path.Length == 0 ? child : path + "/" + child);
         }
 
@@ -255,23 +255,6 @@ namespace Firebase.Storage
         static readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
         static readonly Dictionary<string, string> types = new Dictionary<string, string>();
 
-        internal static string Normalize(string path)
-        {
-            if (string.IsNullOrEmpty(path))
-            {
-                return string.Empty;
-            }
-            List<string> parts = new List<string>();
-            foreach (string part in path.Split('/'))
-            {
-                if (part.Length > 0)
-                {
-                    parts.Add(part);
-                }
-            }
-            return string.Join("/", parts);
-        }
-
         internal static string BucketOf(string url)
         {
             if (string.IsNullOrEmpty(url))
@@ -308,7 +291,7 @@ namespace Firebase.Storage
             {
                 rest = Uri.UnescapeDataString(rest.Substring(o + 3).Split('?')[0]);
             }
-            return Normalize(rest);
+            return Firebase.Database.DatabaseTree.Normalize(rest);
         }
 
         internal static string LocalPath(string pathOrUrl)
