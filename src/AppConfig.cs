@@ -4,7 +4,7 @@
 public static class AppConfig
 {
     /// <summary>
-    /// StartApp calls this first. The Android build sets nothing here.
+    /// StartApp calls this first, before the managers are added; nothing needs setting yet.
     /// </summary>
     public static void Init()
     {
