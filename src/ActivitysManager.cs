@@ -11,8 +11,6 @@ public class ActivitysManager : MonoBehaviour
 {
     private const string ActivityConfigUrl = "http://api.example/wordMania/activityConfig";
 
-    public ActivityData activityData;
-
     void Start()
     {
         LoadSerConfig();
@@ -39,7 +37,6 @@ public class ActivitysManager : MonoBehaviour
             OnConfigError("no activity data");
             return;
         }
-        activityData = json.data;
         AppFacade.Instance.GetDataManager().ProcessData.GetActivityConfig = true;
     }
 

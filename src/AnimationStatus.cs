@@ -9,7 +9,6 @@ public class AnimationStatus : MonoBehaviour
 {
     public float hideOffsetY = 300f;
     public float slideTime = 0.4f;
-    public float delay;
 
     private bool hasOrigin;
     private float showY;
@@ -41,7 +40,7 @@ public class AnimationStatus : MonoBehaviour
 
     public void GameStartShow()
     {
-        slideTween = transform.DOLocalMoveY(ShowY, slideTime).SetDelay(delay);
+        slideTween = transform.DOLocalMoveY(ShowY, slideTime);
     }
 
     public void GameFinishHide()

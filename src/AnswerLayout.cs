@@ -9,7 +9,7 @@ public class AnswerLayout
     public List<AnswerInfo> data;
 
     /// <summary>
-    /// Rows the grid needs: a vertical word starting on row 2 with 4 letters reaches row 6.
+    /// Rows the grid needs: a vertical word of 4 letters starting on row 2 needs 6.
     /// </summary>
     public int GetMaxRow()
     {

@@ -29,10 +29,10 @@ public class AppFacade
     /// </summary>
     public T AddManager<T>(string name) where T : Component
     {
-        Component manager;
-        if (managers.TryGetValue(name, out manager) && manager != null)
+        T manager = GetManager<T>(name);
+        if (manager != null)
         {
-            return (T)manager;
+            return manager;
         }
         if (managerObject == null)
         {

@@ -8,7 +8,6 @@ using System;
 public class AsyncTask
 {
     public int id;
-    public AsyncTaskState state = AsyncTaskState.none;
 
     private Action<AsyncTask> action;
 
@@ -20,10 +19,6 @@ public class AsyncTask
 
     public void Run()
     {
-        state = AsyncTaskState.waiting;
-        if (action != null)
-        {
-            action(this);
-        }
+        action(this);
     }
 }

@@ -22,23 +22,23 @@ public class AsyncTaskManager : MonoBehaviour
 
     public void OnAsyncTaskDone(string key)
     {
-        Finish(key, AsyncTaskState.done);
+        Finish(key);
     }
 
     public void OnAsyncTaskFail(string key)
     {
-        Finish(key, AsyncTaskState.fail);
+        Finish(key);
     }
 
     /// <summary>
     /// Ends the queue's running step, if any, and starts the next.
     /// </summary>
-    private void Finish(string key, AsyncTaskState state)
+    private void Finish(string key)
     {
         Queue<AsyncTask> queue = GetQueue(key);
         if (queue.Count == 0)
             return;
-        queue.Dequeue().state = state;
+        queue.Dequeue();
         if (queue.Count > 0)
         {
             queue.Peek().Run();

@@ -115,11 +115,7 @@ public abstract class BaseGame : MonoBehaviour
                 cell.transform.localPosition = new Vector3(
                     -0.5f * gridWidth + cell.col * cellSize * 1.02f + 0.5f * cellSize,
                     0.5f * gridHeight - cell.row * cellSize * 1.02f - 0.5f * cellSize, 0);
-                RectTransform rect = cell.transform as RectTransform;
-                if (rect != null)
-                {
-                    rect.sizeDelta = new Vector2(cellSize, cellSize);
-                }
+                ((RectTransform)cell.transform).sizeDelta = new Vector2(cellSize, cellSize);
                 cell.originCellLocalPosition = cell.transform.localPosition;
                 cell.originLetterScale = cell.letterText.transform.localScale;
 
@@ -271,7 +267,7 @@ public abstract class BaseGame : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts the answers that restored progress already shows in full.
+    /// Counts as found the answers whose cells are all shown (by restored progress or a hint).
     /// </summary>
     protected void CheckFindAnswer()
     {
@@ -307,7 +303,7 @@ public abstract class BaseGame : MonoBehaviour
                 twin.transform.SetParent(cellShowTrans);
             }
         }
-        answerHasFindIndex.AddRange(CheckNewFindAnswer());
+        CheckFindAnswer();
     }
 
     public virtual void HintCellOpt(List<Cell> cells)

@@ -9,7 +9,7 @@ public class ButtonClickFB : MonoSingleton<ButtonClickFB>
 {
     /// <summary>Shown while signed out.</summary>
     public GameObject loginButton;
-    /// <summary>Shown once the friends are asked for.</summary>
+    /// <summary>Shown while signed in.</summary>
     public GameObject friendsButton;
 
     public void OnButtonClick()

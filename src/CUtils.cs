@@ -269,7 +269,7 @@ public static class CUtils
     }
 
     /// <summary>
-    /// 排行榜本周分数：本周基线以来得到的分数
+    /// 排行榜本周分数：调用方已减去本周基线，原样返回
     /// </summary>
     public static int GetCurrentWeekScore(int score)
     {

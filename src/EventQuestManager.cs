@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -8,32 +7,17 @@ using UnityEngine;
 /// </summary>
 public class EventQuestManager : MonoBehaviour
 {
-    private Dictionary<Const.EventQuestType, int> itemNums = new Dictionary<Const.EventQuestType, int>();
-
     public void AddItemNum(Const.EventQuestType type, int num)
     {
-        int count = GetItemNum(type) + num;
-        itemNums[type] = count;
-        CPlayerPrefs.SetInt("EventQuest_" + type, count);
+        string key = "EventQuest_" + type;
+        CPlayerPrefs.SetInt(key, CPlayerPrefs.GetInt(key) + num);
     }
 
     /// <summary>
-    /// Reads the counts again, after the prefs changed under the manager (a data sync, a console
-    /// unlock).
+    /// Called after a data sync or a console unlock; the counts are read from the prefs each time,
+    /// so there is nothing to reload.
     /// </summary>
     public void RefreshItem()
     {
-        itemNums.Clear();
-    }
-
-    private int GetItemNum(Const.EventQuestType type)
-    {
-        int count;
-        if (!itemNums.TryGetValue(type, out count))
-        {
-            count = CPlayerPrefs.GetInt("EventQuest_" + type, 0);
-            itemNums[type] = count;
-        }
-        return count;
     }
 }

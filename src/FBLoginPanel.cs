@@ -15,10 +15,4 @@ public class FBLoginPanel : MonoBehaviour
             tips[i].SetActive(i == from);
         }
     }
-
-    public void ClickLogin()
-    {
-        AppFacade.Instance.GetFaceBookManager().OnLoginClick();
-        Sound.instance.PlayButton(Sound.Button.Default);
-    }
 }

@@ -1,21 +1,7 @@
 /// <summary>
 /// 状态机状态
+/// <para>Base of the empty states of the older start's state machine, which nothing creates.</para>
 /// </summary>
 public class FSMState
 {
-    public FSM fsm;
-
-    /// <summary>
-    /// 进入这个状态前
-    /// </summary>
-    public virtual void DoBeforeEnter()
-    {
-    }
-
-    /// <summary>
-    /// 离开这个状态前
-    /// </summary>
-    public virtual void DoBeforeExit()
-    {
-    }
 }

@@ -56,7 +56,7 @@ public static class FireBaseGragh
         }
         data.GetReference(path).GetValueAsync().ContinueWithOnMainThread(task =>
         {
-            if (task.IsFaulted || task.IsCanceled)
+            if (!Succeeded(task))
             {
                 error(2, "read failed: " + path);
             }
@@ -83,7 +83,7 @@ public static class FireBaseGragh
         }
         data.GetReference(path).GetValueAsync().ContinueWithOnMainThread(task =>
         {
-            if (task.IsFaulted || task.IsCanceled || task.Result.Value == null)
+            if (!Succeeded(task) || task.Result.Value == null)
             {
                 result(null);
                 return;

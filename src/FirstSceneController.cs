@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Root of the older version's first scene. A tap outside the open bottom panel runs
-/// HidePanelAction, which ButtonListController sets while a panel is open.
+/// Root of the older version's first scene. ButtonListController sets HidePanelAction while a
+/// bottom panel is open.
 /// </summary>
 public class FirstSceneController : MonoBehaviour
 {
@@ -14,13 +14,5 @@ public class FirstSceneController : MonoBehaviour
     void Awake()
     {
         instance = this;
-    }
-
-    public void ClickOutsidePanel()
-    {
-        if (HidePanelAction != null)
-        {
-            HidePanelAction();
-        }
     }
 }

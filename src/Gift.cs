@@ -1,7 +1,7 @@
 /// <summary>
-/// One inbox entry, kept as a JSON list under "androidGift/{FBUserID}". type "1" is a normal gift
-/// and "2" an invite gift, both sent by a friend; "RewardCoinsInRank" is a weekly rank reward whose
-/// coins are in RankRewardGifts.
+/// One inbox entry. Friends' gifts come as a JSON list under "androidGift/{FBUserID}": type "1" is a
+/// normal gift and "2" an invite gift. "RewardCoinsInRank" is a weekly rank reward, kept on the
+/// device, whose coins are in RankRewardGifts.
 /// </summary>
 public class Gift
 {

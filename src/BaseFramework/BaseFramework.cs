@@ -1,4 +1,0 @@
-// The namespace the sale dialogs (LimitSaleDialog, NoAdsOnSaleDialog, LevelOnSaleDialog) import.
-namespace BaseFramework
-{
-}
