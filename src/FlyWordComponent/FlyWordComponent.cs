@@ -1,6 +1,4 @@
-/// <summary>
-/// Namespace of the flying-letter effects; Cell imports it and takes nothing from it.
-/// </summary>
+// Namespace of the flying-letter effects; Cell imports it and takes nothing from it.
 namespace FlyWordComponent
 {
 }
