@@ -1,7 +1,7 @@
 using UnityEngine.Purchasing;
 
 /// <summary>
-/// 一个商品：商业化配置里的一行，加上商店初始化后的运行时状态。数字都以字符串保存
+/// 一个商品：商业化配置里的一行，加上商店初始化后的运行时状态。数字以字符串保存，piggybankfreecd 除外
 /// </summary>
 public class IapItem
 {

@@ -10,11 +10,11 @@ public class LocalFriendsPanel : MonoBehaviour
     public RankGloInfoCard itemPrefab;
     public Transform content;
 
-    private MapSidebar mapSidebar;
-
+    /// <summary>
+    /// GlobalRankPanel hands each tab the sidebar; this tab needs nothing from it.
+    /// </summary>
     public void SetNecessary(MapSidebar mapSidebar)
     {
-        this.mapSidebar = mapSidebar;
     }
 
     void Start()

@@ -21,12 +21,4 @@ public abstract class MapBaseLevel : MonoBehaviour
     public abstract void Initialize();
 
     public abstract void OnClick();
-
-    /// <summary>
-    /// A tap released on the node's collider.
-    /// </summary>
-    void OnMouseUpAsButton()
-    {
-        OnClick();
-    }
 }

@@ -188,10 +188,7 @@ public class PanLineDrawer : MonoBehaviour
 
     public void OnExistAnswer()
     {
-        foreach (int index in submittedIndexes)
-        {
-            pan.letters[index].WrongLettersEffect();
-        }
+        OnWrongAnswer();
     }
 
     #endregion

@@ -38,7 +38,7 @@ public class PlayerData : IData
         DateTime start = new DateTime(1970, 1, 1);
         if (!CPlayerPrefs.HasKey("InstallAppTime"))
         {
-            CPlayerPrefs.SetString("InstallAppTime", DateTime.Now.ToString(CultureInfo.InvariantCulture));
+            SetDate("InstallAppTime", DateTime.Now);
         }
         m_InstallAppTime = CUtils.ConvertTime(CPlayerPrefs.GetString("InstallAppTime"), DateTime.Now);
         // A first launch reads 1970 here, so it counts as a new day more than 24 hours on.

@@ -11,16 +11,9 @@ using zcode.AssetBundlePacker;
 /// </summary>
 public class UpdateWordBankManager : MonoBehaviour
 {
-    public static UpdateWordBankManager instance;
-
     private const string URL = "http://content.example/WordQuiz/";
 
     private bool isWordLibLoading;
-
-    void Awake()
-    {
-        instance = this;
-    }
 
     public void CheckWordBankNeedUpdate()
     {

@@ -8,8 +8,8 @@ namespace WordSearchGoogle
     /// <summary>
     /// 主配置加载
     /// <para>Posts the main form to the config server. A reply of more than 22 characters with data
-    /// becomes DataManager.SourceData (and CUtils.IronSrcData); otherwise the config in hand is
-    /// kept, or the shipped one (Resources "config/serverconfig") is read when there is none.
+    /// becomes DataManager.SourceData; otherwise the config in hand is kept, or the shipped one
+    /// (Resources "config/serverconfig") is read when there is none.
     /// Either way LoadServerJson is raised and the callback told whether the server answered.</para>
     /// </summary>
     public class ServerConfigLoadUtils
@@ -79,7 +79,6 @@ namespace WordSearchGoogle
                 return false;
             }
             AppFacade.Instance.GetDataManager().SourceData = entity.data;
-            CUtils.IronSrcData = entity.data;
             return true;
         }
     }
