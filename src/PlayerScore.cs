@@ -30,7 +30,7 @@ public static class PlayerScore
     }
 
     /// <summary>
-    /// The total as last taken from the cloud.
+    /// The total as last taken from the cloud (or counted by the old ScoreController).
     /// </summary>
     public static int LastAllScore
     {

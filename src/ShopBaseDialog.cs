@@ -1,7 +1,7 @@
 /// <summary>
 /// Base of the dialogs that sell: the shop and the promotion dialogs. Init fills the dialog from
-/// the config (and dialogData) at Start, and again each time a kept dialog is shown anew; the rows
-/// show the loader while a purchase is asked.
+/// the config (and dialogData) at Start, and again each time a kept dialog is shown anew. A row
+/// calls StartLoading and StopLoading around a purchase; the shop shows its loader then.
 /// </summary>
 public class ShopBaseDialog : Dialog
 {

@@ -30,7 +30,7 @@ public static class WordStockUtils
     }
 
     /// <summary>
-    /// 按当前词库组重新载入词库
+    /// 重新载入词库；只有一套词库，各组载入的相同
     /// </summary>
     public static void LoadWordLib()
     {
