@@ -1,8 +1,7 @@
 // Stand-in for the Adjust attribution SDK's Unity component (com.adjust.sdk.Adjust), which the game
-// adds to its manager object. Not the real SDK and no network: starting is recorded and printed
-// (UnityStandIn.AdjustStandIn).
+// adds to its manager object. Not the real SDK and no network: starting is printed.
+using StandInSupport;
 using UnityEngine;
-using UnityStandIn;
 
 namespace com.adjust.sdk
 {
@@ -10,7 +9,7 @@ namespace com.adjust.sdk
     {
         void Awake()
         {
-            AdjustStandIn.Record("start");
+            StandInLog.Print("Adjust", "start");
         }
     }
 }

@@ -1,56 +1,55 @@
 // Stand-in for the AppsFlyer attribution plugin (AppsFlyer, AppsFlyerTrackerCallbacks). Not the
-// real SDK and no network: calls are recorded and printed; the conversion-data callbacks never
-// fire by themselves, only when a test delivers data (UnityStandIn.AppsFlyerStandIn).
+// real SDK and no network: calls are printed; the conversion-data callbacks never fire.
 using System;
+using StandInSupport;
 using UnityEngine;
-using UnityStandIn;
 
 public static class AppsFlyer
 {
     public static void init(string devKey)
     {
-        AppsFlyerStandIn.Record("init " + devKey);
+        StandInLog.Print("AppsFlyer", "init " + devKey);
     }
 
     public static void setAppID(string appleAppId)
     {
-        AppsFlyerStandIn.Record("setAppID " + appleAppId);
+        StandInLog.Print("AppsFlyer", "setAppID " + appleAppId);
     }
 
     public static void setIsDebug(bool isDebug)
     {
-        AppsFlyerStandIn.Record("setIsDebug " + isDebug);
+        StandInLog.Print("AppsFlyer", "setIsDebug " + isDebug);
     }
 
     public static void setIsSandbox(bool isSandbox)
     {
-        AppsFlyerStandIn.Record("setIsSandbox " + isSandbox);
+        StandInLog.Print("AppsFlyer", "setIsSandbox " + isSandbox);
     }
 
     public static void setImeiData(string imei)
     {
-        AppsFlyerStandIn.Record("setImeiData " + imei);
+        StandInLog.Print("AppsFlyer", "setImeiData " + imei);
     }
 
     public static void setAndroidIdData(string androidId)
     {
-        AppsFlyerStandIn.Record("setAndroidIdData " + androidId);
+        StandInLog.Print("AppsFlyer", "setAndroidIdData " + androidId);
     }
 
     public static void setGCMProjectNumber(string projectNumber)
     {
-        AppsFlyerStandIn.Record("setGCMProjectNumber " + projectNumber);
+        StandInLog.Print("AppsFlyer", "setGCMProjectNumber " + projectNumber);
     }
 
     /// <summary>Asks for the install's attribution, to be sent to the named callback object.</summary>
     public static void loadConversionData(string callbackObject)
     {
-        AppsFlyerStandIn.Record("loadConversionData " + callbackObject);
+        StandInLog.Print("AppsFlyer", "loadConversionData " + callbackObject);
     }
 
     public static void createValidateInAppListener(string callbackObject, string validateMethod, string failureMethod)
     {
-        AppsFlyerStandIn.Record("createValidateInAppListener " + callbackObject + " " + validateMethod + " " + failureMethod);
+        StandInLog.Print("AppsFlyer", "createValidateInAppListener " + callbackObject + " " + validateMethod + " " + failureMethod);
     }
 }
 
@@ -59,22 +58,4 @@ public class AppsFlyerTrackerCallbacks : MonoBehaviour
 {
     public static event Action<string> ReceiveConversionDataEvent;
     public static event Action<string> ReceiveConversionEventError;
-
-    internal static void RaiseConversionData(string json)
-    {
-        Action<string> handlers = ReceiveConversionDataEvent;
-        if (handlers != null)
-        {
-            handlers(json);
-        }
-    }
-
-    internal static void RaiseConversionError(string error)
-    {
-        Action<string> handlers = ReceiveConversionEventError;
-        if (handlers != null)
-        {
-            handlers(error);
-        }
-    }
 }

@@ -3,20 +3,15 @@
 // assets load from the game's Resources, the manager's launch succeeds on the frame after it
 // starts, and the Updater downloads nothing and reports failure.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using Newtonsoft.Json;
 using UnityEngine;
-using UnityStandIn;
 
 namespace zcode.AssetBundlePacker
 {
     public enum PackerError
     {
         None,
-        /// <summary>The launch was made to fail (AssetBundleStandIn.FailLaunch).</summary>
-        LaunchFailed,
         /// <summary>The Updater cannot download: there is no bundle server.</summary>
         DownloadFailed
     }
@@ -45,27 +40,14 @@ namespace zcode.AssetBundlePacker
 
         /// <summary>
         /// Loads an asset named by its project path ("Assets/Resources/data/wordlib0.asset") from
-        /// Resources ("data/wordlib0"); null when it is not there. A Unity asset type loads as
-        /// Resources loads it; a plain data class is read from the JSON text at that path.
+        /// Resources ("data/wordlib0"); null when it is not there.
         /// </summary>
         public static T Load<T>(string assetName) where T : class
         {
-            string path = ResourcePath(assetName);
-            T asset;
-            if (typeof(UnityEngine.Object).IsAssignableFrom(typeof(T)))
-            {
-                asset = Resources.Load(path, typeof(T)) as T;
-            }
-            else
-            {
-                TextAsset text = Resources.Load<TextAsset>(path);
-                asset = text == null ? null : JsonConvert.DeserializeObject<T>(text.text);
-            }
-            AssetBundleStandIn.NoteLoad(assetName, asset != null);
-            return asset;
+            return Resources.Load(ResourcePath(assetName), typeof(T)) as T;
         }
 
-        internal static string ResourcePath(string assetName)
+        static string ResourcePath(string assetName)
         {
             string path = (assetName ?? string.Empty).Replace('\\', '/');
             const string prefix = "Assets/Resources/";
@@ -88,19 +70,12 @@ namespace zcode.AssetBundlePacker
         public static ILoadPattern LoadPattern { get; set; }
     }
 
-    /// <summary>
-    /// Starts when it is made, and on the next frame is ready (LanchFinished true) or, when a
-    /// test asked for it, failed (ErrorCodeAction, then LanchFinished false).
-    /// </summary>
+    /// <summary>Starts when it is made, and on the next frame is ready; it never fails.</summary>
     public class AssetBundleManager : MonoBehaviour
     {
         static AssetBundleManager instance;
 
-        bool launching;
-        int launchFrame;
-
-        public event Action<bool> LanchFinished;
-        public event Action<string> ErrorCodeAction;
+        int launchFrame = -1;
 
         public static AssetBundleManager Instance
         {
@@ -121,13 +96,21 @@ namespace zcode.AssetBundlePacker
         }
 
         public bool IsReady { get; private set; }
-        public bool IsFailed { get; private set; }
-        public PackerError ErrorCode { get; private set; }
 
-        /// <summary>The version of the bundled resources (AssetBundleStandIn.Version, 1 unless set).</summary>
+        public bool IsFailed
+        {
+            get { return false; }
+        }
+
+        public PackerError ErrorCode
+        {
+            get { return PackerError.None; }
+        }
+
+        /// <summary>The version of the bundled resources: 1.</summary>
         public int Version
         {
-            get { return AssetBundleStandIn.Version; }
+            get { return 1; }
         }
 
         void Awake()
@@ -136,59 +119,23 @@ namespace zcode.AssetBundlePacker
             {
                 instance = this;
             }
-            Launch();
+            WaitForLaunch();
         }
 
-        /// <summary>Starts the launch if it has not started; the result waits until it ends.</summary>
-        public IEnumerator WaitForLaunch()
+        /// <summary>Starts the launch if it has not started.</summary>
+        public void WaitForLaunch()
         {
-            Launch();
-            return WaitUntilLaunched();
-        }
-
-        IEnumerator WaitUntilLaunched()
-        {
-            while (!IsReady && !IsFailed)
+            if (launchFrame < 0)
             {
-                yield return null;
+                launchFrame = Time.frameCount;
             }
-        }
-
-        void Launch()
-        {
-            if (launching || IsReady || IsFailed)
-            {
-                return;
-            }
-            launching = true;
-            launchFrame = Time.frameCount;
         }
 
         void Update()
         {
-            if (!launching || Time.frameCount <= launchFrame)
+            if (launchFrame >= 0 && Time.frameCount > launchFrame)
             {
-                return;
-            }
-            launching = false;
-            if (AssetBundleStandIn.TakeLaunchFailure())
-            {
-                IsFailed = true;
-                ErrorCode = PackerError.LaunchFailed;
-                if (ErrorCodeAction != null)
-                {
-                    ErrorCodeAction(ErrorCode.ToString());
-                }
-                if (LanchFinished != null)
-                {
-                    LanchFinished(false);
-                }
-                return;
-            }
-            IsReady = true;
-            if (LanchFinished != null)
-            {
-                LanchFinished(true);
+                IsReady = true;
             }
         }
     }
@@ -205,7 +152,6 @@ namespace zcode.AssetBundlePacker
 
         public void StartUpdate(List<string> urls)
         {
-            AssetBundleStandIn.NoteUpdate(urls);
             IsDone = false;
             IsFailed = false;
             ErrorCode = PackerError.None;
@@ -224,10 +170,5 @@ namespace zcode.AssetBundlePacker
             IsFailed = true;
             IsDone = true;
         }
-    }
-
-    /// <summary>Named only by an alias in an older version of the game.</summary>
-    public class Timer
-    {
     }
 }

@@ -9,8 +9,8 @@ namespace DG.Tweening.Plugins.Core.PathCore
 {
     public class Path
     {
-        public PathType type;
-        public Vector3[] wps;
+        readonly PathType type;
+        readonly Vector3[] wps;
         readonly int resolution;
 
         // Filled by Prepared for one start point: the sampled polyline and its running lengths.
@@ -32,14 +32,10 @@ namespace DG.Tweening.Plugins.Core.PathCore
             get { return lengths.Count == 0 ? 0f : lengths[lengths.Count - 1]; }
         }
 
-        internal Path Offset(Vector3 by)
+        /// <summary>The sampled points from the start, once prepared.</summary>
+        internal List<Vector3> Samples
         {
-            Vector3[] moved = new Vector3[wps.Length];
-            for (int i = 0; i < wps.Length; i++)
-            {
-                moved[i] = wps[i] + by;
-            }
-            return new Path(type, moved, resolution);
+            get { return samples; }
         }
 
         /// <summary>Samples the path from <paramref name="start"/> through every waypoint.</summary>
@@ -116,7 +112,7 @@ namespace DG.Tweening.Plugins.Core.PathCore
             return samples[samples.Count - 1];
         }
 
-        internal static Vector3 CatmullRom(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t)
+        static Vector3 CatmullRom(Vector3 p0, Vector3 p1, Vector3 p2, Vector3 p3, float t)
         {
             float t2 = t * t;
             float t3 = t2 * t;

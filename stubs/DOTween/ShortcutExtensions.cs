@@ -19,25 +19,14 @@ namespace DG.Tweening
             return TweenValues.Vector(target, () => target.position, v => target.position = Snap(v, snapping), endValue, duration);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveX(this Transform target, float endValue, float duration)
         {
-            // Only x moves; y and z stay whatever they are on each frame.
-            return TweenValues.Vector(target, () => target.localPosition, v =>
-            {
-                Vector3 p = target.localPosition;
-                p.x = snapping ? (float)Math.Round(v.x) : v.x;
-                target.localPosition = p;
-            }, new Vector3(endValue, 0f, 0f), duration, axis: 0);
+            return OneAxis(target, () => target.localPosition, v => target.localPosition = v, 0, endValue, duration);
         }
 
-        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static TweenerCore<Vector3, Vector3, VectorOptions> DOLocalMoveY(this Transform target, float endValue, float duration)
         {
-            return TweenValues.Vector(target, () => target.localPosition, v =>
-            {
-                Vector3 p = target.localPosition;
-                p.y = snapping ? (float)Math.Round(v.y) : v.y;
-                target.localPosition = p;
-            }, new Vector3(0f, endValue, 0f), duration, axis: 1);
+            return OneAxis(target, () => target.localPosition, v => target.localPosition = v, 1, endValue, duration);
         }
 
         /// <summary>
@@ -70,22 +59,12 @@ namespace DG.Tweening
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOScaleX(this Transform target, float endValue, float duration)
         {
-            return TweenValues.Vector(target, () => target.localScale, v =>
-            {
-                Vector3 s = target.localScale;
-                s.x = v.x;
-                target.localScale = s;
-            }, new Vector3(endValue, 0f, 0f), duration, axis: 0);
+            return OneAxis(target, () => target.localScale, v => target.localScale = v, 0, endValue, duration);
         }
 
         public static TweenerCore<Vector3, Vector3, VectorOptions> DOScaleY(this Transform target, float endValue, float duration)
         {
-            return TweenValues.Vector(target, () => target.localScale, v =>
-            {
-                Vector3 s = target.localScale;
-                s.y = v.y;
-                target.localScale = s;
-            }, new Vector3(0f, endValue, 0f), duration, axis: 1);
+            return OneAxis(target, () => target.localScale, v => target.localScale = v, 1, endValue, duration);
         }
 
         // ---- Transform: rotation ----
@@ -96,20 +75,18 @@ namespace DG.Tweening
         /// </summary>
         public static TweenerCore<Quaternion, Vector3, QuaternionOptions> DORotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
         {
+            // The getter runs once, at start: the turn is made in euler angles from there.
             Vector3 startEuler = Vector3.zero;
-            var t = new TweenerCore<Quaternion, Vector3, QuaternionOptions>(target, () => target.rotation, q => target.rotation = q, endValue, duration);
-            t.plugOptions.rotateMode = mode;
-            t.getter = () =>
+            var t = new TweenerCore<Quaternion, Vector3, QuaternionOptions>(target, () =>
             {
                 startEuler = target.eulerAngles;
                 return target.rotation;
-            };
+            }, q => target.rotation = q, endValue, duration);
             t.evaluate = (s, e, p) =>
             {
                 Vector3 end = mode == RotateMode.Fast ? ShortWay(startEuler, e) : e;
-                return Quaternion.Euler(Lerp(startEuler, end, p));
+                return Quaternion.Euler(Vector3.LerpUnclamped(startEuler, end, p));
             };
-            t.makeRelative = (s, e) => startEuler + e;
             return TweenManager.Register(t);
         }
 
@@ -140,8 +117,6 @@ namespace DG.Tweening
         {
             Path p = new Path(pathType, path, resolution);
             var t = new TweenerCore<Vector3, Path, PathOptions>(target, () => target.position, v => target.position = v, p, duration);
-            t.plugOptions.mode = pathMode;
-            t.makeRelative = (s, e) => e.Offset(s);
             t.distance = (s, e) => e.Prepared(s).Length;
             t.evaluate = (s, e, progress) => e.Prepared(s).PointAt(progress);
             return TweenManager.Register(t);
@@ -204,28 +179,25 @@ namespace DG.Tweening
             return snapping ? new Vector3((float)Math.Round(v.x), (float)Math.Round(v.y), (float)Math.Round(v.z)) : v;
         }
 
-        internal static Vector3 Lerp(Vector3 a, Vector3 b, float p)
-        {
-            return new Vector3(a.x + (b.x - a.x) * p, a.y + (b.y - a.y) * p, a.z + (b.z - a.z) * p);
-        }
-
         static Vector3 ShortWay(Vector3 from, Vector3 to)
         {
-            return new Vector3(from.x + DeltaAngle(from.x, to.x), from.y + DeltaAngle(from.y, to.y), from.z + DeltaAngle(from.z, to.z));
+            return new Vector3(from.x + Mathf.DeltaAngle(from.x, to.x), from.y + Mathf.DeltaAngle(from.y, to.y), from.z + Mathf.DeltaAngle(from.z, to.z));
         }
 
-        static float DeltaAngle(float from, float to)
+        /// <summary>
+        /// Tweens one axis (0 x, 1 y) of a vector property; the other axes stay whatever they are
+        /// on each frame.
+        /// </summary>
+        static TweenerCore<Vector3, Vector3, VectorOptions> OneAxis(Transform target, DOGetter<Vector3> getter, DOSetter<Vector3> setter, int axis, float endValue, float duration)
         {
-            float d = (to - from) % 360f;
-            if (d > 180f)
+            Vector3 end = Vector3.zero;
+            end[axis] = endValue;
+            return TweenValues.Vector(target, getter, v =>
             {
-                d -= 360f;
-            }
-            else if (d < -180f)
-            {
-                d += 360f;
-            }
-            return d;
+                Vector3 now = getter();
+                now[axis] = v[axis];
+                setter(now);
+            }, end, duration);
         }
     }
 
@@ -235,40 +207,21 @@ namespace DG.Tweening
         internal static TweenerCore<float, float, FloatOptions> Float(object target, DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
             var t = new TweenerCore<float, float, FloatOptions>(target, getter, setter, endValue, duration);
-            t.evaluate = (s, e, p) => s + (e - s) * p;
-            t.makeRelative = (s, e) => s + e;
-            t.distance = (s, e) => Math.Abs(e - s);
+            t.evaluate = Mathf.LerpUnclamped;
             return TweenManager.Register(t);
         }
 
-        /// <summary>A vector tween; with an axis only that component is tweened.</summary>
-        internal static TweenerCore<Vector3, Vector3, VectorOptions> Vector(object target, DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration, int axis = -1)
+        internal static TweenerCore<Vector3, Vector3, VectorOptions> Vector(object target, DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
         {
             var t = new TweenerCore<Vector3, Vector3, VectorOptions>(target, getter, setter, endValue, duration);
-            if (axis < 0)
-            {
-                t.evaluate = (s, e, p) => ShortcutExtensions.Lerp(s, e, p);
-                t.makeRelative = (s, e) => s + e;
-                t.distance = (s, e) => (e - s).magnitude;
-            }
-            else
-            {
-                t.evaluate = (s, e, p) =>
-                {
-                    float a = Get(s, axis);
-                    return Set(s, axis, a + (Get(e, axis) - a) * p);
-                };
-                t.makeRelative = (s, e) => Set(e, axis, Get(s, axis) + Get(e, axis));
-                t.distance = (s, e) => Math.Abs(Get(e, axis) - Get(s, axis));
-            }
+            t.evaluate = Vector3.LerpUnclamped;
             return TweenManager.Register(t);
         }
 
         internal static TweenerCore<Color, Color, ColorOptions> Colour(object target, DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
         {
             var t = new TweenerCore<Color, Color, ColorOptions>(target, getter, setter, endValue, duration);
-            t.evaluate = (s, e, p) => new Color(s.r + (e.r - s.r) * p, s.g + (e.g - s.g) * p, s.b + (e.b - s.b) * p, s.a + (e.a - s.a) * p);
-            t.makeRelative = (s, e) => new Color(s.r + e.r, s.g + e.g, s.b + e.b, s.a + e.a);
+            t.evaluate = Color.LerpUnclamped;
             return TweenManager.Register(t);
         }
 
@@ -281,10 +234,7 @@ namespace DG.Tweening
                 now.a = c.a;
                 setter(now);
             }, new Color(0f, 0f, 0f, endAlpha), duration);
-            t.plugOptions.alphaOnly = true;
             t.evaluate = (s, e, p) => new Color(s.r, s.g, s.b, s.a + (e.a - s.a) * p);
-            t.makeRelative = (s, e) => new Color(e.r, e.g, e.b, s.a + e.a);
-            t.distance = (s, e) => Math.Abs(e.a - s.a);
             return TweenManager.Register(t);
         }
 
@@ -310,28 +260,6 @@ namespace DG.Tweening
             };
             t.eased = false;
             return TweenManager.Register(t);
-        }
-
-        static float Get(Vector3 v, int axis)
-        {
-            return axis == 0 ? v.x : axis == 1 ? v.y : v.z;
-        }
-
-        static Vector3 Set(Vector3 v, int axis, float value)
-        {
-            if (axis == 0)
-            {
-                v.x = value;
-            }
-            else if (axis == 1)
-            {
-                v.y = value;
-            }
-            else
-            {
-                v.z = value;
-            }
-            return v;
         }
     }
 }

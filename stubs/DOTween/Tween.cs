@@ -1,6 +1,6 @@
-// Stand-in for DOTween's tween classes (Tween, Tweener, TweenerCore) and its hidden update
-// component. Not the real library: a tween here waits out its delay, reads its start value when it
-// starts, then each frame sets the eased value for the game time passed and fires its callbacks.
+// Stand-in for DOTween's tween classes (Tween, Tweener, TweenerCore). Not the real library: a tween
+// here waits out its delay, reads its start value when it starts, then each frame sets the eased
+// value for the game time passed and fires its callbacks.
 using System;
 using DG.Tweening.Core;
 using UnityEngine;
@@ -13,20 +13,14 @@ namespace DG.Tweening
     public abstract class Tween
     {
         /// <summary>What the tween animates (a component, a material), or null for DOTween.To.</summary>
-        public object target;
-        public object id;
-        public float timeScale = 1f;
+        internal object target;
 
         internal float delay;
         internal float duration;
         internal int loops = 1;
-        internal LoopType loopType = LoopType.Restart;
-        internal Ease ease = DOTween.defaultEaseType;
+        internal Ease ease = Ease.OutQuad;
         internal AnimationCurve easeCurve;
-        internal bool autoKill = DOTween.defaultAutoKill;
-        internal bool independentUpdate;
         internal bool speedBased;
-        internal bool relative;
 
         internal bool active = true;
         internal bool playing;
@@ -40,30 +34,20 @@ namespace DG.Tweening
 
         internal TweenCallback onStart;
         internal TweenCallback onUpdate;
-        internal TweenCallback onStepComplete;
         internal TweenCallback onComplete;
         internal TweenCallback onKill;
 
         const double Epsilon = 1e-6;
 
-        internal Tween(bool isSequence)
+        internal Tween()
         {
-            AutoPlay auto = DOTween.defaultAutoPlay;
-            playing = auto == AutoPlay.All
-                || (isSequence && auto == AutoPlay.AutoPlaySequences)
-                || (!isSequence && auto == AutoPlay.AutoPlayTweeners);
-        }
-
-        internal bool Matches(object targetOrId)
-        {
-            return ReferenceEquals(target, targetOrId) || (id != null && id.Equals(targetOrId));
+            playing = DOTween.defaultAutoPlay == AutoPlay.All;
         }
 
         /// <summary>True once the Unity object the tween animates has been destroyed.</summary>
         internal bool TargetGone()
         {
-            UnityEngine.Object o = target as UnityEngine.Object;
-            return !ReferenceEquals(o, null) && o == null;
+            return target is UnityEngine.Object o && o.destroyed;
         }
 
         /// <summary>Reads start values (and, for a speed-based tween, its duration).</summary>
@@ -71,11 +55,6 @@ namespace DG.Tweening
 
         /// <summary>Sets the animated values for a time inside one loop.</summary>
         internal abstract void ApplyAt(double loopTime, int loopIndex);
-
-        internal double LoopDuration
-        {
-            get { return duration; }
-        }
 
         /// <summary>Delay plus every loop; an endless tween counts one loop (as inside a sequence).</summary>
         internal double FullDuration
@@ -174,7 +153,7 @@ namespace DG.Tweening
                 DoKill(false, false);
                 return;
             }
-            double remaining = dt * timeScale;
+            double remaining = dt;
             if (!delayDone)
             {
                 elapsedDelay += remaining;
@@ -216,15 +195,9 @@ namespace DG.Tweening
                     {
                         return;
                     }
-                    Fire(onStepComplete);
-                    if (!active)
-                    {
-                        return;
-                    }
                     DoComplete();
                     return;
                 }
-                Fire(onStepComplete);
                 if (duration <= 0f)
                 {
                     // An endless tween of no length would loop forever in one frame.
@@ -244,12 +217,13 @@ namespace DG.Tweening
             }
         }
 
+        /// <summary>Fires OnComplete, then the tween is killed.</summary>
         internal void DoComplete()
         {
             complete = true;
             playing = false;
             Fire(onComplete);
-            if (active && autoKill)
+            if (active)
             {
                 DoKill(false);
             }
@@ -288,47 +262,12 @@ namespace DG.Tweening
                 Fire(onKill);
             }
         }
-
-        /// <summary>Back to the start values, delay included, and playing.</summary>
-        internal void DoRestart(bool includeDelay)
-        {
-            if (!active)
-            {
-                return;
-            }
-            position = 0;
-            completedLoops = 0;
-            complete = false;
-            delayDone = !includeDelay;
-            elapsedDelay = 0;
-            if (started)
-            {
-                TryApply(0, 0);
-            }
-            playing = true;
-        }
-
-        internal void CompleteNow()
-        {
-            if (!active || complete || loops < 0)
-            {
-                return;
-            }
-            if (!TryStartup())
-            {
-                return;
-            }
-            delayDone = true;
-            completedLoops = Math.Max(0, loops - 1);
-            position = completedLoops * (double)duration;
-            Advance(duration);
-        }
     }
 
     /// <summary>A tween of one value from where it is at start to an end value.</summary>
     public abstract class Tweener : Tween
     {
-        internal Tweener() : base(false)
+        internal Tweener()
         {
         }
     }
@@ -342,21 +281,17 @@ namespace DG.Tweening.Core
     /// </summary>
     public class TweenerCore<T1, T2, TPlugOptions> : Tweener where TPlugOptions : struct
     {
-        public DOGetter<T1> getter;
-        public DOSetter<T1> setter;
-        public T1 startValue;
-        public T2 endValue;
-        public TPlugOptions plugOptions;
+        readonly DOGetter<T1> getter;
+        readonly DOSetter<T1> setter;
+        readonly T2 endValue;
+        T1 startValue;
 
         /// <summary>start, end, eased progress 0..1 → value.</summary>
         internal Func<T1, T2, float, T1> evaluate;
-        /// <summary>start, offset → end (SetRelative).</summary>
-        internal Func<T1, T2, T2> makeRelative;
-        /// <summary>start, end → distance (SetSpeedBased).</summary>
+        /// <summary>start, end → distance (SetSpeedBased; a path has one).</summary>
         internal Func<T1, T2, float> distance;
         /// <summary>Whether the ease curve applies (a punch keeps its own shape).</summary>
         internal bool eased = true;
-        T2 givenEnd;
 
         internal TweenerCore(object target, DOGetter<T1> getter, DOSetter<T1> setter, T2 endValue, float duration)
         {
@@ -364,14 +299,12 @@ namespace DG.Tweening.Core
             this.getter = getter;
             this.setter = setter;
             this.endValue = endValue;
-            givenEnd = endValue;
             this.duration = Math.Max(0f, duration);
         }
 
         internal override void Startup()
         {
             startValue = getter();
-            endValue = relative && makeRelative != null ? makeRelative(startValue, givenEnd) : givenEnd;
             if (speedBased && distance != null)
             {
                 // The number given as duration was a speed in units per second.
@@ -382,27 +315,16 @@ namespace DG.Tweening.Core
 
         internal override void ApplyAt(double loopTime, int loopIndex)
         {
-            bool backwards = loopType == LoopType.Yoyo && (loopIndex % 2 == 1);
-            double t = backwards ? duration - loopTime : loopTime;
             float p;
             if (eased)
             {
-                p = EaseProgress(this, t);
+                p = EaseProgress(this, loopTime);
             }
             else
             {
-                p = duration <= 0f ? 1f : (float)Math.Max(0.0, Math.Min(1.0, t / duration));
+                p = duration <= 0f ? 1f : (float)Math.Max(0.0, Math.Min(1.0, loopTime / duration));
             }
             setter(evaluate(startValue, endValue, p));
-        }
-    }
-
-    /// <summary>The hidden component whose Update moves every tween on by the frame's game time.</summary>
-    internal sealed class DOTweenRunner : MonoBehaviour
-    {
-        void Update()
-        {
-            TweenManager.Tick(this, Time.deltaTime, Time.unscaledDeltaTime);
         }
     }
 
@@ -429,18 +351,9 @@ namespace DG.Tweening.Core
             }
             switch (ease)
             {
-                case Ease.InSine: return 1f - (float)Math.Cos(t * Math.PI / 2);
                 case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
-                case Ease.InOutSine: return -0.5f * ((float)Math.Cos(Math.PI * t) - 1f);
-                case Ease.InQuad: return t * t;
-                case Ease.Unset:
                 case Ease.OutQuad: return 1f - (1f - t) * (1f - t);
                 case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: return 1f - (float)Math.Pow(1f - t, 3);
-                case Ease.InOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - 4f * (float)Math.Pow(1f - t, 3);
-                case Ease.InQuart: return t * t * t * t;
-                case Ease.OutQuart: return 1f - (float)Math.Pow(1f - t, 4);
                 case Ease.InOutQuart: return t < 0.5f ? 8f * (float)Math.Pow(t, 4) : 1f - 8f * (float)Math.Pow(1f - t, 4);
                 default: return t;
             }

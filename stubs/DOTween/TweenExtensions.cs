@@ -35,13 +35,12 @@ namespace DG.Tweening
             return t;
         }
 
-        /// <summary>-1 loops forever.</summary>
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
+        /// <summary>-1 loops forever; each loop starts over from the start values.</summary>
+        public static T SetLoops<T>(this T t, int loops) where T : Tween
         {
             if (t != null && t.active && !t.complete)
             {
                 t.loops = loops == 0 ? 1 : loops;
-                t.loopType = loopType;
             }
             return t;
         }
@@ -52,44 +51,6 @@ namespace DG.Tweening
             if (t != null && t.active && !t.started)
             {
                 t.speedBased = isSpeedBased;
-            }
-            return t;
-        }
-
-        /// <summary>The end value is added to the start value read when the tween starts.</summary>
-        public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween
-        {
-            if (t != null && t.active && !t.started)
-            {
-                t.relative = isRelative;
-            }
-            return t;
-        }
-
-        public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween
-        {
-            if (t != null && t.active)
-            {
-                t.autoKill = autoKillOnCompletion;
-            }
-            return t;
-        }
-
-        /// <summary>An independent tween runs on unscaled game time.</summary>
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween
-        {
-            if (t != null && t.active)
-            {
-                t.independentUpdate = isIndependentUpdate;
-            }
-            return t;
-        }
-
-        public static T SetId<T>(this T t, object id) where T : Tween
-        {
-            if (t != null && t.active)
-            {
-                t.id = id;
             }
             return t;
         }
@@ -108,15 +69,6 @@ namespace DG.Tweening
             if (t != null && t.active)
             {
                 t.onUpdate = action;
-            }
-            return t;
-        }
-
-        public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween
-        {
-            if (t != null && t.active)
-            {
-                t.onStepComplete = action;
             }
             return t;
         }
@@ -151,24 +103,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T Pause<T>(this T t) where T : Tween
-        {
-            if (t != null && t.active)
-            {
-                t.playing = false;
-            }
-            return t;
-        }
-
-        /// <summary>Back to the start values and playing again.</summary>
-        public static void Restart(this Tween t, bool includeDelay = true)
-        {
-            if (t != null && t.owner == null)
-            {
-                t.DoRestart(includeDelay);
-            }
-        }
-
         /// <summary>Ends the tween; with <paramref name="complete"/> it first jumps to its end.</summary>
         public static void Kill(this Tween t, bool complete = false)
         {
@@ -176,20 +110,6 @@ namespace DG.Tweening
             {
                 t.DoKill(complete);
             }
-        }
-
-        /// <summary>Jumps to the end, firing the last OnUpdate, OnStepComplete and OnComplete.</summary>
-        public static void Complete(this Tween t)
-        {
-            if (t != null && t.owner == null)
-            {
-                t.CompleteNow();
-            }
-        }
-
-        public static bool IsActive(this Tween t)
-        {
-            return t != null && t.active;
         }
 
         public static bool IsPlaying(this Tween t)
@@ -200,19 +120,6 @@ namespace DG.Tweening
         public static bool IsComplete(this Tween t)
         {
             return t != null && t.active && t.complete;
-        }
-
-        public static float Duration(this Tween t, bool includeLoops = true)
-        {
-            if (t == null)
-            {
-                return 0f;
-            }
-            if (!includeLoops)
-            {
-                return t.duration;
-            }
-            return t.loops < 0 ? float.PositiveInfinity : t.duration * t.loops;
         }
     }
 }

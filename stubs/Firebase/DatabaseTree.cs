@@ -2,7 +2,6 @@
 // Stored as the real database keeps data: objects of children, no nulls, no empty objects, and
 // lists as objects keyed 0, 1, 2...; read back, such an object with integer keys becomes a list.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using Newtonsoft.Json.Linq;
@@ -29,7 +28,6 @@ namespace Firebase.Database
         }
 
         static JToken root;
-        static long pushCounter;
         static readonly List<Listener> listeners = new List<Listener>();
 
         // ---- paths ----
@@ -56,15 +54,9 @@ namespace Firebase.Database
             return a.Length == 0 || b.Length == 0 || a == b || a.StartsWith(b + "/", StringComparison.Ordinal) || b.StartsWith(a + "/", StringComparison.Ordinal);
         }
 
-        internal static string NewPushKey()
-        {
-            pushCounter++;
-            return "-StandIn" + pushCounter.ToString("D12", CultureInfo.InvariantCulture);
-        }
-
         // ---- reading ----
 
-        internal static JToken Navigate(JToken from, string path)
+        static JToken Navigate(JToken from, string path)
         {
             JToken node = from;
             if (path.Length == 0)
@@ -93,13 +85,8 @@ namespace Firebase.Database
             return node == null ? null : node.DeepClone();
         }
 
-        internal static DataSnapshot Snapshot(FirebaseDatabase database, string path)
-        {
-            return new DataSnapshot(new DatabaseReference(database, path), Get(path));
-        }
-
         /// <summary>Keys as the database orders them: integer keys by value first, then the rest as text.</summary>
-        internal static List<string> OrderedKeys(JObject obj)
+        static List<string> OrderedKeys(JObject obj)
         {
             List<string> keys = new List<string>();
             foreach (JProperty p in obj.Properties())
@@ -198,59 +185,18 @@ namespace Firebase.Database
 
         // ---- writing ----
 
-        /// <summary>A value the game writes, in the stored form; unsupported types are refused.</summary>
+        /// <summary>A value the game writes, in the stored form: text, or null to delete; other types are refused.</summary>
         internal static JToken FromObject(object value)
         {
             if (value == null)
             {
                 return null;
             }
-            if (value is string || value is bool || value is char)
+            if (value is string)
             {
-                return new JValue(value is char ? value.ToString() : value);
+                return new JValue(value);
             }
-            if (value is sbyte || value is byte || value is short || value is ushort || value is int || value is uint || value is long || value is ulong)
-            {
-                return new JValue(Convert.ToInt64(value, CultureInfo.InvariantCulture));
-            }
-            if (value is float || value is double || value is decimal)
-            {
-                double d = Convert.ToDouble(value, CultureInfo.InvariantCulture);
-                if (Math.Abs(d) < 9.0e15 && Math.Floor(d) == d)
-                {
-                    return new JValue((long)d);
-                }
-                return new JValue(d);
-            }
-            if (value is IDictionary)
-            {
-                JObject obj = new JObject();
-                foreach (DictionaryEntry entry in (IDictionary)value)
-                {
-                    JToken child = FromObject(entry.Value);
-                    if (child != null)
-                    {
-                        obj[Convert.ToString(entry.Key, CultureInfo.InvariantCulture)] = child;
-                    }
-                }
-                return obj.Count == 0 ? null : obj;
-            }
-            if (value is IEnumerable)
-            {
-                JObject obj = new JObject();
-                int i = 0;
-                foreach (object item in (IEnumerable)value)
-                {
-                    JToken child = FromObject(item);
-                    if (child != null)
-                    {
-                        obj[i.ToString(CultureInfo.InvariantCulture)] = child;
-                    }
-                    i++;
-                }
-                return obj.Count == 0 ? null : obj;
-            }
-            throw new DatabaseException("Unable to encode the type " + value.GetType().FullName + ": the database takes strings, bools, numbers, dictionaries and lists.");
+            throw new DatabaseException("Unable to encode the type " + value.GetType().FullName + ": the stand-in database takes text values.");
         }
 
         /// <summary>Parsed JSON in the stored form: lists as indexed objects, no nulls, no empty objects.</summary>
@@ -426,27 +372,20 @@ namespace Firebase.Database
 
         static void FireValue(Listener l, JToken now)
         {
-            DataSnapshot snapshot = new DataSnapshot(new DatabaseReference(l.query.database, l.query.path), now);
-            Invoke(l, new ValueChangedEventArgs(snapshot, null));
+            Invoke(l, new ValueChangedEventArgs(new DataSnapshot(now)));
         }
 
         static void FireChildren(Listener l, JObject old, JObject now)
         {
-            string previous = null;
             if (now != null)
             {
                 foreach (string key in OrderedKeys(now))
                 {
                     JToken was = old == null ? null : old[key];
-                    if (was == null && l.kind == Kind.Added)
+                    if ((was == null && l.kind == Kind.Added) || (was != null && l.kind == Kind.Changed && !JToken.DeepEquals(was, now[key])))
                     {
-                        Invoke(l, ChildArgs(l, key, now[key], previous));
+                        Invoke(l, new ChildChangedEventArgs());
                     }
-                    else if (was != null && l.kind == Kind.Changed && !JToken.DeepEquals(was, now[key]))
-                    {
-                        Invoke(l, ChildArgs(l, key, now[key], previous));
-                    }
-                    previous = key;
                 }
             }
             if (old != null && l.kind == Kind.Removed)
@@ -455,16 +394,10 @@ namespace Firebase.Database
                 {
                     if (now == null || now[key] == null)
                     {
-                        Invoke(l, ChildArgs(l, key, old[key], null));
+                        Invoke(l, new ChildChangedEventArgs());
                     }
                 }
             }
-        }
-
-        static ChildChangedEventArgs ChildArgs(Listener l, string key, JToken value, string previous)
-        {
-            DatabaseReference parent = new DatabaseReference(l.query.database, l.query.path);
-            return new ChildChangedEventArgs(new DataSnapshot(parent.Child(key), value.DeepClone()), previous, null);
         }
 
         static void Invoke(Listener l, EventArgs args)

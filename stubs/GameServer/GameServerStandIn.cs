@@ -27,30 +27,11 @@ namespace UnityStandIn
             "/words/insert/comment"
         };
 
-        /// <summary>Added to the machine's clock to give the servers' time (for cooldown tests).</summary>
-        public static TimeSpan TimeShift { get; set; }
-
-        /// <summary>The servers' time, UTC.</summary>
-        public static DateTime Now
-        {
-            get { return DateTime.UtcNow + TimeShift; }
-        }
-
-        /// <summary>Answers the game's requests from now on, with an empty rank table and no time shift.</summary>
+        /// <summary>Answers the game's requests from now on, with an empty rank table.</summary>
         public static void Install()
         {
-            TimeShift = TimeSpan.Zero;
             WeeklyRanking.Clear();
             Web.Handler = Handle;
-        }
-
-        /// <summary>
-        /// Adds a rank row (the JSON uploadScore takes: deviceId, fbId, headUrl, fbName, tempName,
-        /// score) to the week weeksAgo weeks before this one, as that week's upload would.
-        /// </summary>
-        public static void AddScore(string rowJson, int weeksAgo = 0)
-        {
-            WeeklyRanking.Add(JObject.Parse(rowJson), WeeklyRanking.WeekOf(Now) - weeksAgo);
         }
 
         static WebResponse Handle(WebRequest request)
@@ -64,13 +45,13 @@ namespace UnityStandIn
             {
                 case "/api/wordMania/checkCurTime":
                     // The time as Unix seconds, in the shape the piggy bank and the sync read.
-                    long seconds = new DateTimeOffset(Now).ToUnixTimeSeconds();
+                    long seconds = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                     return WebResponse.Ok(new JObject { ["code"] = 200, ["data"] = new JObject { ["time"] = seconds.ToString() } }.ToString(Newtonsoft.Json.Formatting.None));
                 case "/uploadScore":
-                    WeeklyRanking.Add(JObject.Parse(request.Field("row")), WeeklyRanking.WeekOf(Now));
+                    WeeklyRanking.Add(JObject.Parse(request.Field("row")));
                     return Ok();
                 case "/words/score/getList":
-                    return WebResponse.Ok(WeeklyRanking.List(Query(request.Url, "deviceId"), WeeklyRanking.WeekOf(Now)));
+                    return WebResponse.Ok(WeeklyRanking.List(Query(request.Url, "deviceId")));
                 case "/sendGift":
                     SendGift(request);
                     return Ok();

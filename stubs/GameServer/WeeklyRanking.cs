@@ -17,9 +17,9 @@ namespace UnityStandIn
 
         static readonly Dictionary<int, Dictionary<string, JObject>> weeks = new Dictionary<int, Dictionary<string, JObject>>();
 
-        internal static int WeekOf(DateTime time)
+        static int ThisWeek()
         {
-            return (int)Math.Floor((time.Date - firstMonday).TotalDays / 7);
+            return (int)Math.Floor((DateTime.UtcNow.Date - firstMonday).TotalDays / 7);
         }
 
         internal static void Clear()
@@ -27,8 +27,10 @@ namespace UnityStandIn
             weeks.Clear();
         }
 
-        internal static void Add(JObject row, int week)
+        /// <summary>Adds an upload to this week's table.</summary>
+        internal static void Add(JObject row)
         {
+            int week = ThisWeek();
             Dictionary<string, JObject> table;
             if (!weeks.TryGetValue(week, out table))
             {
@@ -59,8 +61,9 @@ namespace UnityStandIn
         /// {"data":{"gloInfoList":[this week, best first],"lastWeekgloInfoList":[last week's best],
         /// "myRanking":the device's place this week, 0 if it has none}}.
         /// </summary>
-        internal static string List(string deviceId, int week)
+        internal static string List(string deviceId)
         {
+            int week = ThisWeek();
             List<JObject> now = Sorted(week);
             List<JObject> last = Sorted(week - 1).Take(LastWeekCount).ToList();
             int place = now.FindIndex(x => (string)x["deviceId"] == deviceId) + 1;

@@ -2,7 +2,7 @@
 // IronSourceForAndroid, IronSourceRewardVideoCallback) and the device queries it also answers. Not
 // the real SDK: no rewarded video or interstitial is ever ready, unless a test's own call makes a
 // video ready (UnityStandIn.AdsStandIn); the game showing it then reports it watched on a later
-// frame. Banner, interstitial and push calls are recorded.
+// frame. Banner, interstitial and push calls do nothing.
 using System;
 using System.Collections.Generic;
 using StandInSupport;
@@ -13,7 +13,7 @@ using UnityStandIn;
 public static class IronSourceEvents
 {
     public static event Action<bool> onRewardedVideoAvailabilityChangedEvent;
-    /// <summary>The app's screen came back to the front.</summary>
+    /// <summary>The app's screen came back to the front; the stand-in never raises it.</summary>
     public static event Action onScreenOpenEvent;
 
     internal static void RaiseAvailability(bool available)
@@ -22,15 +22,6 @@ public static class IronSourceEvents
         if (handlers != null)
         {
             handlers(available);
-        }
-    }
-
-    internal static void RaiseScreenOpen()
-    {
-        Action handlers = onScreenOpenEvent;
-        if (handlers != null)
-        {
-            handlers();
         }
     }
 }
@@ -81,7 +72,6 @@ public static class IronSourceRewardVideoCallback
         Action<string> reward = waitingReward;
         waitingPlacement = null;
         waitingReward = null;
-        AdsStandIn.Note("Rewarded " + (placement ?? "(no listener)"));
         if (reward != null)
         {
             reward(placement);
@@ -95,7 +85,6 @@ public static class IronSourceAgent
 
     public static void InitRewardVideo()
     {
-        AdsStandIn.Note("InitRewardVideo");
     }
 
     public static bool GetRewardedVideoAvailabilityState()
@@ -110,7 +99,6 @@ public static class IronSourceAgent
 
     public static void loadRewardedVideo()
     {
-        AdsStandIn.Note("loadRewardedVideo");
     }
 
     /// <summary>
@@ -121,10 +109,8 @@ public static class IronSourceAgent
     {
         if (!AdsStandIn.VideoReady)
         {
-            AdsStandIn.Note("ShowRewardBasedVideo (none ready)");
             return;
         }
-        AdsStandIn.Note("ShowRewardBasedVideo");
         AdsStandIn.UseVideo();
         IronSourceEvents.RaiseAvailability(false);
         StandInDispatcher.NextFrame("rewarded video watched", IronSourceRewardVideoCallback.Rewarded);
@@ -134,22 +120,18 @@ public static class IronSourceAgent
 
     public static void InitAdlib()
     {
-        AdsStandIn.Note("InitAdlib");
     }
 
     public static void InitInterstitial()
     {
-        AdsStandIn.Note("InitInterstitial");
     }
 
     public static void SetInterstitialConfig(double completeWaitTime, double maxCount)
     {
-        AdsStandIn.Note("SetInterstitialConfig " + completeWaitTime + " " + maxCount);
     }
 
     public static void loadInterstitial(string location)
     {
-        AdsStandIn.Note("loadInterstitial " + location);
     }
 
     public static bool IsInterstitialReady(string location)
@@ -157,20 +139,17 @@ public static class IronSourceAgent
         return false;
     }
 
-    /// <summary>Recorded; no interstitial is ever ready, so none shows.</summary>
+    /// <summary>No interstitial is ever ready, so none shows.</summary>
     public static void ShowInterstitial(string location)
     {
-        AdsStandIn.Note("ShowInterstitial " + location);
     }
 
     public static void ShowBanner()
     {
-        AdsStandIn.Note("ShowBanner");
     }
 
     public static void HideBanner()
     {
-        AdsStandIn.Note("HideBanner");
     }
 
     public static int GetBannerHeight()
@@ -180,56 +159,50 @@ public static class IronSourceAgent
 
     public static void DisableAD(bool disable)
     {
-        AdsStandIn.Note("DisableAD " + disable);
     }
 
     public static void SetUserTag(string tag)
     {
-        AdsStandIn.Note("SetUserTag " + tag);
     }
 
     public static void SetGameLevel(int level)
     {
-        AdsStandIn.Note("SetGameLevel " + level);
     }
 
     // ---- push notifications ----
 
     /// <summary>
     /// The app's notification permission as the game reads it: 0 turned off, 1 allowed, 2 not yet
-    /// asked (AdsStandIn.NotificationState; 1 unless a test sets it).
+    /// asked. Here always 1.
     /// </summary>
     public static int GetNotificationState()
     {
-        return AdsStandIn.NotificationState;
+        return 1;
     }
 
     public static void RequestPushAuthentication()
     {
-        AdsStandIn.Note("RequestPushAuthentication");
     }
 
     public static void RemovePushAuthentication()
     {
-        AdsStandIn.Note("RemovePushAuthentication");
     }
 
     public static void GoToPushSetting()
     {
-        AdsStandIn.Note("GoToPushSetting");
     }
 
     /// <summary>Which notification launched the app (0: none).</summary>
     public static int GetNotificationBackId()
     {
-        return AdsStandIn.NotificationBackId;
+        return 0;
     }
 
     // ---- device ----
 
     public static string GetBuildId()
     {
-        return AdsStandIn.BuildId;
+        return "1";
     }
 
     public static string GetVersionId()
@@ -249,7 +222,7 @@ public static class IronSourceAgent
 
     public static bool GetNetReachAble()
     {
-        return AdsStandIn.NetReachable;
+        return true;
     }
 
     /// <summary>The device's spelling check of a word: there is no dictionary here, so false.</summary>

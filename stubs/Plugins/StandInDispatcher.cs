@@ -1,6 +1,6 @@
-// Part of the SDK stand-ins (not a stand-in for any one SDK): the hidden object through which the
+// Part of the SDK stand-ins (not a stand-in for any one SDK): the queue through which the
 // Facebook, store and ad stand-ins answer on a later frame, as the real services answer
-// asynchronously. An answer queued during frame N runs in the dispatcher's Update of frame N+1
+// asynchronously. An answer queued during frame N runs in its runner's Update of frame N+1
 // or later.
 using System;
 using System.Collections.Generic;
@@ -18,7 +18,7 @@ namespace StandInSupport
         }
 
         static readonly List<Pending> pending = new List<Pending>();
-        static DispatcherRunner runner;
+        static StandInRunner runner;
 
         /// <summary>Runs <paramref name="action"/> in a later frame than this one.</summary>
         internal static void NextFrame(string what, Action action)
@@ -27,32 +27,13 @@ namespace StandInSupport
             {
                 return;
             }
-            EnsureRunner();
+            // Answers queued by a world a new boot destroyed are not delivered.
+            StandInRunner.Ensure(ref runner, "[SDK stand-ins]", Tick, pending.Clear);
             pending.Add(new Pending { frame = Time.frameCount, what = what, action = action });
         }
 
-        static void EnsureRunner()
+        static void Tick()
         {
-            // A new engine boot destroys every object, this one too: make it again when needed.
-            if (runner == null)
-            {
-                if (!ReferenceEquals(runner, null))
-                {
-                    // The old runner was destroyed with its world; its answers are not delivered.
-                    pending.Clear();
-                }
-                GameObject go = new GameObject("[SDK stand-ins]");
-                UnityEngine.Object.DontDestroyOnLoad(go);
-                runner = go.AddComponent<DispatcherRunner>();
-            }
-        }
-
-        internal static void Tick(DispatcherRunner caller)
-        {
-            if (caller != runner)
-            {
-                return;
-            }
             int frame = Time.frameCount;
             List<Pending> due = pending.FindAll(p => p.frame < frame);
             pending.RemoveAll(p => p.frame < frame);
@@ -69,14 +50,6 @@ namespace StandInSupport
                     Debug.LogError("SDK stand-in: game code called back for '" + p.what + "' threw: " + e);
                 }
             }
-        }
-    }
-
-    internal sealed class DispatcherRunner : MonoBehaviour
-    {
-        void Update()
-        {
-            StandInDispatcher.Tick(this);
         }
     }
 }

@@ -18,27 +18,18 @@ namespace UnityEngine.Purchasing
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
+        NoProductsAvailable
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
         ExistingPurchasePending,
-        ProductUnavailable,
-        SignatureInvalid,
-        UserCancelled,
-        PaymentDeclined,
-        DuplicateTransaction,
-        Unknown
+        UserCancelled
     }
 
     public interface IPurchasingModule
@@ -72,7 +63,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
     }
 
     public interface IStoreListener
@@ -138,18 +128,11 @@ namespace UnityEngine.Purchasing
             get { return products; }
         }
 
-        internal string PublicKey
-        {
-            get { return google.Key; }
-        }
-
         sealed class GooglePlayConfiguration : IGooglePlayConfiguration
         {
-            public string Key;
-
+            /// <summary>Not kept: the stand-in store signs nothing with it.</summary>
             public void SetPublicKey(string key)
             {
-                Key = key;
             }
         }
     }
@@ -158,7 +141,7 @@ namespace UnityEngine.Purchasing
     {
         /// <summary>
         /// Answers on a later frame: OnInitialized with a controller holding the configured products,
-        /// or OnInitializeFailed when a test made the store unavailable or nothing was configured.
+        /// or OnInitializeFailed when nothing was configured.
         /// </summary>
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
@@ -166,15 +149,9 @@ namespace UnityEngine.Purchasing
             {
                 throw new ArgumentNullException(listener == null ? "listener" : "builder");
             }
-            StoreStandIn.NoteInitialize(builder.Definitions, builder.PublicKey);
             List<ProductDefinition> definitions = new List<ProductDefinition>(builder.Definitions);
             StandInDispatcher.NextFrame("UnityPurchasing.Initialize", () =>
             {
-                if (StoreStandIn.Unavailable)
-                {
-                    listener.OnInitializeFailed(InitializationFailureReason.PurchasingUnavailable);
-                    return;
-                }
                 if (definitions.Count == 0)
                 {
                     listener.OnInitializeFailed(InitializationFailureReason.NoProductsAvailable);
@@ -183,7 +160,7 @@ namespace UnityEngine.Purchasing
                 List<Product> products = new List<Product>();
                 foreach (ProductDefinition d in definitions)
                 {
-                    products.Add(new Product(d, StoreStandIn.MetadataFor(d.id)));
+                    products.Add(new Product(d));
                 }
                 StoreController controller = new StoreController(listener, new ProductCollection(products));
                 listener.OnInitialized(controller, new ExtensionProvider());
@@ -203,49 +180,43 @@ namespace UnityEngine.Purchasing
         public string id { get; private set; }
         public string storeSpecificId { get; private set; }
         public ProductType type { get; private set; }
-
-        public override bool Equals(object obj)
-        {
-            ProductDefinition other = obj as ProductDefinition;
-            return other != null && other.id == id;
-        }
-
-        public override int GetHashCode()
-        {
-            return id == null ? 0 : id.GetHashCode();
-        }
     }
 
+    /// <summary>The store's price of a product: 0.99 USD for every one.</summary>
     public class ProductMetadata
     {
-        public ProductMetadata(string priceString, string title, string description, string currencyCode, decimal localizedPrice)
+        public string localizedPriceString
         {
-            localizedPriceString = priceString;
-            localizedTitle = title;
-            localizedDescription = description;
-            isoCurrencyCode = currencyCode;
-            this.localizedPrice = localizedPrice;
+            get { return "$0.99"; }
         }
 
-        public string localizedPriceString { get; private set; }
-        public string localizedTitle { get; private set; }
-        public string localizedDescription { get; private set; }
-        public string isoCurrencyCode { get; private set; }
-        public decimal localizedPrice { get; private set; }
+        public string isoCurrencyCode
+        {
+            get { return "USD"; }
+        }
+
+        public decimal localizedPrice
+        {
+            get { return 0.99m; }
+        }
     }
 
     public class Product
     {
-        internal Product(ProductDefinition definition, ProductMetadata metadata)
+        internal Product(ProductDefinition definition)
         {
             this.definition = definition;
-            this.metadata = metadata;
-            availableToPurchase = true;
+            metadata = new ProductMetadata();
         }
 
         public ProductDefinition definition { get; private set; }
         public ProductMetadata metadata { get; private set; }
-        public bool availableToPurchase { get; private set; }
+
+        public bool availableToPurchase
+        {
+            get { return true; }
+        }
+
         /// <summary>The receipt JSON of the last purchase of this product, or null.</summary>
         public string receipt { get; internal set; }
         public string transactionID { get; internal set; }
@@ -303,38 +274,19 @@ namespace UnityEngine.Purchasing
             get { return collection; }
         }
 
-        public void InitiatePurchase(Product product)
-        {
-            if (product == null)
-            {
-                return;
-            }
-            InitiatePurchase(product.definition.id);
-        }
-
         /// <summary>
         /// Declined (user cancelled) on a later frame, unless a test approved the next purchase:
         /// then the product gets a receipt and ProcessPurchase is called with it.
         /// </summary>
-        public void InitiatePurchase(string productId)
+        public void InitiatePurchase(Product product)
         {
-            Product product = collection.WithID(productId);
-            if (product == null)
-            {
-                Product unknown = new Product(new ProductDefinition(productId, productId, ProductType.Consumable), StoreStandIn.MetadataFor(productId));
-                StoreStandIn.NotePurchase(productId, "unavailable");
-                StandInDispatcher.NextFrame("IAP purchase", () => listener.OnPurchaseFailed(unknown, PurchaseFailureReason.ProductUnavailable));
-                return;
-            }
             if (purchasing)
             {
-                StoreStandIn.NotePurchase(productId, "pending");
                 StandInDispatcher.NextFrame("IAP purchase", () => listener.OnPurchaseFailed(product, PurchaseFailureReason.ExistingPurchasePending));
                 return;
             }
             purchasing = true;
             bool approved = StoreStandIn.TakeApproval();
-            StoreStandIn.NotePurchase(productId, approved ? "approved" : "declined");
             StandInDispatcher.NextFrame("IAP purchase", () =>
             {
                 purchasing = false;
@@ -346,8 +298,7 @@ namespace UnityEngine.Purchasing
                 string transaction = StoreStandIn.NextTransactionId();
                 product.transactionID = transaction;
                 product.receipt = StoreStandIn.Receipt(product, transaction);
-                PurchaseProcessingResult result = listener.ProcessPurchase(new PurchaseEventArgs(product));
-                StoreStandIn.NoteProcessed(productId, result);
+                listener.ProcessPurchase(new PurchaseEventArgs(product));
             });
         }
     }
@@ -370,7 +321,6 @@ namespace UnityEngine.Purchasing
             /// <summary>Nothing was bought before: answers true on a later frame, no purchases.</summary>
             public void RestoreTransactions(Action<bool> callback)
             {
-                StoreStandIn.NoteRestore();
                 StandInDispatcher.NextFrame("IAP restore", () =>
                 {
                     if (callback != null)
@@ -382,51 +332,11 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    /// <summary>
-    /// The parts of a Google Play purchase read from a Unity IAP receipt (its Payload's "json"):
-    /// order id, product id, purchase token. Empty when the receipt is null or not of that shape.
-    /// </summary>
+    /// <summary>The Google Play purchase in a Unity IAP receipt; the game reads none of its parts.</summary>
     public class GooglePurchaseData
     {
-        public string orderId;
-        public string packageName;
-        public string productId;
-        public string purchaseToken;
-        public bool autoRenewing;
-
         public GooglePurchaseData(string receipt)
         {
-            if (string.IsNullOrEmpty(receipt))
-            {
-                return;
-            }
-            try
-            {
-                Newtonsoft.Json.Linq.JObject wrapper = Newtonsoft.Json.Linq.JObject.Parse(receipt);
-                string payload = (string)wrapper["Payload"];
-                if (string.IsNullOrEmpty(payload))
-                {
-                    return;
-                }
-                Newtonsoft.Json.Linq.JObject inner = Newtonsoft.Json.Linq.JObject.Parse(payload);
-                string json = (string)inner["json"];
-                if (string.IsNullOrEmpty(json))
-                {
-                    return;
-                }
-                Newtonsoft.Json.Linq.JObject data = Newtonsoft.Json.Linq.JObject.Parse(json);
-                orderId = (string)data["orderId"];
-                packageName = (string)data["packageName"];
-                productId = (string)data["productId"];
-                purchaseToken = (string)data["purchaseToken"];
-                autoRenewing = (bool?)data["autoRenewing"] ?? false;
-            }
-            catch (Newtonsoft.Json.JsonException)
-            {
-            }
-            catch (InvalidCastException)
-            {
-            }
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for Unity IAP's channel-store login types (UnityEngine.Store), which the game's
 // purchaser implements but never signs in with. Not the real service: only the listener interface
-// and the user record it names.
+// and the user record its OnLogin takes.
 namespace UnityEngine.Store
 {
     public class UserInfo
@@ -9,9 +9,5 @@ namespace UnityEngine.Store
 
     public interface ILoginListener
     {
-        void OnInitialized();
-        void OnInitializeFailed(string message);
-        void OnLogin(UserInfo userInfo);
-        void OnLoginFailed(string message);
     }
 }

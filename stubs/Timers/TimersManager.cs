@@ -44,11 +44,6 @@ public class TimersManager : MonoBehaviour
         timers.Add(new Entry { owner = owner, interval = interval, due = Time.time + interval, action = action, loop = loop });
     }
 
-    internal static int Count
-    {
-        get { return timers.Count; }
-    }
-
     static void EnsureDriver()
     {
         if (driver == null)
@@ -134,20 +129,6 @@ public class TimersManager : MonoBehaviour
 
     static bool OwnerGone(object owner)
     {
-        Object unityObject = owner as Object;
-        return !ReferenceEquals(unityObject, null) && unityObject == null;
-    }
-}
-
-namespace UnityStandIn
-{
-    /// <summary>Test view of the TimersManager stand-in.</summary>
-    public static class TimersStandIn
-    {
-        /// <summary>Timers set and not yet done (a repeating timer stays until its owner dies).</summary>
-        public static int Pending
-        {
-            get { return TimersManager.Count; }
-        }
+        return owner is Object o && o.destroyed;
     }
 }
