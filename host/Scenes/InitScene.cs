@@ -3,6 +3,7 @@ using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
+using static SceneParts;
 
 /// <summary>
 /// The loading scene: Main shows the bar while StartApp starts the game. The persistent
@@ -65,12 +66,7 @@ public static class InitScene
         Child(root, "PromoteController").AddComponent<PromoteController>();
 
         MonoUtils monoUtils = Child(root, "MonoUtils").AddComponent<MonoUtils>();
-        monoUtils.rubyFly = Prefabs.Build(() =>
-        {
-            GameObject fly = new GameObject("RubyFly");
-            fly.AddComponent<RubyFly>()._sprite = fly.AddComponent<SpriteRenderer>();
-            return fly;
-        });
+        monoUtils.rubyFly = RubyFlyPrefab();
         monoUtils.rubypar_shop = Prefabs.Build(() => new GameObject("RubyParShop", typeof(ParticleSystem)));
         monoUtils.currentlevelpar = Child(monoUtils.gameObject, "CurrentLevelPar", typeof(ParticleSystem));
         monoUtils.currentlevelpar.SetActive(false);
@@ -314,13 +310,6 @@ public static class InitScene
     }
 
     // ---- helpers ----
-
-    private static GameObject Child(GameObject parent, string name, params Type[] components)
-    {
-        GameObject child = new GameObject(name, components);
-        child.transform.SetParent(parent.transform, false);
-        return child;
-    }
 
     /// <summary>
     /// A button wired, as the editor would, to a method of target.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using static SceneParts;
 
 /// <summary>
 /// "Login": the title screen. Its controller sits on "Login": send Login ClickPlayButton (the Play
@@ -20,12 +21,5 @@ public static class LoginScene
         FBLoginButton fbButton = fb.AddComponent<FBLoginButton>();
         fbButton.reward = Child(fb, "Reward");
         fb.AddComponent<Button>().onClick.AddListener(fbButton.OnButtonClick);
-    }
-
-    private static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        return child;
     }
 }

@@ -2,6 +2,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
+using static SceneParts;
 
 /// <summary>
 /// "Map": the level map and what sits over it.
@@ -255,13 +256,6 @@ public static class MapScene
         root.AddComponent<Image>();
         root.AddComponent<GiftItem>().numText = Child(root, "Count").AddComponent<Text>();
         return root;
-    }
-
-    private static GameObject Child(GameObject parent, string name)
-    {
-        GameObject child = new GameObject(name);
-        child.transform.SetParent(parent.transform, false);
-        return child;
     }
 
     private static GameObject Inactive(GameObject parent, string name)

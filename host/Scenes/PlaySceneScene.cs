@@ -3,6 +3,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
+using static SceneParts;
 
 /// <summary>
 /// The level scene "PlayScene" (LevelMaster + ClassicGame); DailyGameScene builds the same screen
@@ -412,35 +413,5 @@ public static class PlaySceneScene
         });
     }
 
-    /// <summary>
-    /// A coin flying to the balance.
-    /// </summary>
-    private static GameObject RubyFlyPrefab()
-    {
-        return Prefabs.Build(() =>
-        {
-            GameObject ruby = new GameObject("RubyFly");
-            RubyFly fly = ruby.AddComponent<RubyFly>();
-            fly._sprite = ruby.AddComponent<SpriteRenderer>();
-            return ruby;
-        });
-    }
-
     #endregion
-
-    /// <summary>
-    /// A new object under parent holding one component T (for Transform and RectTransform, its
-    /// own transform).
-    /// </summary>
-    internal static T Make<T>(string name, Transform parent, bool active = true) where T : Component
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.SetActive(active);
-        if (typeof(Transform).IsAssignableFrom(typeof(T)))
-        {
-            return (T)(Component)go.transform;
-        }
-        return go.AddComponent<T>();
-    }
 }

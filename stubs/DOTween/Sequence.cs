@@ -19,7 +19,6 @@ namespace DG.Tweening
 
         internal Sequence()
         {
-            ease = Ease.Linear;
         }
 
         /// <summary>Adds a tween after everything already in the sequence.</summary>
