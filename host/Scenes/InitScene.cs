@@ -238,16 +238,16 @@ public static class InitScene
         {
             d.listPrefabs = new System.Collections.Generic.List<GameObject>
             {
-                ShopRow<ShopBaseItem>("NormalItem"),
-                ShopRow<ShopRemoveAdItem>("NoAdsItem"),
-                ShopRow<ShopSaleItem>("PromotionItem"),
-                ShopRow<ShopSaleItem>("HalfHintItem"),
-                ShopRow<ShopSaleItem>("FreeHintItem"),
+                ShopRow<ShopBaseItem>("NormalItem", d),
+                ShopRow<ShopRemoveAdItem>("NoAdsItem", d),
+                ShopRow<ShopSaleItem>("PromotionItem", d),
+                ShopRow<ShopSaleItem>("HalfHintItem", d),
+                ShopRow<ShopSaleItem>("FreeHintItem", d),
                 PlainRow("SaleTitle"),
-                ShopRow<ShopSaleItem>("PromotionNoAdsItem"),
+                ShopRow<ShopSaleItem>("PromotionNoAdsItem", d),
                 PlainRow("RegularDivider"),
-                ShopRow<ShopSubscriptionItem>("SubscriptionItem"),
-                ShopRow<ShopSaleItem>("FestivalItem")
+                ShopRow<ShopSubscriptionItem>("SubscriptionItem", d),
+                ShopRow<ShopSaleItem>("FestivalItem", d)
             };
             d.content = Child(d.gameObject, "Content");
             d.saleBg = (RectTransform)Child(d.content, "SaleBg", typeof(Image)).transform;
@@ -257,10 +257,11 @@ public static class InitScene
             d.scrollRect.content = (RectTransform)d.scrollContent;
         });
         Put<ShopAccountSuccessDialog>(DialogType.ShopAccountSuccessDialog, "Claim");
-        Put<Dialog>(DialogType.ShopPiggyBankDialog, null, d =>
+        // The piggy bank sells, so its rows' dialog is a ShopBaseDialog (the game has no class of its own).
+        Put<ShopBaseDialog>(DialogType.ShopPiggyBankDialog, null, d =>
         {
-            ShopRowIn<ShopPiggyBankItem>(d.gameObject, "PiggyBankItem").sprites = new Sprite[] { NewSprite("Cat0"), NewSprite("Cat1"), NewSprite("Cat2") };
-            ShopRowIn<ShopPiggyBankClaimItem>(d.gameObject, "PiggyBankClaimItem");
+            ShopRowIn<ShopPiggyBankItem>(d, "PiggyBankItem").sprites = new Sprite[] { NewSprite("Cat0"), NewSprite("Cat1"), NewSprite("Cat2") };
+            ShopRowIn<ShopPiggyBankClaimItem>(d, "PiggyBankClaimItem");
         });
         Put<ShopSuccessDialog>(DialogType.ShopSuccessDialog, "Claim");
         Put<Dialog>(DialogType.SpecialLevelDialog);
@@ -276,24 +277,27 @@ public static class InitScene
     }
 
     /// <summary>
-    /// A shop row prefab: the row's item class with its buy button.
+    /// A shop row prefab: the row's item class with its buy button, and the dialog it sells for
+    /// (without one, each row would get a blank dialog of its own, with no Canvas for its Start).
     /// </summary>
-    private static GameObject ShopRow<T>(string name) where T : Component
+    private static GameObject ShopRow<T>(string name, ShopBaseDialog dialog) where T : ShopBaseItem
     {
         return Prefabs.Build(() =>
         {
             GameObject row = new GameObject(name, typeof(Image));
-            row.AddComponent<T>();
+            row.AddComponent<T>().dialog = dialog;
             Child(row, "BuyButton", typeof(Image)).AddComponent<Button>();
             return row;
         });
     }
 
-    private static T ShopRowIn<T>(GameObject parent, string name) where T : Component
+    private static T ShopRowIn<T>(ShopBaseDialog dialog, string name) where T : ShopBaseItem
     {
-        GameObject row = Child(parent, name, typeof(Image));
+        GameObject row = Child(dialog.gameObject, name, typeof(Image));
         Child(row, "BuyButton", typeof(Image)).AddComponent<Button>();
-        return row.AddComponent<T>();
+        T item = row.AddComponent<T>();
+        item.dialog = dialog;
+        return item;
     }
 
     /// <summary>
