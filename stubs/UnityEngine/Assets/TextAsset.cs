@@ -8,32 +8,21 @@ namespace UnityEngine
     {
         private readonly byte[] data;
 
-        public TextAsset() : this("")
-        {
-        }
-
-        public TextAsset(string text)
-        {
-            data = Encoding.UTF8.GetBytes(text ?? "");
-        }
-
         internal TextAsset(byte[] bytes)
         {
-            data = bytes ?? new byte[0];
+            data = bytes;
         }
 
         public string text
         {
-            get
-            {
-                string s = Encoding.UTF8.GetString(data);
-                return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
-            }
+            get { return Decode(data); }
         }
 
-        public byte[] bytes
+        // UTF-8 text without a leading byte-order mark (also WWW.text).
+        internal static string Decode(byte[] bytes)
         {
-            get { return data; }
+            string s = Encoding.UTF8.GetString(bytes);
+            return s.Length > 0 && s[0] == '\uFEFF' ? s.Substring(1) : s;
         }
 
         public override string ToString()

@@ -24,11 +24,6 @@ namespace UnityEngine
             }
         }
 
-        internal void SetEnabledSilently(bool value)
-        {
-            m_Enabled = value;
-        }
-
         public bool isActiveAndEnabled
         {
             get { return !destroyed && m_Enabled && owner != null && owner.activeInHierarchy; }

@@ -1,15 +1,12 @@
 // Stand-in for UnityEngine.RectTransform: every Transform in the stand-in is one. anchoredPosition is
 // the x/y of localPosition; the rect is worked out from sizeDelta, the anchors, the pivot and the
 // parent's rect. Nothing is laid out.
-using UnityStandIn;
-
 namespace UnityEngine
 {
     public sealed class RectTransform : Transform
     {
         public enum Axis
         {
-            Horizontal = 0,
             Vertical = 1
         }
 
@@ -58,23 +55,6 @@ namespace UnityEngine
         {
             get { return m_SizeDelta; }
             set { m_SizeDelta = value; }
-        }
-
-        public Vector2 pivot
-        {
-            get { return m_Pivot; }
-            set { m_Pivot = value; }
-        }
-
-        public Vector2 offsetMin
-        {
-            get { return anchoredPosition - Vector2.Scale(m_SizeDelta, m_Pivot); }
-            set
-            {
-                Vector2 offset = value - offsetMin;
-                m_SizeDelta -= offset;
-                anchoredPosition += Vector2.Scale(offset, Vector2.one - m_Pivot);
-            }
         }
 
         public Vector2 offsetMax
@@ -131,36 +111,6 @@ namespace UnityEngine
             Vector2 pos = anchoredPosition;
             pos[axis] = end ? -inset - size * (1f - m_Pivot[axis]) : inset + size * m_Pivot[axis];
             anchoredPosition = pos;
-        }
-
-        public void GetWorldCorners(Vector3[] fourCornersArray)
-        {
-            GetCorners(fourCornersArray, true);
-        }
-
-        public void GetLocalCorners(Vector3[] fourCornersArray)
-        {
-            GetCorners(fourCornersArray, false);
-        }
-
-        private void GetCorners(Vector3[] corners, bool world)
-        {
-            if (corners == null || corners.Length < 4)
-                return;
-            Rect r = rect;
-            corners[0] = new Vector3(r.xMin, r.yMin, 0f);
-            corners[1] = new Vector3(r.xMin, r.yMax, 0f);
-            corners[2] = new Vector3(r.xMax, r.yMax, 0f);
-            corners[3] = new Vector3(r.xMax, r.yMin, 0f);
-            if (world)
-            {
-                for (int i = 0; i < 4; i++)
-                    corners[i] = TransformPoint(corners[i]);
-            }
-        }
-
-        public void ForceUpdateRectTransforms()
-        {
         }
     }
 }

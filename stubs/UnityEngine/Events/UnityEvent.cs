@@ -1,7 +1,8 @@
-// Stand-ins for UnityEngine.Events: UnityAction (0-4 arguments) and UnityEvent (0-4 arguments) with
-// AddListener, RemoveListener, RemoveAllListeners and Invoke. Listeners added at run time are not
-// copied by Instantiate; "persistent" calls (a target object and a method name, as a scene or prefab
-// file would wire them; see UnityStandIn.UnityEventWiring) are, with their target remapped into the clone.
+// Stand-ins for UnityEngine.Events: UnityAction (0-2 arguments) and UnityEvent (0-1 arguments) with
+// AddListener, RemoveListener (no argument), RemoveAllListeners and Invoke. Listeners added at run time
+// are not copied by Instantiate; "persistent" calls (a target object and a method name, as a scene or
+// prefab file would wire them; see UnityStandIn.UnityEventWiring) are, with their target remapped into
+// the clone.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -11,31 +12,19 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
-    public delegate void UnityAction<T0, T1, T2, T3>(T0 arg0, T1 arg1, T2 arg2, T3 arg3);
 
-    public enum UnityEventCallState
-    {
-        Off = 0,
-        EditorAndRuntime = 1,
-        RuntimeOnly = 2
-    }
-
-    // A call wired in data: a method of a target object, by name, with an optional fixed argument.
+    // A call wired in data: a method of a target object, by name.
     [Serializable]
     public class PersistentCall
     {
         [SerializeField] internal Object m_Target;
         [SerializeField] internal string m_MethodName;
-        [SerializeField] internal string m_StringArgument;
-        [SerializeField] internal bool m_HasStringArgument;
 
-        internal void Invoke(object[] eventArgs)
+        internal void Invoke(object[] args)
         {
             if (Object.IsNull(m_Target) || string.IsNullOrEmpty(m_MethodName))
                 return;
             const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-            object[] args = m_HasStringArgument ? new object[] { m_StringArgument } : eventArgs;
             for (Type t = m_Target.GetType(); t != null; t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(flags | BindingFlags.DeclaredOnly))
@@ -81,34 +70,10 @@ namespace UnityEngine.Events
             m_PersistentCalls.Add(call);
         }
 
-        internal void ClearPersistent()
-        {
-            m_PersistentCalls.Clear();
-        }
-
         protected void InvokePersistent(object[] args)
         {
             foreach (PersistentCall call in m_PersistentCalls.ToArray())
                 call.Invoke(args);
-        }
-
-        public int GetPersistentEventCount()
-        {
-            return m_PersistentCalls.Count;
-        }
-
-        public string GetPersistentMethodName(int index)
-        {
-            return m_PersistentCalls[index].m_MethodName;
-        }
-
-        public Object GetPersistentTarget(int index)
-        {
-            return m_PersistentCalls[index].m_Target;
-        }
-
-        public void SetPersistentListenerState(int index, UnityEventCallState state)
-        {
         }
 
         public abstract void RemoveAllListeners();
@@ -137,7 +102,6 @@ namespace UnityEngine.Events
         private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) { if (call != null) listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
         public override void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke(T0 arg0)
@@ -145,57 +109,6 @@ namespace UnityEngine.Events
             InvokePersistent(new object[] { arg0 });
             foreach (UnityAction<T0> a in listeners.ToArray())
                 a(arg0);
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1> : UnityEventBase
-    {
-        private readonly List<UnityAction<T0, T1>> listeners = new List<UnityAction<T0, T1>>();
-
-        public void AddListener(UnityAction<T0, T1> call) { if (call != null) listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { listeners.Remove(call); }
-        public override void RemoveAllListeners() { listeners.Clear(); }
-
-        public void Invoke(T0 arg0, T1 arg1)
-        {
-            InvokePersistent(new object[] { arg0, arg1 });
-            foreach (UnityAction<T0, T1> a in listeners.ToArray())
-                a(arg0, arg1);
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1, T2> : UnityEventBase
-    {
-        private readonly List<UnityAction<T0, T1, T2>> listeners = new List<UnityAction<T0, T1, T2>>();
-
-        public void AddListener(UnityAction<T0, T1, T2> call) { if (call != null) listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1, T2> call) { listeners.Remove(call); }
-        public override void RemoveAllListeners() { listeners.Clear(); }
-
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2)
-        {
-            InvokePersistent(new object[] { arg0, arg1, arg2 });
-            foreach (UnityAction<T0, T1, T2> a in listeners.ToArray())
-                a(arg0, arg1, arg2);
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1, T2, T3> : UnityEventBase
-    {
-        private readonly List<UnityAction<T0, T1, T2, T3>> listeners = new List<UnityAction<T0, T1, T2, T3>>();
-
-        public void AddListener(UnityAction<T0, T1, T2, T3> call) { if (call != null) listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1, T2, T3> call) { listeners.Remove(call); }
-        public override void RemoveAllListeners() { listeners.Clear(); }
-
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2, T3 arg3)
-        {
-            InvokePersistent(new object[] { arg0, arg1, arg2, arg3 });
-            foreach (UnityAction<T0, T1, T2, T3> a in listeners.ToArray())
-                a(arg0, arg1, arg2, arg3);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-ins for small Unity enums and exceptions the game names: Space (Self/World), SendMessageOptions,
+// Stand-ins for small Unity enums and exceptions the game names: Space (Self), SendMessageOptions,
 // UnityException.
 using System;
 
@@ -6,7 +6,6 @@ namespace UnityEngine
 {
     public enum Space
     {
-        World = 0,
         Self = 1
     }
 
@@ -18,29 +17,7 @@ namespace UnityEngine
 
     public class UnityException : Exception
     {
-        public UnityException()
-        {
-        }
-
         public UnityException(string message) : base(message)
-        {
-        }
-
-        public UnityException(string message, Exception innerException) : base(message, innerException)
-        {
-        }
-    }
-
-    public class MissingReferenceException : Exception
-    {
-        public MissingReferenceException(string message) : base(message)
-        {
-        }
-    }
-
-    public class MissingComponentException : Exception
-    {
-        public MissingComponentException(string message) : base(message)
         {
         }
     }

@@ -7,13 +7,6 @@ using Newtonsoft.Json;
 
 namespace UnityEngine
 {
-    public class PlayerPrefsException : System.Exception
-    {
-        public PlayerPrefsException(string error) : base(error)
-        {
-        }
-    }
-
     public static class PlayerPrefs
     {
         public const string FileName = "PlayerPrefs.json";
@@ -21,7 +14,6 @@ namespace UnityEngine
         private sealed class Store
         {
             public Dictionary<string, int> ints = new Dictionary<string, int>();
-            public Dictionary<string, float> floats = new Dictionary<string, float>();
             public Dictionary<string, string> strings = new Dictionary<string, string>();
         }
 
@@ -46,7 +38,6 @@ namespace UnityEngine
             if (loaded != null)
             {
                 store.ints = loaded.ints ?? store.ints;
-                store.floats = loaded.floats ?? store.floats;
                 store.strings = loaded.strings ?? store.strings;
             }
         }
@@ -66,7 +57,6 @@ namespace UnityEngine
         private static void Remove(string key)
         {
             store.ints.Remove(key);
-            store.floats.Remove(key);
             store.strings.Remove(key);
         }
 
@@ -85,23 +75,6 @@ namespace UnityEngine
         {
             int v;
             return key != null && store.ints.TryGetValue(key, out v) ? v : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Remove(key);
-            store.floats[key] = value;
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            float v;
-            return key != null && store.floats.TryGetValue(key, out v) ? v : defaultValue;
         }
 
         public static void SetString(string key, string value)
@@ -123,18 +96,13 @@ namespace UnityEngine
 
         public static bool HasKey(string key)
         {
-            return key != null && (store.ints.ContainsKey(key) || store.floats.ContainsKey(key) || store.strings.ContainsKey(key));
+            return key != null && (store.ints.ContainsKey(key) || store.strings.ContainsKey(key));
         }
 
         public static void DeleteKey(string key)
         {
             if (key != null)
                 Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            store = new Store();
         }
     }
 }

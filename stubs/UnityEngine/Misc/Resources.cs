@@ -5,7 +5,8 @@
 //                        (public fields and [SerializeField] private ones)
 //   GameObject        <- the prefab the host registered for the path (UnityStandIn.Prefabs.Register),
 //                        else a blank asset object if a file of that name exists
-//   Sprite, Texture2D, AudioClip, Font, Material, ... <- a blank placeholder if a file of that name exists
+//   Sprite, Texture2D   <- a placeholder of the image's size if a file of that name exists
+//   AudioClip, Material, ... <- a blank placeholder if a file of that name exists
 // Anything else, or a missing file, gives null. The same path and type give the same instance until Boot.
 using System;
 using System.Collections.Generic;
@@ -30,11 +31,6 @@ namespace UnityEngine
             cache.Clear();
         }
 
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
-        }
-
         public static T Load<T>(string path) where T : Object
         {
             return (T)Load(path, typeof(T));
@@ -44,7 +40,7 @@ namespace UnityEngine
         {
             if (path == null)
                 return null;
-            path = path.Replace('\\', '/').Trim('/');
+            path = Normalize(path);
             string key = systemTypeInstance.FullName + "|" + path;
             Object cached;
             if (cache.TryGetValue(key, out cached) && !Object.IsNull(cached))
@@ -55,69 +51,10 @@ namespace UnityEngine
             return loaded;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object
+        // A Resources path with forward slashes and no leading or trailing slash.
+        internal static string Normalize(string path)
         {
-            List<T> list = new List<T>();
-            foreach (Object o in LoadAll(path, typeof(T)))
-                list.Add((T)o);
-            return list.ToArray();
-        }
-
-        public static Object[] LoadAll(string path)
-        {
-            return LoadAll(path, typeof(Object));
-        }
-
-        public static Object[] LoadAll(string path, Type systemTypeInstance)
-        {
-            List<Object> list = new List<Object>();
-            if (root == null)
-                return list.ToArray();
-            string folder = Path.Combine(root, (path ?? "").Replace('\\', '/').Trim('/'));
-            if (!Directory.Exists(folder))
-                return list.ToArray();
-            HashSet<string> seen = new HashSet<string>();
-            string[] files = Directory.GetFiles(folder, "*", SearchOption.AllDirectories);
-            Array.Sort(files, StringComparer.Ordinal);
-            foreach (string file in files)
-            {
-                if (file.EndsWith(".meta", StringComparison.OrdinalIgnoreCase))
-                    continue;
-                string relative = Path.GetRelativePath(root, file).Replace('\\', '/');
-                string noExt = relative.Substring(0, relative.Length - Path.GetExtension(relative).Length);
-                if (!seen.Add(noExt))
-                    continue;
-                Object o = Load(noExt, systemTypeInstance);
-                if (o != null)
-                    list.Add(o);
-            }
-            return list.ToArray();
-        }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            return AsyncOperation.Done();
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
-        }
-
-        public static ResourceRequest LoadAsync(string path)
-        {
-            return LoadAsync(path, typeof(Object));
-        }
-
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object
-        {
-            return LoadAsync(path, typeof(T));
-        }
-
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            ResourceRequest request = new ResourceRequest(Load(path, type));
-            request.Complete();
-            return request;
+            return (path ?? "").Replace('\\', '/').Trim('/');
         }
 
         // The files whose name without extension is the path (or the exact file, if given with one).
@@ -249,21 +186,6 @@ namespace UnityEngine
                 }
                 return property;
             }
-        }
-    }
-
-    public class ResourceRequest : AsyncOperation
-    {
-        private readonly Object loaded;
-
-        internal ResourceRequest(Object asset)
-        {
-            loaded = asset;
-        }
-
-        public Object asset
-        {
-            get { return loaded; }
         }
     }
 }

@@ -5,15 +5,9 @@ namespace UnityEngine
     {
         public Ping(string address)
         {
-            ip = address;
         }
 
-        public string ip { get; private set; }
         public bool isDone { get { return false; } }
         public int time { get { return -1; } }
-
-        public void DestroyPing()
-        {
-        }
     }
 }

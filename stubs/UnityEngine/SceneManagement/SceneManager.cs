@@ -8,54 +8,16 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single = 0,
-        Additive = 1
+        Single = 0
     }
 
     public static class SceneManager
     {
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
-        public static event UnityAction<Scene, Scene> activeSceneChanged;
-
-        public static int sceneCount
-        {
-            get { return Engine.loadedScenes.Count; }
-        }
-
-        public static int sceneCountInBuildSettings
-        {
-            get { return Scenes.Count; }
-        }
 
         public static Scene GetActiveScene()
         {
             return new Scene(Engine.activeScene);
-        }
-
-        public static Scene GetSceneAt(int index)
-        {
-            return new Scene(Engine.loadedScenes[index]);
-        }
-
-        public static Scene GetSceneByName(string name)
-        {
-            foreach (SceneRecord r in Engine.loadedScenes)
-            {
-                if (r.name == name)
-                    return new Scene(r);
-            }
-            return new Scene(null);
-        }
-
-        public static void LoadScene(string sceneName)
-        {
-            LoadScene(sceneName, LoadSceneMode.Single);
-        }
-
-        public static void LoadScene(string sceneName, LoadSceneMode mode)
-        {
-            Scenes.Queue(IndexOf(sceneName), mode, false);
         }
 
         public static void LoadScene(int sceneBuildIndex)
@@ -65,7 +27,7 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)
         {
-            Scenes.Queue(sceneBuildIndex, mode, false);
+            Scenes.Queue(sceneBuildIndex, false);
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
@@ -75,17 +37,7 @@ namespace UnityEngine.SceneManagement
 
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
-            return Scenes.Queue(IndexOf(sceneName), mode, true);
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            return LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single);
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            return Scenes.Queue(sceneBuildIndex, mode, true);
+            return Scenes.Queue(IndexOf(sceneName), true);
         }
 
         private static int IndexOf(string sceneName)
@@ -117,8 +69,6 @@ namespace UnityEngine.SceneManagement
         internal static void Reset()
         {
             sceneLoaded = null;
-            sceneUnloaded = null;
-            activeSceneChanged = null;
         }
     }
 }

@@ -20,11 +20,8 @@ namespace UnityStandIn
         {
             if (Object.IsNull(original))
                 throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject sourceObject = original as GameObject;
-            if (sourceObject == null && original is Component)
-                sourceObject = ((Component)original).gameObject;
-            if (sourceObject == null)
-                return CloneAsset(original);
+            // The game instantiates GameObjects and components only.
+            GameObject sourceObject = original as GameObject ?? ((Component)original).gameObject;
 
             bool asset = parent != null ? parent.gameObject.isAsset : (Engine.scope != null && Engine.scope.asset);
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -90,15 +87,7 @@ namespace UnityStandIn
             return clone;
         }
 
-        private static Object CloneAsset(Object original)
-        {
-            Object copy = (Object)Serialized.CreateInstance(original.GetType());
-            CopyFields(original, copy, new Dictionary<Object, Object>());
-            copy.name = original.name + "(Clone)";
-            return copy;
-        }
-
-        internal static void CopyFields(object source, object target, Dictionary<Object, Object> map)
+        private static void CopyFields(object source, object target, Dictionary<Object, Object> map)
         {
             foreach (FieldInfo f in Serialized.Fields(source.GetType()))
                 f.SetValue(target, CopyValue(f.GetValue(source), map, 0));

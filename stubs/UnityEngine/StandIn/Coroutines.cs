@@ -32,7 +32,7 @@ namespace UnityStandIn
             running.Clear();
         }
 
-        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
                 throw new NullReferenceException("routine is null");
@@ -43,7 +43,7 @@ namespace UnityStandIn
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+            Coroutine c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             running.Add(c);
             Advance(c);
@@ -243,24 +243,6 @@ namespace UnityStandIn
         {
             if (routine != null && ReferenceEquals(routine.owner, owner))
                 Finish(routine);
-        }
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine c in running.ToArray())
-            {
-                if (ReferenceEquals(c.owner, owner) && ReferenceEquals(c.routine, routine))
-                    Finish(c);
-            }
-        }
-
-        internal static void Stop(MonoBehaviour owner, string methodName)
-        {
-            foreach (Coroutine c in running.ToArray())
-            {
-                if (ReferenceEquals(c.owner, owner) && c.methodName == methodName)
-                    Finish(c);
-            }
         }
 
         internal static void StopAll(MonoBehaviour owner)

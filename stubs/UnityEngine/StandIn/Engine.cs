@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Object = UnityEngine.Object;
-using UnityEngine.SceneManagement;
 
 namespace UnityStandIn
 {
@@ -14,9 +13,7 @@ namespace UnityStandIn
     internal sealed class SceneRecord
     {
         internal string name;
-        internal int buildIndex;
         internal int handle;
-        internal bool isLoaded = true;
     }
 
     // Objects made while a builder (scene, prefab, clone or fill) runs; their lifecycle waits until the
@@ -50,15 +47,8 @@ namespace UnityStandIn
 
         internal static SceneRecord activeScene;
         internal static SceneRecord ddolScene;
-        internal static readonly List<SceneRecord> loadedScenes = new List<SceneRecord>();
 
-        private struct PendingDestroy
-        {
-            internal Object target;
-            internal double due;
-        }
-
-        private static readonly List<PendingDestroy> pendingDestroys = new List<PendingDestroy>();
+        private static readonly List<Object> pendingDestroys = new List<Object>();
 
         static Engine()
         {
@@ -110,15 +100,13 @@ namespace UnityStandIn
 
         private static void ResetScenes()
         {
-            loadedScenes.Clear();
-            activeScene = new SceneRecord { name = "", buildIndex = -1, handle = ++nextSceneHandle };
-            ddolScene = new SceneRecord { name = "DontDestroyOnLoad", buildIndex = -1, handle = ++nextSceneHandle };
-            loadedScenes.Add(activeScene);
+            activeScene = NewScene("");
+            ddolScene = NewScene("DontDestroyOnLoad");
         }
 
-        internal static SceneRecord NewScene(string name, int buildIndex)
+        internal static SceneRecord NewScene(string name)
         {
-            return new SceneRecord { name = name, buildIndex = buildIndex, handle = ++nextSceneHandle };
+            return new SceneRecord { name = name, handle = ++nextSceneHandle };
         }
 
         // ---- registration ----
@@ -365,29 +353,18 @@ namespace UnityStandIn
 
         // ---- destroy ----
 
-        internal static void ScheduleDestroy(Object obj, float delay)
+        internal static void ScheduleDestroy(Object obj)
         {
-            pendingDestroys.Add(new PendingDestroy { target = obj, due = Time.timeAsDouble + Math.Max(0f, delay) });
+            pendingDestroys.Add(obj);
         }
 
-        // Destroys what is due: at the end of the frame for Destroy(obj), after the delay for Destroy(obj, t).
+        // The end of the frame: destroys what Destroy was given (and what their OnDestroy destroys).
         internal static void ProcessDestroys()
         {
-            for (int pass = 0; pass < 100; pass++)
+            for (int pass = 0; pass < 100 && pendingDestroys.Count > 0; pass++)
             {
-                double now = Time.timeAsDouble + 1e-9;
-                List<Object> due = new List<Object>();
-                pendingDestroys.RemoveAll(p =>
-                {
-                    if (p.due <= now)
-                    {
-                        due.Add(p.target);
-                        return true;
-                    }
-                    return false;
-                });
-                if (due.Count == 0)
-                    return;
+                Object[] due = pendingDestroys.ToArray();
+                pendingDestroys.Clear();
                 foreach (Object o in due)
                     DestroyNow(o);
             }
@@ -510,11 +487,6 @@ namespace UnityStandIn
         internal static SceneRecord SceneRecordOf(GameObject go)
         {
             return go.transform.root.gameObject.sceneRecord;
-        }
-
-        internal static Scene SceneOf(GameObject go)
-        {
-            return new Scene(go.isAsset ? null : SceneRecordOf(go));
         }
 
         // ---- transform tree ----

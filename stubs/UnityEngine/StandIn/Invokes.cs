@@ -1,5 +1,5 @@
-// Stand-in engine part (not a Unity type): the timers behind MonoBehaviour.Invoke and InvokeRepeating,
-// on game time. They are cancelled when their behaviour is destroyed.
+// Stand-in engine part (not a Unity type): the timers behind MonoBehaviour.Invoke, on game time. They
+// are cancelled when their behaviour is destroyed.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,7 +12,6 @@ namespace UnityStandIn
             internal MonoBehaviour owner;
             internal string method;
             internal double due;
-            internal float rate;
             internal bool cancelled;
         }
 
@@ -23,9 +22,9 @@ namespace UnityStandIn
             entries.Clear();
         }
 
-        internal static void Add(MonoBehaviour owner, string method, float delay, float rate)
+        internal static void Add(MonoBehaviour owner, string method, float delay)
         {
-            entries.Add(new Entry { owner = owner, method = method, due = Time.timeAsDouble + System.Math.Max(0f, delay), rate = rate });
+            entries.Add(new Entry { owner = owner, method = method, due = Time.timeAsDouble + System.Math.Max(0f, delay) });
         }
 
         internal static void Cancel(MonoBehaviour owner, string method)
@@ -36,16 +35,6 @@ namespace UnityStandIn
                     e.cancelled = true;
             }
             entries.RemoveAll(e => e.cancelled);
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            foreach (Entry e in entries)
-            {
-                if (!e.cancelled && ReferenceEquals(e.owner, owner) && (method == null || e.method == method))
-                    return true;
-            }
-            return false;
         }
 
         // The frame's Invoke phase: calls what is due.
@@ -63,15 +52,9 @@ namespace UnityStandIn
                 }
                 if (e.due > now)
                     continue;
-                if (e.rate > 0f)
-                    e.due += e.rate;
-                else
-                    e.cancelled = true;
+                e.cancelled = true;
                 if (!Messages.CallByName(e.owner, e.method))
-                {
                     Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.method + " couldn't be called.");
-                    e.cancelled = true;
-                }
             }
             entries.RemoveAll(e => e.cancelled);
         }

@@ -156,10 +156,10 @@ namespace UnityStandIn
             }
             IEnumerator routine = result as IEnumerator;
             if (routine != null && name == "Start" && !mb.destroyed)
-                Coroutines.Start(mb, routine, name);
+                Coroutines.Start(mb, routine);
         }
 
-        // Calls a method by name for Invoke/InvokeRepeating; false if there is none.
+        // Calls a method by name for Invoke; false if there is none.
         internal static bool CallByName(MonoBehaviour mb, string name)
         {
             MethodInfo m = Pick(Candidates(mb.GetType(), name), false, null);
@@ -167,23 +167,6 @@ namespace UnityStandIn
                 return false;
             Call(mb, m, name, null);
             return true;
-        }
-
-        // StartCoroutine(string): calls the method and hands back the IEnumerator it returns.
-        internal static IEnumerator CallForEnumerator(MonoBehaviour mb, string name, object arg)
-        {
-            MethodInfo m = Pick(Candidates(mb.GetType(), name), arg != null, arg);
-            if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-                return null;
-            try
-            {
-                return (IEnumerator)m.Invoke(mb, Arguments(m, arg != null, arg));
-            }
-            catch (TargetInvocationException e)
-            {
-                Debug.LogException(e.InnerException ?? e, mb);
-                return null;
-            }
         }
 
         // GameObject.SendMessage: the method on every MonoBehaviour of an active object.
@@ -215,14 +198,6 @@ namespace UnityStandIn
             }
             if (!received && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError("SendMessage " + name + " has no receiver!");
-        }
-
-        internal static void Broadcast(GameObject go, string name, object value, bool hasValue, SendMessageOptions options)
-        {
-            if (Object.IsNull(go))
-                return;
-            foreach (GameObject g in Engine.Subtree(go))
-                Send(g, name, value, hasValue, SendMessageOptions.DontRequireReceiver);
         }
     }
 }

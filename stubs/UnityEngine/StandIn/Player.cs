@@ -1,7 +1,7 @@
 // Host-facing stand-in part (not a Unity type): the Unity player's main loop. Boot resets the engine;
 // Step runs one frame in Unity's order:
 //   time advances (FrameTime of game time) -> Start for behaviours not started yet -> FixedUpdate
-//   (once per fixedDeltaTime of game time that has passed) -> Update ->
+//   (once per 0.02 s of game time that has passed) -> Update ->
 //   Invoke timers -> web requests from earlier frames complete -> coroutines resume (null,
 //   WaitForSeconds, async waits) -> LateUpdate -> WaitForEndOfFrame coroutines -> pending destroys ->
 //   pending scene loads.
@@ -9,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using Object = UnityEngine.Object;
 using UnityEngine.SceneManagement;
 
 namespace UnityStandIn
@@ -19,33 +18,11 @@ namespace UnityStandIn
         // Game time per frame, in seconds.
         public const float FrameTime = 1f / 30f;
 
-        private static readonly List<string> errors = new List<string>();
-
-        public static bool IsBooted { get; private set; }
-
-        // Set by Application.Quit (the game asked to quit); the host decides what to do.
-        public static bool QuitRequested { get; internal set; }
-
-        // Errors and exceptions logged since Boot (Debug.LogError, LogException, exceptions thrown by
-        // messages and coroutines).
-        public static IReadOnlyList<string> Errors
-        {
-            get { return errors; }
-        }
-
-        // Debug.Log output goes to stdout unless this is false.
-        public static bool LogToConsole { get; set; } = true;
-
-        internal static void RecordError(string message)
-        {
-            errors.Add(message);
-        }
-
         // Resets all engine state: every object (scene objects and prefab assets) is retired and reads as
         // null, coroutines, timers, pending destroys and loads, time, the random seed, input, web
-        // requests, Application records and SceneManager.sceneLoaded / Application.logMessageReceived
-        // handlers are cleared; PlayerPrefs are loaded from the new path. Registered scenes, registered
-        // prefab builders (Prefabs.Register) and Web.Handler are kept. No scene is loaded.
+        // requests and SceneManager.sceneLoaded / Application.logMessageReceived handlers are cleared;
+        // PlayerPrefs are loaded from the new path. Registered scenes, registered prefab builders
+        // (Prefabs.Register) and Web.Handler are kept. No scene is loaded.
         public static void Boot(string persistentDataPath, string resourcesPath)
         {
             if (string.IsNullOrEmpty(persistentDataPath))
@@ -61,15 +38,10 @@ namespace UnityStandIn
             UnityEngine.Random.InitState(UnityEngine.Random.DefaultSeed);
             InputState.Reset();
             Web.Reset();
-            AndroidCalls.Reset();
             SceneManager.Reset();
             Application.Reset(persistentDataPath, resourcesPath);
             Resources.Reset(resourcesPath);
-            Screen.Reset();
-            errors.Clear();
-            QuitRequested = false;
             PlayerPrefs.Load(persistentDataPath);
-            IsBooted = true;
         }
 
         // Runs one frame.
@@ -112,18 +84,6 @@ namespace UnityStandIn
         public static void RunSeconds(float seconds)
         {
             RunFrames((int)Math.Ceiling(seconds / FrameTime - 1e-6));
-        }
-
-        // Runs frames until the condition holds or maxFrames have run; returns whether it holds.
-        public static bool RunUntil(Func<bool> condition, int maxFrames = 3000)
-        {
-            for (int i = 0; i < maxFrames; i++)
-            {
-                if (condition())
-                    return true;
-                Step();
-            }
-            return condition();
         }
 
         // OnApplicationFocus(focus) on every active, enabled behaviour.
@@ -171,12 +131,6 @@ namespace UnityStandIn
                         yield return g;
                 }
             }
-        }
-
-        // Whether a root object is kept across scene loads.
-        public static bool IsDontDestroyOnLoad(GameObject go)
-        {
-            return !Object.IsNull(go) && !go.isAsset && Engine.SceneRecordOf(go) == Engine.ddolScene;
         }
 
         // Finds a live object by name or path ("Canvas/Panel/Button"), including inactive ones.

@@ -51,28 +51,12 @@ namespace UnityStandIn
 
         public static void Register(string resourcePath, Func<GameObject> build)
         {
-            builders[Normalize(resourcePath)] = build;
-        }
-
-        public static void Unregister(string resourcePath)
-        {
-            builders.Remove(Normalize(resourcePath));
-        }
-
-        public static void ClearRegistered()
-        {
-            builders.Clear();
-            built.Clear();
-        }
-
-        public static bool IsAsset(GameObject go)
-        {
-            return !Object.IsNull(go) && go.isAsset;
+            builders[Resources.Normalize(resourcePath)] = build;
         }
 
         internal static bool TryGet(string resourcePath, out GameObject prefab)
         {
-            string key = Normalize(resourcePath);
+            string key = Resources.Normalize(resourcePath);
             if (built.TryGetValue(key, out prefab) && !Object.IsNull(prefab))
                 return true;
             Func<GameObject> build;
@@ -89,11 +73,6 @@ namespace UnityStandIn
         internal static void Reset()
         {
             built.Clear();
-        }
-
-        private static string Normalize(string path)
-        {
-            return (path ?? "").Replace('\\', '/').Trim('/');
         }
     }
 }

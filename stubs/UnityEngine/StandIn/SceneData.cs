@@ -27,38 +27,6 @@ namespace UnityStandIn
     {
         private const int MaxDepth = 4;
 
-        // Fills the components on these objects and their children. The objects they hold are the pool
-        // in which game components are looked for. New objects made by the fill run their lifecycle
-        // afterwards if the given objects are live.
-        public static void Fill(IEnumerable<GameObject> objects)
-        {
-            List<GameObject> all = new List<GameObject>();
-            foreach (GameObject g in objects)
-            {
-                if (!Object.IsNull(g))
-                    all.AddRange(Engine.Subtree(g));
-            }
-            if (all.Count == 0)
-                return;
-            List<Component> components = new List<Component>();
-            foreach (GameObject g in all)
-                components.AddRange(g.components);
-            BuildScope scope = Engine.BeginScope(all[0].isAsset, Engine.SceneRecordOf(all[0]));
-            try
-            {
-                FillComponents(components);
-            }
-            finally
-            {
-                Engine.EndScope(scope);
-            }
-        }
-
-        public static void Fill(params GameObject[] objects)
-        {
-            Fill((IEnumerable<GameObject>)objects);
-        }
-
         // Fills the components made in a build scope; the pool is the same set.
         internal static void FillScope(BuildScope scope)
         {

@@ -1,12 +1,12 @@
 // Host-facing stand-in part (not a Unity type): the scene list. The host registers a builder for each
-// scene name, in build order (the order gives the build indices). Loading a scene (Single) destroys
-// every root object that is not DontDestroyOnLoad, runs the builder, fills the null serialized fields of
-// what it made (SceneData), runs Awake/OnEnable of the new objects, then raises SceneManager.sceneLoaded.
-// SceneManager.LoadScene and LoadSceneAsync queue the load for the end of the frame; Load runs it now.
+// scene name, in build order (the order gives the build indices). Loading a scene destroys every root
+// object that is not DontDestroyOnLoad, runs the builder, fills the null serialized fields of what it
+// made (SceneData), runs Awake/OnEnable of the new objects, then raises SceneManager.sceneLoaded.
+// SceneManager.LoadScene and LoadSceneAsync queue the load for the end of the frame; LoadFirst runs it
+// now.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Object = UnityEngine.Object;
 using UnityEngine.SceneManagement;
 
 namespace UnityStandIn
@@ -22,7 +22,6 @@ namespace UnityStandIn
         private sealed class Pending
         {
             internal int index;
-            internal LoadSceneMode mode;
             internal AsyncOperation operation;
         }
 
@@ -41,23 +40,6 @@ namespace UnityStandIn
                 entries.Add(new Entry { name = name, build = build });
         }
 
-        // Forgets every registered scene.
-        public static void Clear()
-        {
-            entries.Clear();
-        }
-
-        public static IReadOnlyList<string> Names
-        {
-            get
-            {
-                List<string> names = new List<string>();
-                foreach (Entry e in entries)
-                    names.Add(e.name);
-                return names;
-            }
-        }
-
         public static int IndexOf(string name)
         {
             for (int i = 0; i < entries.Count; i++)
@@ -68,39 +50,13 @@ namespace UnityStandIn
             return -1;
         }
 
-        // Loads a scene now (not at the end of a frame), e.g. the first scene after Player.Boot.
-        public static void Load(string name, LoadSceneMode mode = LoadSceneMode.Single)
+        // Loads the first scene now (not at the end of a frame), after Player.Boot.
+        public static void LoadFirst(string name)
         {
             int index = IndexOf(name);
             if (index < 0)
                 throw new ArgumentException("Scene '" + name + "' is not registered");
-            LoadNow(index, mode);
-        }
-
-        public static void LoadFirst(string name)
-        {
-            Load(name, LoadSceneMode.Single);
-        }
-
-        // Builds more objects into the active scene the way a scene builder does (lifecycle after the
-        // action returns, null serialized fields filled).
-        public static void Add(Action build)
-        {
-            BuildScope scope = Engine.BeginScope(false, Engine.activeScene);
-            try
-            {
-                build();
-                SceneData.FillScope(scope);
-            }
-            finally
-            {
-                Engine.EndScope(scope);
-            }
-        }
-
-        internal static int Count
-        {
-            get { return entries.Count; }
+            LoadNow(index);
         }
 
         internal static void Reset()
@@ -108,13 +64,8 @@ namespace UnityStandIn
             pending.Clear();
         }
 
-        internal static string NameAt(int index)
-        {
-            return index >= 0 && index < entries.Count ? entries[index].name : null;
-        }
-
         // SceneManager.LoadScene / LoadSceneAsync: checked now, done at the end of the frame.
-        internal static AsyncOperation Queue(int index, LoadSceneMode mode, bool async)
+        internal static AsyncOperation Queue(int index, bool async)
         {
             if (index == int.MinValue)
                 return null;
@@ -124,46 +75,35 @@ namespace UnityStandIn
                 return null;
             }
             AsyncOperation op = async ? new AsyncOperation() : null;
-            pending.Add(new Pending { index = index, mode = mode, operation = op });
+            pending.Add(new Pending { index = index, operation = op });
             return op;
         }
 
         // The end-of-frame scene phase: loads what is queued; an async load whose activation is held
-        // stays at progress 0.9.
+        // waits.
         internal static void ProcessPending()
         {
             foreach (Pending p in pending.ToArray())
             {
                 if (p.operation != null && !p.operation.allowSceneActivation)
-                {
-                    p.operation.SetProgress(0.9f);
                     continue;
-                }
                 pending.Remove(p);
-                LoadNow(p.index, p.mode);
+                LoadNow(p.index);
                 if (p.operation != null)
                     p.operation.Complete();
             }
         }
 
-        private static void LoadNow(int index, LoadSceneMode mode)
+        private static void LoadNow(int index)
         {
             Entry entry = entries[index];
-            SceneRecord record = Engine.NewScene(entry.name, index);
-            if (mode == LoadSceneMode.Single)
+            SceneRecord record = Engine.NewScene(entry.name);
+            foreach (GameObject root in Engine.roots.ToArray())
             {
-                foreach (GameObject root in Engine.roots.ToArray())
-                {
-                    if (!root.destroyed && root.sceneRecord != Engine.ddolScene)
-                        Engine.DestroyNow(root);
-                }
-                foreach (SceneRecord old in Engine.loadedScenes)
-                    old.isLoaded = false;
-                Engine.loadedScenes.Clear();
-                Engine.activeScene = record;
-                Time.levelLoadTime = Time.timeAsDouble;
+                if (!root.destroyed && root.sceneRecord != Engine.ddolScene)
+                    Engine.DestroyNow(root);
             }
-            Engine.loadedScenes.Add(record);
+            Engine.activeScene = record;
 
             BuildScope scope = Engine.BeginScope(false, record);
             try
@@ -176,7 +116,7 @@ namespace UnityStandIn
             {
                 Engine.EndScope(scope);
             }
-            SceneManager.RaiseSceneLoaded(new Scene(record), mode);
+            SceneManager.RaiseSceneLoaded(new Scene(record), LoadSceneMode.Single);
         }
     }
 }

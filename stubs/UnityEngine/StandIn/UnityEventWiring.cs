@@ -13,16 +13,5 @@ namespace UnityStandIn
         {
             unityEvent.AddPersistent(new PersistentCall { m_Target = target, m_MethodName = methodName });
         }
-
-        // With a fixed string argument (a method taking one string).
-        public static void AddPersistentListener(this UnityEventBase unityEvent, Object target, string methodName, string argument)
-        {
-            unityEvent.AddPersistent(new PersistentCall { m_Target = target, m_MethodName = methodName, m_StringArgument = argument, m_HasStringArgument = true });
-        }
-
-        public static void RemoveAllPersistentListeners(this UnityEventBase unityEvent)
-        {
-            unityEvent.ClearPersistent();
-        }
     }
 }

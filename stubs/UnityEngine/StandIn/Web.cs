@@ -7,24 +7,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
 namespace UnityStandIn
 {
     public sealed class WebRequest
     {
         public string Url { get; internal set; }
-        public string Method { get; internal set; }
         // Form fields in order (a WWWForm's AddField calls); empty for a request without a form.
         public IReadOnlyList<KeyValuePair<string, string>> Form { get; internal set; }
-        // The body as sent (a form's url-encoded data, or the raw bytes); null for none.
-        public byte[] Body { get; internal set; }
-        public IReadOnlyDictionary<string, string> Headers { get; internal set; }
-
-        public string BodyText
-        {
-            get { return Body == null ? null : Encoding.UTF8.GetString(Body); }
-        }
 
         // The value of a form field, or null.
         public string Field(string name)
@@ -52,29 +42,17 @@ namespace UnityStandIn
         // HTTP status; 0 with Error set for a request that reached no server.
         public long StatusCode { get; set; } = 200;
         public byte[] Bytes { get; set; } = new byte[0];
-        public Dictionary<string, string> Headers { get; set; } = new Dictionary<string, string>();
         // A transport error ("Cannot connect to destination host"); null if a server answered.
         public string Error { get; set; }
 
-        public string Text
-        {
-            get { return Bytes == null ? "" : Encoding.UTF8.GetString(Bytes); }
-            set { Bytes = Encoding.UTF8.GetBytes(value ?? ""); }
-        }
-
         public static WebResponse Ok(string text)
         {
-            return new WebResponse { StatusCode = 200, Text = text };
-        }
-
-        public static WebResponse Ok(byte[] bytes)
-        {
-            return new WebResponse { StatusCode = 200, Bytes = bytes ?? new byte[0] };
+            return Status(200, text);
         }
 
         public static WebResponse Status(long statusCode, string text = "")
         {
-            return new WebResponse { StatusCode = statusCode, Text = text };
+            return new WebResponse { StatusCode = statusCode, Bytes = Encoding.UTF8.GetBytes(text ?? "") };
         }
 
         public static WebResponse NetworkError(string message = "Cannot connect to destination host")
@@ -93,35 +71,22 @@ namespace UnityStandIn
         }
 
         private static readonly List<Job> pending = new List<Job>();
-        private static readonly List<WebRequest> requests = new List<WebRequest>();
 
         // Answers http(s) requests. Kept across Player.Boot.
         public static Func<WebRequest, WebResponse> Handler { get; set; }
 
-        // Every request made since Boot, oldest first (file reads included).
-        public static IReadOnlyList<WebRequest> Requests
-        {
-            get { return requests; }
-        }
-
         internal static void Reset()
         {
             pending.Clear();
-            requests.Clear();
         }
 
-        internal static void Send(string url, string method, List<KeyValuePair<string, string>> form, byte[] body,
-            Dictionary<string, string> headers, Action<WebResponse> done)
+        internal static void Send(string url, List<KeyValuePair<string, string>> form, Action<WebResponse> done)
         {
             WebRequest request = new WebRequest
             {
                 Url = url ?? "",
-                Method = method,
-                Form = form ?? new List<KeyValuePair<string, string>>(),
-                Body = body,
-                Headers = headers ?? new Dictionary<string, string>()
+                Form = form ?? new List<KeyValuePair<string, string>>()
             };
-            requests.Add(request);
             pending.Add(new Job { request = request, frame = Time.frameCount, done = done });
         }
 
@@ -176,6 +141,12 @@ namespace UnityStandIn
             if (bang >= 0)
                 url = url.Substring(bang + 2);
             return Uri.UnescapeDataString(url);
+        }
+
+        // "HTTP/1.1 404 Not Found".
+        internal static string StatusLine(long code)
+        {
+            return "HTTP/1.1 " + code + " " + ReasonPhrase(code);
         }
 
         internal static string ReasonPhrase(long code)
