@@ -41,7 +41,8 @@ public class DialogController : MonoBehaviour
     }
 
     /// <summary>
-    /// Data and params are handed to the dialog before it shows.
+    /// Data and params are handed to the dialog before it shows; a dialog opened without params
+    /// gets empty ones, so its getters answer their defaults.
     /// </summary>
     public void ShowDialog(DialogType type, DialogShow option, DialogData data, DialogParams param = null)
     {
@@ -54,7 +55,7 @@ public class DialogController : MonoBehaviour
         {
             dialog.SetData(data);
         }
-        dialog.SetParam(param);
+        dialog.SetParam(param ?? new DialogParams());
         ShowDialog(dialog, option);
     }
 

@@ -198,6 +198,7 @@ public static class InitScene
             d.tap = new Toggle[] { Child(d.gameObject, "InviteTap").AddComponent<Toggle>(), Child(d.gameObject, "FriendsTap").AddComponent<Toggle>() };
             d.panel = new GameObject[] { Child(d.gameObject, "InvitePanel"), Child(d.gameObject, "FriendsPanel") };
             d.viewport = new Transform[] { Child(d.gameObject, "ViewportTop").transform, Child(d.gameObject, "ViewportBottom").transform };
+            Child(Child(Child(d.gameObject, "Content"), "Panel_friend"), "Toggle", typeof(Toggle));
         });
         Put<LimitSaleDialog>(DialogType.LimitSale);
         Put<LuckyDialog>(DialogType.LuckyDialog);
