@@ -41,8 +41,8 @@ public class DialogController : MonoBehaviour
     }
 
     /// <summary>
-    /// Data and params are handed to the dialog before it shows; a dialog opened without params
-    /// gets empty ones, so its getters answer their defaults.
+    /// Data and params are handed to the dialog and it refreshes from them before it shows; a
+    /// dialog opened without params gets empty ones, so its getters answer their defaults.
     /// </summary>
     public void ShowDialog(DialogType type, DialogShow option, DialogData data, DialogParams param = null)
     {
@@ -56,6 +56,7 @@ public class DialogController : MonoBehaviour
             dialog.SetData(data);
         }
         dialog.SetParam(param ?? new DialogParams());
+        dialog.RefreshData();
         ShowDialog(dialog, option);
     }
 
