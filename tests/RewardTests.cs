@@ -1,0 +1,52 @@
+using UnityStandIn;
+using Xunit;
+
+/// <summary>Jobs 16 and 19: a watched video's gift and the rate reward are paid as the game sets them.</summary>
+public class RewardTests
+{
+    static int Coins
+    {
+        get { return GameRun.Data.CurrencyData.CurrentBalance; }
+    }
+
+    [Fact]
+    public void WatchedVideoFromTheTVButtonOpensTheGiftAndItsClaimCreditsTheCoins() => Isolated.Run(() =>
+    {
+        GameRun.Start(TestData.NewFolder());
+        GameRun.OpenLevel(6);
+        AdsStandIn.MakeVideoReady();
+        GameHost.Wait(2);
+        int coins = Coins;
+        int reward = GameRun.Data.BusinessData.ConfigData.ADsConfig.GamePlayRewardVideoConfig.RewardCoin;
+
+        Assert.True(Player.Find("TVButton").activeInHierarchy);
+        GameRun.Type("send LevelMaster TVButtonClick");
+        Assert.True(Player.Find("Gift").activeInHierarchy);
+        Assert.Contains(reward.ToString(), Player.Find("Gift").GetComponent<GiftDialog>().description.text);
+        GameRun.Type("send Gift Claim");
+        GameHost.Wait(2);
+        Assert.Equal(coins + reward, Coins);
+    });
+
+    [Fact]
+    public void RateDialogPaysItsRewardOnce() => Isolated.Run(() =>
+    {
+        GameRun.Start(TestData.NewFolder());
+        GameRun.Data.BusinessData.ConfigData.ConfigRateDialog.IsFilterComment = false;
+        int coins = Coins;
+
+        GameRun.Type("key Escape");
+        GameRun.Type("send SettingPanel OnClickRate");
+        GameRun.Type("send OldRateDialog OnClickRate");
+        Assert.True(Player.Find("RateGiftDialog").activeInHierarchy);
+        GameRun.Type("send RateGiftDialog Claim");
+        GameHost.Wait(2);
+        Assert.Equal(coins + 50, Coins);
+
+        GameRun.Type("key Escape");
+        GameRun.Type("send SettingPanel OnClickRate");
+        GameRun.Type("send OldRateDialog OnClickRate");
+        Assert.Null(Player.Find("RateGiftDialog"));
+        Assert.Equal(coins + 50, Coins);
+    });
+}
