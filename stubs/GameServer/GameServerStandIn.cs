@@ -27,10 +27,14 @@ namespace UnityStandIn
             "/words/insert/comment"
         };
 
+        /// <summary>The report paths accepted since Install, in order, for a test to read.</summary>
+        public static readonly List<string> Reports = new List<string>();
+
         /// <summary>Answers the game's requests from now on, with an empty rank table.</summary>
         public static void Install()
         {
             WeeklyRanking.Clear();
+            Reports.Clear();
             Web.Handler = Handle;
         }
 
@@ -39,6 +43,7 @@ namespace UnityStandIn
             string path = request.Path;
             if (reportPaths.Contains(path))
             {
+                Reports.Add(path);
                 return Ok();
             }
             switch (path)
