@@ -212,7 +212,7 @@ public abstract class BaseGame : MonoBehaviour
     /// <summary>
     /// The other cells on the same square show the letter too; a coin among them pays.
     /// </summary>
-    private void ShowOverlappingCells(Cell cell)
+    protected void ShowOverlappingCells(Cell cell)
     {
         foreach (Cell twin in cell.overLappingCell)
         {

@@ -318,15 +318,16 @@ public class DailyGame : BaseGame {
                 int i = 0;
                 foreach (Cell item in cellsDictionary[index])
                 {
-                    if (item.hasButterfly)
+                    if (item.hasButterfly || item.overLappingCell.Exists(twin => twin.hasButterfly))
                     {
-                        // Finding the word that contains the butterfly cell catches it.
+                        // Finding a word over the butterfly's square catches it.
                         isCombo = true;
                     }
 
                     item.AnswerAnimate(i); 
                     item.SetShown(0);
                     item.transform.SetParent(cellShowTrans);
+                    ShowOverlappingCells(item);
                     i += 1;
                 }
                 if (RightAnswer != null) RightAnswer();

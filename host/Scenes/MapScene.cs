@@ -94,7 +94,8 @@ public static class MapScene
             calendar.starsTransform[i] = stars.transform;
             for (int s = 0; s < StarsADay; s++)
             {
-                Child(Child(stars, "Star" + (s + 1)), "Image").AddComponent<Image>();
+                // Off until SetStarNums lights the day's stars, so the grey days show none.
+                Child(Child(stars, "Star" + (s + 1)), "Image").AddComponent<Image>().enabled = false;
             }
         }
         calendar.curser = Child(root, "Cursor");
