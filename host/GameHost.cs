@@ -12,10 +12,11 @@ using UnityStandIn;
 /// that stand in for touches.
 ///   send &lt;object&gt; &lt;method&gt; [argument]   GameObject.SendMessage, as a button wired in a scene calls
 ///   key &lt;name&gt;                          a key press, e.g. key Escape
+///   type &lt;object&gt; &lt;text&gt;               types text into the object's active InputField, as the keyboard would
 ///   wait &lt;seconds&gt;                      runs that much game time
 ///   screen                              prints the scene, the active objects and their texts
-///   quit                                stops
-/// send and key then run one second of game time, so their effects show.
+///   quit                                stops (so does Application.Quit)
+/// send, key and type then run one second of game time, so their effects show.
 /// </summary>
 public static class GameHost
 {
@@ -41,8 +42,13 @@ public static class GameHost
         Player.Quit();
     }
 
-    /// <summary>Runs one typed line; false once the player asked to stop.</summary>
+    /// <summary>Runs one typed line; false once the player asked to stop or the game quit.</summary>
     public static bool Command(string line)
+    {
+        return Run(line) && !Player.Quitting;
+    }
+
+    private static bool Run(string line)
     {
         string[] words = line.Trim().Split(new[] { ' ', '\t' }, 4, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)
@@ -68,6 +74,16 @@ public static class GameHost
                 InputState.PressKey(key);
                 Wait(AfterTouchSeconds);
                 return true;
+            case "type":
+                string[] typed = line.Trim().Split(new[] { ' ', '\t' }, 3, StringSplitOptions.RemoveEmptyEntries);
+                if (typed.Length < 3)
+                {
+                    Console.WriteLine("usage: type <object> <text>");
+                    return true;
+                }
+                Type(typed[1], typed[2]);
+                Wait(AfterTouchSeconds);
+                return true;
             case "wait":
                 float seconds;
                 if (words.Length < 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
@@ -83,7 +99,7 @@ public static class GameHost
             case "quit":
                 return false;
             default:
-                Console.WriteLine("commands: send <object> <method> [argument], key <name>, wait <seconds>, screen, quit");
+                Console.WriteLine("commands: send <object> <method> [argument], key <name>, type <object> <text>, wait <seconds>, screen, quit");
                 return true;
         }
     }
@@ -101,6 +117,23 @@ public static class GameHost
             target.SendMessage(method, SendMessageOptions.RequireReceiver);
         else
             target.SendMessage(method, argument, SendMessageOptions.RequireReceiver);
+    }
+
+    /// <summary>
+    /// Types text into the active InputField on the object or under it, as the on-screen keyboard
+    /// would: the field's text (and its change listeners), then its end-edit listeners.
+    /// </summary>
+    public static void Type(string objectName, string text)
+    {
+        GameObject target = Player.Find(objectName);
+        InputField field = target != null && target.activeInHierarchy ? target.GetComponentInChildren<InputField>() : null;
+        if (field == null)
+        {
+            Console.WriteLine("no active input field in " + objectName);
+            return;
+        }
+        field.text = text;
+        field.onEndEdit.Invoke(field.text);
     }
 
     /// <summary>The active scene, then every active object with the text it shows.</summary>

@@ -217,7 +217,7 @@ public static class InitScene
         Put<Dialog>(DialogType.PushContinueDialog);
         Put<Dialog>(DialogType.PushDialog);
         Put<Dialog>(DialogType.PushDisAbleDialog);
-        Put<Dialog>(DialogType.QuitDialog);
+        Put<QuitDialog>(DialogType.QuitDialog, "OnOkClick");
         Put<GiftDialog>(DialogType.RateGiftDialog, "Claim");
         // The shop's video offer: its button plays the shop video and closes the dialog (the older
         // RewardedVideoDialog class credits coins on any close, so it is not this prefab's).
@@ -273,7 +273,11 @@ public static class InitScene
         Put<WaitDialog>(DialogType.WaitDialog);
         Put<WinDialog>(DialogType.Win, "NextClick");
         Put<WinVideoRewardDialog>(DialogType.WinVideoRewardDialog, "ClaimButtonClick");
-        Put<CommentDialog>(DialogType.rate, "OnClickComment");
+        Put<CommentDialog>(DialogType.rate, "OnClickComment", d =>
+        {
+            d.input = Child(d.gameObject, "CommentInput").AddComponent<InputField>();
+            d.input.textComponent = Child(d.input.gameObject, "Text").AddComponent<Text>();
+        });
         return dialogs;
     }
 

@@ -1,5 +1,5 @@
-// Test controls of the ad bridge stand-in: make a rewarded video ready, and the version the device
-// reports. Only a test calls the public members; the game reaches the bridge through
+// Test controls of the ad bridge stand-in: make a rewarded video ready, the version the device
+// reports, and the notification the app was launched from. Only a test calls the public members; the game reaches the bridge through
 // IronSourceAgent and its companions.
 namespace UnityStandIn
 {
@@ -16,6 +16,9 @@ namespace UnityStandIn
             videoReady = true;
             IronSourceEvents.RaiseAvailability(true);
         }
+
+        /// <summary>What GetNotificationBackId answers: the notification that launched the app (0: none).</summary>
+        public static int NotificationBackId { get; set; }
 
         /// <summary>What GetVersionId answers ("1.0" unless set).</summary>
         public static string VersionId { get; set; } = "1.0";

@@ -192,10 +192,10 @@ public static class IronSourceAgent
     {
     }
 
-    /// <summary>Which notification launched the app (0: none).</summary>
+    /// <summary>Which notification launched the app (0: none, unless a test sets AdsStandIn.NotificationBackId).</summary>
     public static int GetNotificationBackId()
     {
-        return 0;
+        return AdsStandIn.NotificationBackId;
     }
 
     // ---- device ----

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Application: the player's facts (Android, version "1.0", English, online)
-// and the paths the host gives at Boot. OpenURL opens nothing.
+// and the paths the host gives at Boot. OpenURL opens nothing; Quit ends the player's run (no frame
+// runs after it, and the host stops reading commands).
 using System;
 using System.IO;
 
@@ -48,11 +49,19 @@ namespace UnityEngine
         {
         }
 
+        public static void Quit()
+        {
+            quitting = true;
+        }
+
+        internal static bool quitting;
+
         internal static void Reset(string persistent, string resources)
         {
             persistentPath = persistent;
             dataFolder = string.IsNullOrEmpty(resources) ? persistent : (Path.GetDirectoryName(Path.GetFullPath(resources).TrimEnd('/', '\\')) ?? persistent);
             logMessageReceived = null;
+            quitting = false;
         }
 
         internal static void RaiseLog(string condition, string stackTrace, LogType type)

@@ -76,8 +76,14 @@ namespace UnityStandIn
 
         public static void RunFrames(int frames)
         {
-            for (int i = 0; i < frames; i++)
+            for (int i = 0; i < frames && !Quitting; i++)
                 Step();
+        }
+
+        // True once the game called Application.Quit: no frame runs after it.
+        public static bool Quitting
+        {
+            get { return Application.quitting; }
         }
 
         // Runs enough frames for this much game time to pass (at timeScale 1).
