@@ -200,7 +200,7 @@ public static class InitScene
             d.viewport = new Transform[] { Child(d.gameObject, "ViewportTop").transform, Child(d.gameObject, "ViewportBottom").transform };
             Child(Child(Child(d.gameObject, "Content"), "Panel_friend"), "Toggle", typeof(Toggle));
         });
-        Put<LimitSaleDialog>(DialogType.LimitSale);
+        Put<LimitSaleDialog>(DialogType.LimitSale, null, PromotionRow);
         Put<LuckyDialog>(DialogType.LuckyDialog);
         Put<MultiHintGuideDialog>(DialogType.MultiHintGuideDialog);
         Put<OldRateDialog>(DialogType.OldRateDialog, "OnClickRate", d =>
@@ -209,11 +209,11 @@ public static class InitScene
             for (int i = 0; i < 5; i++)
                 d.toggles[i] = Child(d.gameObject, "Star" + i).AddComponent<Toggle>();
         });
-        Put<PromoteDialog>(DialogType.PromotionFreeHint);
-        Put<PromoteDialog>(DialogType.PromotionHalfHint);
+        Put<PromoteDialog>(DialogType.PromotionFreeHint, null, PromotionRow);
+        Put<PromoteDialog>(DialogType.PromotionHalfHint, null, PromotionRow);
         Put<Dialog>(DialogType.PromotionIphoneX);
-        Put<PromoteDialog>(DialogType.PromotionNoAds);
-        Put<PromoteDialog>(DialogType.PromotionNormal);
+        Put<PromoteDialog>(DialogType.PromotionNoAds, null, PromotionRow);
+        Put<PromoteDialog>(DialogType.PromotionNormal, null, PromotionRow);
         Put<Dialog>(DialogType.PushContinueDialog);
         Put<Dialog>(DialogType.PushDialog);
         Put<Dialog>(DialogType.PushDisAbleDialog);
@@ -258,11 +258,17 @@ public static class InitScene
             d.scrollRect.content = (RectTransform)d.scrollContent;
         });
         Put<ShopAccountSuccessDialog>(DialogType.ShopAccountSuccessDialog, "Claim");
-        // The piggy bank sells, so its rows' dialog is a ShopBaseDialog (the game has no class of its own).
-        Put<ShopBaseDialog>(DialogType.ShopPiggyBankDialog, null, d =>
+        // The jar's buy row, and its free claim row whose claim button shows while a claim is due.
+        Put<ShopPiggyBankDialog>(DialogType.ShopPiggyBankDialog, null, d =>
         {
-            ShopRowIn<ShopPiggyBankItem>(d, "PiggyBankItem").sprites = new Sprite[] { NewSprite("Cat0"), NewSprite("Cat1"), NewSprite("Cat2") };
-            ShopRowIn<ShopPiggyBankClaimItem>(d, "PiggyBankClaimItem");
+            d.piggyBankItem = ShopRowIn<ShopPiggyBankItem>(d, "PiggyBankItem");
+            d.piggyBankItem.sprites = new Sprite[] { NewSprite("Cat0"), NewSprite("Cat1"), NewSprite("Cat2") };
+            d.piggyBankItem.rubyFly = RubyFlyPrefab();
+            d.claimItem = ShopRowIn<ShopPiggyBankClaimItem>(d, "PiggyBankClaimItem");
+            d.claimItem.rubyFly = d.piggyBankItem.rubyFly;
+            d.claimItem.claimButton = d.claimItem.GetComponentInChildren<Button>();
+            d.claimItem.claimButton.onClick.AddPersistentListener(d.claimItem, "Claim");
+            d.claimItem.claimObject = d.claimItem.claimButton.gameObject;
         });
         Put<ShopSuccessDialog>(DialogType.ShopSuccessDialog, "Claim");
         Put<Dialog>(DialogType.SpecialLevelDialog);
@@ -290,6 +296,14 @@ public static class InitScene
             Child(row, "BuyButton", typeof(Image)).AddComponent<Button>();
             return row;
         });
+    }
+
+    /// <summary>
+    /// The row a promotion dialog sells its offer through.
+    /// </summary>
+    private static void PromotionRow(PromoteDialog dialog)
+    {
+        dialog.promotionItem = ShopRowIn<ShopSaleItem>(dialog, "PromotionItem");
     }
 
     private static T ShopRowIn<T>(ShopBaseDialog dialog, string name) where T : ShopBaseItem

@@ -1,7 +1,8 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): the store the game buys through. Not the real
-// service and no billing: the store initialises with exactly the products the game configured and
-// answers every purchase declined (user cancelled), unless a test's own call approved the next one
-// (UnityStandIn.StoreStandIn). Answers come on a later frame, as the real store's do.
+// service and no billing: the store initialises with exactly the products the game configured, each
+// priced from the stand-in's catalogue (StoreCatalogue), and answers every purchase declined (user
+// cancelled), unless a test's own call approved the next one (UnityStandIn.StoreStandIn). Answers
+// come on a later frame, as the real store's do.
 using System;
 using System.Collections.Generic;
 using StandInSupport;
@@ -182,22 +183,32 @@ namespace UnityEngine.Purchasing
         public ProductType type { get; private set; }
     }
 
-    /// <summary>The store's price of a product: 0.99 USD for every one.</summary>
+    /// <summary>
+    /// The store's price of a product, from the stand-in's catalogue, in US dollars; empty for a
+    /// product the store does not sell.
+    /// </summary>
     public class ProductMetadata
     {
+        readonly decimal? price;
+
+        internal ProductMetadata(decimal? price)
+        {
+            this.price = price;
+        }
+
         public string localizedPriceString
         {
-            get { return "$0.99"; }
+            get { return price.HasValue ? "$" + price.Value.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) : string.Empty; }
         }
 
         public string isoCurrencyCode
         {
-            get { return "USD"; }
+            get { return price.HasValue ? "USD" : string.Empty; }
         }
 
         public decimal localizedPrice
         {
-            get { return 0.99m; }
+            get { return price ?? 0m; }
         }
     }
 
@@ -206,15 +217,16 @@ namespace UnityEngine.Purchasing
         internal Product(ProductDefinition definition)
         {
             this.definition = definition;
-            metadata = new ProductMetadata();
+            metadata = new ProductMetadata(StoreCatalogue.Price(definition.id));
         }
 
         public ProductDefinition definition { get; private set; }
         public ProductMetadata metadata { get; private set; }
 
+        /// <summary>Only a product the store's catalogue lists can be bought.</summary>
         public bool availableToPurchase
         {
-            get { return true; }
+            get { return StoreCatalogue.Price(definition.id).HasValue; }
         }
 
         /// <summary>The receipt JSON of the last purchase of this product, or null.</summary>
