@@ -274,7 +274,7 @@ public static class InitScene
         Put<Dialog>(DialogType.SpecialLevelDialog);
         Put<HalfHintDialog>(DialogType.SpecialOfferGift);
         Put<StoneClickDialog>(DialogType.StoneDialog);
-        Put<SubscriptionDialog>(DialogType.SubscriptionDialog, "ShowSubscriptionPrivilegeDialog");
+        Put<SubscriptionDialog>(DialogType.SubscriptionDialog, "ShowSubscriptionPrivilegeDialog", d => d.promotionItem = ShopRowIn<ShopSubscriptionItem>(d, "PromotionItem"));
         Put<SubscriptionPrivilegeDialog>(DialogType.SubscriptionPrivilegeDialog);
         Put<WaitDialog>(DialogType.WaitDialog);
         Put<WinDialog>(DialogType.Win, "NextClick");
