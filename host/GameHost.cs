@@ -22,10 +22,15 @@ public static class GameHost
     public const float StartSeconds = 8f;
     public const float AfterTouchSeconds = 1f;
 
-    public static void Boot(string dataPath)
+    /// <summary>
+    /// Starts a launch on the device's save folder and the cloud folder (the database and the
+    /// servers' tables; by default one of the device's own, inside its save folder).
+    /// </summary>
+    public static void Boot(string dataPath, string cloudPath = null)
     {
         Directory.CreateDirectory(dataPath);
         Player.Boot(dataPath, Path.Combine(AppContext.BaseDirectory, "Resources"));
+        CloudStandIn.Open(cloudPath ?? Path.Combine(dataPath, "cloud"));
         GameServerStandIn.Install();
         GameScenes.Register();
         Scenes.LoadFirst(GameScenes.First);

@@ -1,7 +1,7 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity): sign-in, Graph requests, app requests
 // and app events. Not the real SDK and no network: the sign-in service is a user a test signs in
-// (UnityStandIn.FacebookStandIn); with none, a login answers "cancelled". Answers come on a later
-// frame, as the real SDK's do.
+// (UnityStandIn.FacebookStandIn); with none, a login answers "cancelled". The access token is kept
+// on the device and restored at Init. Answers come on a later frame, as the real SDK's do.
 using System.Collections.Generic;
 using StandInSupport;
 using UnityStandIn;
@@ -77,11 +77,12 @@ namespace Facebook.Unity
             get { return AccessToken.CurrentAccessToken != null; }
         }
 
-        /// <summary>Succeeds on a later frame.</summary>
+        /// <summary>Succeeds on a later frame, with the token kept on the device if its user is still signed in.</summary>
         public static void Init(InitDelegate onInitComplete = null)
         {
             StandInDispatcher.NextFrame("FB.Init", () =>
             {
+                FacebookStandIn.RestoreToken();
                 IsInitialized = true;
                 if (onInitComplete != null)
                 {
@@ -104,7 +105,7 @@ namespace Facebook.Unity
 
         public static void LogOut()
         {
-            AccessToken.CurrentAccessToken = null;
+            FacebookStandIn.LogOut();
         }
 
         /// <summary>

@@ -1,9 +1,13 @@
 // Test control of the Facebook SDK stand-in, and the small sign-in service behind it: the user a
 // test signs in and that user's friends. Only a test calls the public members here; the game
-// reaches them through Facebook.Unity.FB.
+// reaches them through Facebook.Unity.FB. As the SDK does, a login's access token is kept on the
+// device (in Application.persistentDataPath) and restored at FB.Init while the device's account
+// (the user signed in here) is still the token's user.
 using System.Collections.Generic;
+using System.IO;
 using Facebook.Unity;
 using Newtonsoft.Json.Linq;
+using UnityEngine;
 
 namespace UnityStandIn
 {
@@ -56,7 +60,28 @@ namespace UnityStandIn
                 return new Result { RawResult = "{\"cancelled\":true}", Cancelled = true };
             }
             AccessToken.CurrentAccessToken = new AccessToken(userId);
+            File.WriteAllText(TokenFile, userId);
             return Json(new JObject { ["user_id"] = userId });
+        }
+
+        /// <summary>At FB.Init: the kept token again, if its user is still signed in on the device.</summary>
+        internal static void RestoreToken()
+        {
+            if (userId != null && File.Exists(TokenFile) && File.ReadAllText(TokenFile) == userId)
+            {
+                AccessToken.CurrentAccessToken = new AccessToken(userId);
+            }
+        }
+
+        internal static void LogOut()
+        {
+            AccessToken.CurrentAccessToken = null;
+            File.Delete(TokenFile);
+        }
+
+        static string TokenFile
+        {
+            get { return Path.Combine(Application.persistentDataPath, "FacebookAccessToken"); }
         }
 
         internal static Result Graph(string query)

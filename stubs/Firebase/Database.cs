@@ -1,5 +1,6 @@
 // Stand-in for the Firebase Realtime Database for Unity (Firebase.Database). Not the real SDK and no
-// network: the database is one JSON tree in memory for the run. Reads and writes hand back finished
+// network: the database is one JSON tree, kept in the cloud folder the host names (so it outlasts a
+// launch and is shared by the devices that name the same folder). Reads and writes hand back finished
 // tasks; value and child listeners fire at once, when they are added and on every write that
 // changes what is under their path.
 using System;

@@ -1,5 +1,6 @@
-// Part of the Firebase Realtime Database stand-in: the one JSON tree of the run and its listeners.
-// Stored as the real database keeps data: objects of children, no nulls, no empty objects, and
+// Part of the Firebase Realtime Database stand-in: the one JSON tree and its listeners. The tree is
+// kept in the cloud folder (UnityStandIn.CloudStandIn): read when the host opens it, written after
+// each change. Stored as the real database keeps data: objects of children, no nulls, no empty objects, and
 // lists as objects keyed 0, 1, 2...; read back, such an object with integer keys becomes a list.
 using System;
 using System.Collections.Generic;
@@ -29,6 +30,13 @@ namespace Firebase.Database
 
         static JToken root;
         static readonly List<Listener> listeners = new List<Listener>();
+
+        /// <summary>A new launch: the tree as kept (null: empty), and no listeners yet.</summary>
+        internal static void Load(string json)
+        {
+            root = json == null ? null : Clean(JToken.Parse(json));
+            listeners.Clear();
+        }
 
         // ---- paths ----
 
@@ -318,6 +326,7 @@ namespace Firebase.Database
                 }
             }
             mutate();
+            UnityStandIn.CloudStandIn.SaveDatabase(root == null ? "null" : root.ToString(Newtonsoft.Json.Formatting.None));
             for (int i = 0; i < affected.Count; i++)
             {
                 Listener l = affected[i];

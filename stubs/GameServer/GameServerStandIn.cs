@@ -2,7 +2,8 @@
 // functions that send gifts and take sync uploads, and the report collectors). Not the real
 // servers and no network: one handler in this process answers the game's http(s) requests through
 // Web.Handler, chosen by the URL's path whatever its host. Any path not served here answers
-// 404, so the game takes its own fallback. The host calls Install after Player.Boot.
+// 404, so the game takes its own fallback. The host calls Install after Player.Boot and
+// CloudStandIn.Open, which reads the tables kept in the cloud folder.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
@@ -27,10 +28,9 @@ namespace UnityStandIn
             "/words/insert/comment"
         };
 
-        /// <summary>Answers the game's requests from now on, with an empty rank table.</summary>
+        /// <summary>Answers the game's requests from now on, with the tables of the cloud folder (CloudStandIn.Open).</summary>
         public static void Install()
         {
-            WeeklyRanking.Clear();
             Web.Handler = Handle;
         }
 

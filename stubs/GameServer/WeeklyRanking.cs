@@ -1,6 +1,7 @@
 // Stands in for the game's weekly rank server: the score table behind uploadScore and getList.
 // Weeks start on Monday. Each upload adds its score (the gain since the device's last upload) to
-// the device's row of that week and keeps the row's latest name and picture.
+// the device's row of that week and keeps the row's latest name and picture. The table is kept in
+// the cloud folder (CloudStandIn).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,9 +23,33 @@ namespace UnityStandIn
             return (int)Math.Floor((DateTime.UtcNow.Date - firstMonday).TotalDays / 7);
         }
 
-        internal static void Clear()
+        /// <summary>The table as kept: {"week":{"deviceId":row}}, or null for none.</summary>
+        internal static void Load(string json)
         {
             weeks.Clear();
+            if (json == null)
+            {
+                return;
+            }
+            foreach (JProperty week in JObject.Parse(json).Properties())
+            {
+                Dictionary<string, JObject> table = new Dictionary<string, JObject>();
+                foreach (JProperty row in ((JObject)week.Value).Properties())
+                {
+                    table[row.Name] = (JObject)row.Value;
+                }
+                weeks[int.Parse(week.Name)] = table;
+            }
+        }
+
+        static void Save()
+        {
+            JObject kept = new JObject();
+            foreach (KeyValuePair<int, Dictionary<string, JObject>> week in weeks)
+            {
+                kept[week.Key.ToString()] = JObject.FromObject(week.Value);
+            }
+            CloudStandIn.SaveRanking(kept.ToString(Newtonsoft.Json.Formatting.None));
         }
 
         /// <summary>Adds an upload to this week's table.</summary>
@@ -55,6 +80,7 @@ namespace UnityStandIn
                 ["score"] = score.ToString()
             };
             table[deviceId] = entry;
+            Save();
         }
 
         /// <summary>
