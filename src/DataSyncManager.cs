@@ -60,6 +60,7 @@ public class DataSyncManager : MonoBehaviour
     private void OnFacebookLogin()
     {
         Log.Info("##DataSync##OnFacebookLogin and user info ready");
+        EventUtil.EventDispatcher.RemoveEventListener(GlobalEvents.FaceBookUserInfoLoaded, OnFacebookLogin);
         DataPath = string.Format("{0}/{1}", "AndroidSyncData", AppFacade.Instance.GetDataManager().FireBaseData.FBUserID);
         download(
                 sd =>

@@ -12,14 +12,22 @@ public class FireBaseData : IData
     public void Initilize()
     {
         m_FacebookPanelShowTimes = CPlayerPrefs.GetInt("FacebookPanelShowTimes");
+        FacebookController.FBUserID = CPlayerPrefs.GetString("FBUserID", string.Empty);
         m_GiftList = CUtils.GetPlayerDataPlayerPrefs<List<Gift>>("RankGiftList") ?? new List<Gift>();
         FakeFriends = new List<FBFriendItem>();
     }
 
+    /// <summary>
+    /// 保存在本地：启动同步在 Login 开始时就要用，早于 Facebook 初始化
+    /// </summary>
     public string FBUserID
     {
         get { return FacebookController.FBUserID; }
-        set { FacebookController.FBUserID = value; }
+        set
+        {
+            FacebookController.FBUserID = value;
+            CPlayerPrefs.SetString("FBUserID", value);
+        }
     }
 
     public string FBUsername

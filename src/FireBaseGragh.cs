@@ -9,7 +9,9 @@ using Firebase.Storage;
 
 /// <summary>
 /// The game's one door to the Firebase database and storage. Init checks Firebase and then sets
-/// data and storage; until then every read fails with code 1 and every write answers false.
+/// data and storage. JSON reads and uploads asked before that (the start's sync, on Login, comes
+/// before Init) wait and run once Init has set data; other reads fail with code 1 and other
+/// writes answer false until then.
 /// Callbacks run on the game thread (ContinueWithOnMainThread).
 /// <para>Read error codes: 1 = the database is not ready (no connection), 2 = the read failed,
 /// 9 = nothing is stored at the path.</para>
@@ -19,6 +21,8 @@ public static class FireBaseGragh
     public static FirebaseDatabase data;
     public static FirebaseStorage storage;
 
+    private static List<Action> waiting = new List<Action>();
+
     public static void Init()
     {
         FirebaseApp.CheckAndFixDependenciesAsync().ContinueWithOnMainThread(task =>
@@ -27,6 +31,9 @@ public static class FireBaseGragh
             {
                 data = FirebaseDatabase.DefaultInstance;
                 storage = FirebaseStorage.DefaultInstance;
+                List<Action> ready = waiting;
+                waiting = new List<Action>();
+                ready.ForEach(request => request());
             }
             else
             {
@@ -51,7 +58,7 @@ public static class FireBaseGragh
     {
         if (data == null)
         {
-            error(1, "Firebase database is not ready");
+            waiting.Add(() => GetJsonFormFirebaseData(path, result, error));
             return;
         }
         data.GetReference(path).GetValueAsync().ContinueWithOnMainThread(task =>
@@ -99,7 +106,7 @@ public static class FireBaseGragh
     {
         if (data == null)
         {
-            Done(done, false);
+            waiting.Add(() => UploadJsonToFirebaseData(path, json, done));
             return;
         }
         data.GetReference(path).SetRawJsonValueAsync(json).ContinueWithOnMainThread(task => Done(done, Succeeded(task)));

@@ -103,7 +103,7 @@ public static class InitScene
         panel.ConsoleEntryGameObject = AddButton(panel.content, "ConsoleButton", panel, "ClickCommondButton");
         AddButton(panel.content, "ShopButton", panel, "OnClickShop");
         AddButton(panel.content, "EmailButton", panel, "OnClickEmail");
-        AddButton(panel.content, "FacebookButton", panel, "OnClickFaceBook");
+        panelObject.AddComponent<SettingButtons>().fbButton = AddButton(panel.content, "FacebookButton", panel, "OnClickFaceBook");
         panel.rateButton = AddButton(panel.content, "RateButton", panel, "OnClickRate");
         panel.RestoreButton = AddButton(panel.content, "RestoreButton", panel, "RestoreButtonClick");
         panel.EmailGift = AddButton(panel.content, "EmailGift", panel, "EmailGiftClick");
@@ -159,7 +159,12 @@ public static class InitScene
 
         Put<AnswerDialog>(DialogType.AnswerDialog, "Claim");
         Put<BackDialog>(DialogType.BackDialog, "Claim");
-        Put<Dialog>(DialogType.ChooseSyncDataDialog);
+        Put<ChooseSyncDataDialog>(DialogType.ChooseSyncDataDialog, "ChooseLocal", d =>
+        {
+            AddButton(d.gameObject, "ChooseOnlineButton", d, "ChooseOnline");
+            d.localLevel = Child(d.gameObject, "LocalLevel").AddComponent<Text>();
+            d.onlineLevel = Child(d.gameObject, "OnlineLevel").AddComponent<Text>();
+        });
         Put<ConsoleDialog>(DialogType.ConsoleDialog, "ClickCommond", d =>
         {
             InputField input = Child(d.gameObject, "CommandInput").AddComponent<InputField>();
@@ -170,7 +175,7 @@ public static class InitScene
         Put<DailyRewardCostLessDialog>(DialogType.DailyRewardCostLessDialog, "Claim");
         Put<DailyWinDialog>(DialogType.DailyWinDialog, "NextButton");
         Put<Dialog>(DialogType.FBLoginFail);
-        Put<Dialog>(DialogType.FBLoginGift);
+        Put<FBLoginGiftDialog>(DialogType.FBLoginGift, "Claim", d => d.coin = 100);
         Put<FBSignInDialog>(DialogType.FBSignIn, "Login");
         Put<Dialog>(DialogType.Friends, null, d =>
         {
