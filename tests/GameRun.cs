@@ -3,10 +3,10 @@ using UnityEngine.SceneManagement;
 /// <summary>Drives the game through the host as a player would, and reads its state.</summary>
 static class GameRun
 {
-    /// <summary>Boots on the save folder and runs the start.</summary>
-    public static void Start(string folder)
+    /// <summary>Boots on the save folder (and a cloud folder devices share, else its own) and runs the start.</summary>
+    public static void Start(string folder, string cloud = null)
     {
-        GameHost.Boot(folder);
+        GameHost.Boot(folder, cloud);
         GameHost.Wait(GameHost.StartSeconds);
     }
 
