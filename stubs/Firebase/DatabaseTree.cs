@@ -1,7 +1,8 @@
 // Part of the Firebase Realtime Database stand-in: the one JSON tree and its listeners. The tree is
 // kept in the cloud folder (UnityStandIn.CloudStandIn): read when the host opens it, written after
-// each change. Stored as the real database keeps data: objects of children, no nulls, no empty objects, and
-// lists as objects keyed 0, 1, 2...; read back, such an object with integer keys becomes a list.
+// each change. Stored as the real database keeps data: objects of children, no nulls, no empty
+// objects, and lists as objects keyed 0, 1, 2...; read back, such an object with integer keys
+// becomes a list.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
