@@ -198,7 +198,12 @@ public static class InitScene
             d.tap = new Toggle[] { Child(d.gameObject, "InviteTap").AddComponent<Toggle>(), Child(d.gameObject, "FriendsTap").AddComponent<Toggle>() };
             d.panel = new GameObject[] { Child(d.gameObject, "InvitePanel"), Child(d.gameObject, "FriendsPanel") };
             d.viewport = new Transform[] { Child(d.gameObject, "ViewportTop").transform, Child(d.gameObject, "ViewportBottom").transform };
-            Child(Child(Child(d.gameObject, "Content"), "Panel_friend"), "Toggle", typeof(Toggle));
+            // Every friend starts checked: the rows' toggles and the check-all toggle are on.
+            Child(Child(Child(d.gameObject, "Content"), "Panel_friend"), "Toggle", typeof(Toggle)).GetComponent<Toggle>().isOn = true;
+            d.friendItem = Child(d.gameObject, "FriendItem").AddComponent<FriendItem>();
+            d.friendItem.toggle = Child(d.friendItem.gameObject, "Toggle").AddComponent<Toggle>();
+            d.friendItem.toggle.isOn = true;
+            d.friendItem.gameObject.SetActive(false);
         });
         Put<LimitSaleDialog>(DialogType.LimitSale);
         Put<LuckyDialog>(DialogType.LuckyDialog);

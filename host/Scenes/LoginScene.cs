@@ -11,6 +11,8 @@ public static class LoginScene
 {
     public static void Build()
     {
+        MainCamera();
+
         GameObject root = new GameObject("Login");
         LoginSceneController login = root.AddComponent<LoginSceneController>();
         login.VersionText = Child(root, "Version").AddComponent<Text>();

@@ -31,6 +31,8 @@ public static class MapScene
             Prefabs.Register("Rewards/Reward_" + id, RewardPrefab);
         }
 
+        MainCamera();
+
         GameObject map = new GameObject("Map");
         MapWorld mapWorld = map.AddComponent<MapWorld>();
         mapWorld.levelContent = Child(map, "Levels").transform;

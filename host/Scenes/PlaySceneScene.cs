@@ -25,9 +25,7 @@ public static class PlaySceneScene
 
     internal static void BuildLevel(bool daily)
     {
-        GameObject camera = new GameObject("Main Camera");
-        camera.tag = "MainCamera";
-        camera.AddComponent<Camera>();
+        MainCamera();
 
         GameObject canvas = new GameObject("Canvas");
         canvas.AddComponent<Canvas>();

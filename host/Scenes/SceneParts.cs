@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityStandIn;
 
 /// <summary>
-/// Pieces several scene builders make: a child object, a child holding one component, and the coin
-/// that flies to the balance.
+/// Pieces several scene builders make: a child object, a child holding one component, the main
+/// camera, and the coin that flies to the balance.
 /// </summary>
 internal static class SceneParts
 {
@@ -31,6 +31,16 @@ internal static class SceneParts
             return (T)(Component)go.transform;
         }
         return go.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// The scene's camera, tagged MainCamera, which Camera.main finds.
+    /// </summary>
+    internal static void MainCamera()
+    {
+        GameObject camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
     }
 
     /// <summary>

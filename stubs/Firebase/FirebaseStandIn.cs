@@ -1,11 +1,11 @@
 // Direct access to the Firebase stand-in's database tree, as the server side would have: read and
 // write a path. Writes made here fire the game's database listeners like the game's own writes.
-// Only the server stand-in calls these.
+// The server stand-in calls these, and a test that writes what friends' devices would write.
 using Firebase.Database;
 
 namespace UnityStandIn
 {
-    internal static class FirebaseStandIn
+    public static class FirebaseStandIn
     {
         /// <summary>The JSON at a path, as the game would read it (lists for 0,1,2 keys), or null.</summary>
         public static string Get(string path)
