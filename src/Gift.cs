@@ -9,6 +9,5 @@ public class Gift
     public string fromfbid;
     public string fromfbName;
     public string fromfbPhotoUrl;
-    public string count;
     public string RankRewardGifts;
 }

@@ -91,7 +91,7 @@ public class InBoxItem : MonoBehaviour
     void RankGift(Gift gift, Action<string> action, int times, Action hidePanel)
     {
         NameText.text = "Rank Gift";
-        DesText.text = string.Format("Sent you {0}", gift.count);
+        DesText.text = string.Format("Sent you {0}", gift.RankRewardGifts);
         ImagePhoto.url = AppFacade.Instance.GetDataManager().FireBaseData.FaceBookImageUrl;
         ImagePhoto.Load();
 
@@ -104,6 +104,14 @@ public class InBoxItem : MonoBehaviour
     public void ClickClaim()
     {
         buton.interactable = false;
+        // A rank reward is kept on this device: it leaves the saved queue and pays its own amount.
+        if (isRank)
+        {
+            AppFacade.Instance.GetDataManager().FireBaseData.giftList.Remove(gifts);
+            AppFacade.Instance.GetDataManager().FireBaseData.SaveGiftList();
+            StartCoroutine(GetCoinDialogRank());
+            return;
+        }
         // Every gift from the same sender is removed locally before the upload, so one claim
         // clears all of that sender's entries.
         List<Gift> gifs = AppFacade.Instance.GetDataManager().FireBaseData.Gifts.FindAll(x => x.fromfbid == gifts.fromfbid);
@@ -180,7 +188,7 @@ public class InBoxItem : MonoBehaviour
             hidePanel.Invoke();
         }
         yield return null;//必须等上层关闭完成
-        DialogController.instance.ShowDialog(DialogType.Gift, DialogShow.STACK, new DialogData(int.Parse(gifts.count), null), null);
+        DialogController.instance.ShowDialog(DialogType.Gift, DialogShow.STACK, new DialogData(int.Parse(gifts.RankRewardGifts), null), null);
         ReportDataManager.PlayerGetGiftCoin();
         Destroy(this.gameObject);
     }

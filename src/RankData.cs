@@ -165,8 +165,7 @@ public class RankData
                         if (!GetedRewardTime.Contains(string.Format("{0}_{1}", System.DateTime.Today.Year, tempCurrentWeek)))
                         {
                                 GetedRewardTime = GetedRewardTime + string.Format("{0}_{1}", System.DateTime.Today.Year, tempCurrentWeek) + "|";
-                                // The position is passed already made 1-based, and GiveGifts adds
-                                // 1 again.
+                                // The place is passed 1-based: the first list entry is place 1.
                                 GiveGifts(tempGloInfoList.FindIndex(x => x.deviceId == this.IdfaID)+1);
                         }
                 }
@@ -178,12 +177,10 @@ public class RankData
         /// <param name="index">在排行榜中的名次</param>
         public void GiveGifts(int index)
         {
-                // With the caller's +1, the first list entry arrives here as 2.
-                index++;
                 string Num = string.Empty;
-                // RankRewardCoins must hold at least 8 '|'-separated amounts: ranks 1, 2, 3, 4–10,
-                // 11–100, 101–500, 501–1000, and everything else. Fewer than 8 throws
-                // IndexOutOfRange.
+                // RankRewardCoins must hold at least 8 '|'-separated "type:amount" entries (the
+                // form the reward preview reads too): ranks 1, 2, 3, 4–10, 11–100, 101–500,
+                // 501–1000, and everything else. Fewer than 8 throws IndexOutOfRange.
                 string[] rewardTag = AppFacade.Instance.GetDataManager().SourceData.RankRewardCoins.Split('|');
                 if (index == 1)
                 {
@@ -219,7 +216,8 @@ public class RankData
                 }
 
                 Gift gift = new Gift();
-                gift.RankRewardGifts = Num;
+                // The coins are the entry's amount, after its type.
+                gift.RankRewardGifts = Num.Substring(Num.IndexOf(':') + 1);
                 gift.type = "RewardCoinsInRank";
 
                 // The reward is queued as a gift and saved, not granted directly.

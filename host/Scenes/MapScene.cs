@@ -8,7 +8,8 @@ using static SceneParts;
 /// "Map": the level map and what sits over it.
 ///   Map        MapWorld; its nodes "Level1", "Level2", ... (the number a node shows): send Level3 OnClick
 ///   MapView    the side buttons that slide away while the daily panel shows
-///   Sidebar    MapSidebar: send Sidebar ShowPanel 0 (the worlds panel), send Sidebar HidePanel
+///   Sidebar    MapSidebar: send Sidebar ShowPanel 0 (the worlds panel), ShowPanel 1 (the inbox:
+///              send InBoxItem1 ClickClaim claims its first row), send Sidebar HidePanel
 ///   Activities MapActivityCanvas: send Activities ShowPanel 0 (the weekly rank panel), ClosePanel,
 ///              ClickMapSceneGuid (a tap on the daily guide)
 ///   Daily      MapDailySlider: send Daily ShowDailyPanel (the daily button), CloseDailyPanel, ClickHelp
@@ -44,9 +45,10 @@ public static class MapScene
         GameObject dailyObject = Child(ui, "Daily");
 
         MapSidebar sidebar = sidebarObject.AddComponent<MapSidebar>();
-        sidebar.panelPrefabs = new GameObject[] { WorldsPanelPrefab() };
+        sidebar.panelPrefabs = new GameObject[] { WorldsPanelPrefab(), InBoxPanelPrefab() };
         Button worldsButton = Child(sidebarObject, "WorldsButton").AddComponent<Button>();
         worldsButton.onClick.AddListener(() => sidebar.ShowPanel(0));
+        Child(sidebarObject, "InboxButton").AddComponent<Button>().onClick.AddListener(() => sidebar.ShowPanel(1));
 
         MapActivityCanvas activities = activitiesObject.AddComponent<MapActivityCanvas>();
         activities.panelPrefabs = new GameObject[] { RankPanelPrefab() };
@@ -198,6 +200,28 @@ public static class MapScene
             WorldsPanel panel = root.AddComponent<WorldsPanel>();
             panel.ContenTransform = Child(root, "Content").transform;
             panel.infocard_worlds = card;
+            return root;
+        });
+    }
+
+    /// <summary>
+    /// The inbox: a row per friend's gifts or rank reward, with its claim button.
+    /// </summary>
+    private static GameObject InBoxPanelPrefab()
+    {
+        InBoxItem item = Prefabs.Build<InBoxItem>("InBoxItem", row =>
+        {
+            row.NameText = Child(row.gameObject, "Name").AddComponent<Text>();
+            row.DesText = Child(row.gameObject, "Description").AddComponent<Text>();
+            row.buton = Child(row.gameObject, "ClaimButton").AddComponent<Button>();
+            row.buton.onClick.AddPersistentListener(row, "ClickClaim");
+        });
+        return Prefabs.Build(() =>
+        {
+            GameObject root = new GameObject("InBoxPanel");
+            InBoxPanel panel = root.AddComponent<InBoxPanel>();
+            panel.content = Child(root, "Content").transform;
+            panel.itemPrefab = item;
             return root;
         });
     }

@@ -34,6 +34,12 @@ namespace UnityStandIn
             Web.Handler = Handle;
         }
 
+        /// <summary>Test control: an upload a device made last week (a row as uploadScore takes it).</summary>
+        public static void UploadLastWeek(string row)
+        {
+            WeeklyRanking.Add(JObject.Parse(row), 1);
+        }
+
         static WebResponse Handle(WebRequest request)
         {
             string path = request.Path;

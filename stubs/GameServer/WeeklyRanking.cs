@@ -27,10 +27,10 @@ namespace UnityStandIn
             weeks.Clear();
         }
 
-        /// <summary>Adds an upload to this week's table.</summary>
-        internal static void Add(JObject row)
+        /// <summary>Adds an upload to this week's table, or to the table of weeksAgo weeks before.</summary>
+        internal static void Add(JObject row, int weeksAgo = 0)
         {
-            int week = ThisWeek();
+            int week = ThisWeek() - weeksAgo;
             Dictionary<string, JObject> table;
             if (!weeks.TryGetValue(week, out table))
             {
