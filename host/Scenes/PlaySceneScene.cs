@@ -303,6 +303,7 @@ public static class PlaySceneScene
         winDialog.ani = winDialog.gameObject.AddComponent<Animator>();
         winDialog.winFlowerPar = Make<ParticleSystem>("WinFlower", winDialog.transform, false);
         winDialog._gameAniComp = gameAniComp;
+        winDialog._winFriendComp = WinFriends(winDialog.transform);
         game.winDialog = winDialog;
     }
 
@@ -359,8 +360,34 @@ public static class PlaySceneScene
         winDialog.coinsStartTrans = winDialog.dailyNextButton.transform;
         winDialog.rubyFly = rubyFly;
         winDialog._gameAniComp = gameAniComp;
-        winDialog._winFriendComp = Make<winFriendComp>("WinFriends", winDialog.transform);
+        winDialog._winFriendComp = WinFriends(winDialog.transform);
         game.dailyWinDialog = winDialog;
+    }
+
+    /// <summary>
+    /// A win dialog's friend strip: the player's card and the four friend cards that scroll past it.
+    /// </summary>
+    private static winFriendComp WinFriends(Transform parent)
+    {
+        winFriendComp strip = Make<winFriendComp>("WinFriends", parent);
+        strip.loginPanel = Make<Transform>("LoginPanel", strip.transform).gameObject;
+        strip.header = Make<Transform>("Friends", strip.loginPanel.transform);
+        strip.winInfoList = new winInfoScripts[4];
+        for (int i = 0; i < strip.winInfoList.Length; i++)
+        {
+            strip.winInfoList[i] = WinInfo("Friend" + (i + 1), strip.header);
+        }
+        strip.selfWinInfo = Make<Transform>("SelfWinInfo", strip.transform).gameObject;
+        strip.selfInfo = WinInfo("Self", strip.selfWinInfo.transform);
+        return strip;
+    }
+
+    private static winInfoScripts WinInfo(string name, Transform parent)
+    {
+        winInfoScripts info = Make<winInfoScripts>(name, parent);
+        info._score = Make<Text>("Score", info.transform);
+        info._No = Make<Text>("No", info.transform);
+        return info;
     }
 
     #region 预制体

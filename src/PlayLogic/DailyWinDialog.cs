@@ -69,7 +69,7 @@ namespace PlayLogic
             WinScoreCalculate();
             // Friend ranking runs here and again inside AppearProgress, so StartFunc is called
             // twice.
-            DoFriendsAnimator();
+            DoFriendsAnimator(_winFriendComp, oldScore, newScore);
             UpdateFBData();
             StartCoroutine(AppearProgress());
             StartCoroutine(DoProgerssBarIncrease());
@@ -124,7 +124,11 @@ namespace PlayLogic
         }
         #region 挑战成功面板设置
         //获取分享触发的数据
-        private void UpdateFBData()
+        /// <summary>
+        /// Uploads the player's progress for their friends and puts the player in the friend list
+        /// with it; the classic win dialog does the same.
+        /// </summary>
+        internal static void UpdateFBData()
         {
             // The length check skips upload when no usable Facebook user ID is stored.
             if (Facebook.Unity.FB.IsLoggedIn && AppFacade.Instance.GetDataManager().FireBaseData.FBUserID.Length>2)
@@ -174,7 +178,7 @@ namespace PlayLogic
             yield return new WaitForSeconds(0.1f);
             dailyCoreArea.DOFade(1f, 0.2f);
             yield return new WaitForSeconds(0.1f);
-            DoFriendsAnimator();
+            DoFriendsAnimator(_winFriendComp, oldScore, newScore);
             dailyFBRegionPart.DOFade(1f, 0.2f);
             yield return new WaitForSeconds(0.6f);
             winFlowerPar.Play();
@@ -192,7 +196,11 @@ namespace PlayLogic
             dailyNextButton.interactable = true;
         }
 
-        private void DoFriendsAnimator()
+        /// <summary>
+        /// Starts the friend strip on the friends passed from oldScore to newScore; the classic win
+        /// dialog starts its own strip here too.
+        /// </summary>
+        internal static void DoFriendsAnimator(winFriendComp _winFriendComp, int oldScore, int newScore)
         {
             try
             {

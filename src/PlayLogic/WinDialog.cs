@@ -10,7 +10,8 @@ namespace PlayLogic
     /// <para>Opened by SetActive(true) after ClassicGame has unlocked the next level, so the
     /// current level is already the next one. The statics are set by ClassicGame before it
     /// advances. On the newest level the level score joins the total; finishing the newest
-    /// sub-world pays 25 coins and returns to the map.</para>
+    /// sub-world pays 25 coins and returns to the map. As on the daily win dialog, the friend
+    /// strip shows the friends the new total passes and the progress goes up for the friends.</para>
     /// </summary>
     public class WinDialog : MonoBehaviour
     {
@@ -25,6 +26,7 @@ namespace PlayLogic
         public Animator ani;
         public ParticleSystem winFlowerPar;
         public GameAniComp _gameAniComp;
+        public winFriendComp _winFriendComp;
 
         private int oldScore;
         private int newScore;
@@ -33,6 +35,8 @@ namespace PlayLogic
         {
             EventUtil.EventDispatcher.TriggerEvent(GlobalEvents.ComboStateShow, false, 0);
             WinScoreCalculate();
+            DailyWinDialog.DoFriendsAnimator(_winFriendComp, oldScore, newScore);
+            DailyWinDialog.UpdateFBData();
             coins.SetActive(SubWorldFinished);
             winNextButton.interactable = false;
             StartCoroutine(AppearProgress());
@@ -64,6 +68,7 @@ namespace PlayLogic
         {
             yield return new WaitForSeconds(0.5f);
             winFlowerPar.Play();
+            _winFriendComp.StartOverAnimation();
             if (newScore > oldScore)
             {
                 ani.SetTrigger("Shake");

@@ -34,10 +34,10 @@ namespace UnityStandIn
             Web.Handler = Handle;
         }
 
-        /// <summary>Test control: an upload a device made last week (a row as uploadScore takes it).</summary>
-        public static void UploadLastWeek(string row)
+        /// <summary>Test control: an upload a device made weeksAgo weeks ago, 0 this week (a row as uploadScore takes it).</summary>
+        public static void UploadScore(string row, int weeksAgo)
         {
-            WeeklyRanking.Add(JObject.Parse(row), 1);
+            WeeklyRanking.Add(JObject.Parse(row), weeksAgo);
         }
 
         static WebResponse Handle(WebRequest request)
