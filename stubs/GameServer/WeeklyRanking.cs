@@ -52,10 +52,10 @@ namespace UnityStandIn
             CloudStandIn.SaveRanking(kept.ToString(Newtonsoft.Json.Formatting.None));
         }
 
-        /// <summary>Adds an upload to this week's table.</summary>
-        internal static void Add(JObject row)
+        /// <summary>Adds an upload to this week's table, or to the table of weeksAgo weeks before.</summary>
+        internal static void Add(JObject row, int weeksAgo = 0)
         {
-            int week = ThisWeek();
+            int week = ThisWeek() - weeksAgo;
             Dictionary<string, JObject> table;
             if (!weeks.TryGetValue(week, out table))
             {
