@@ -210,9 +210,10 @@ public static class IronSourceAgent
         return AdsStandIn.VersionId;
     }
 
+    /// <summary>The device's advertising id: its own, one for each device (save folder).</summary>
     public static string GetIDFA()
     {
-        return "00000000-0000-0000-0000-000000000000";
+        return SystemInfo.deviceUniqueIdentifier;
     }
 
     public static string GetImeiData()
