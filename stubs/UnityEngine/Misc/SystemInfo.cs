@@ -12,16 +12,25 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
+        // The device the id was read for, and its id: read once a device, not at every report.
+        static string idFolder;
+        static string id;
+
         public static string deviceUniqueIdentifier
         {
             get
             {
-                string path = Path.Combine(Application.persistentDataPath, "device-id");
-                if (!File.Exists(path))
+                if (idFolder != Application.persistentDataPath)
                 {
-                    File.WriteAllText(path, Guid.NewGuid().ToString());
+                    string path = Path.Combine(Application.persistentDataPath, "device-id");
+                    if (!File.Exists(path))
+                    {
+                        File.WriteAllText(path, Guid.NewGuid().ToString());
+                    }
+                    id = File.ReadAllText(path);
+                    idFolder = Application.persistentDataPath;
                 }
-                return File.ReadAllText(path);
+                return id;
             }
         }
 
