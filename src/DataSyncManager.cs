@@ -83,6 +83,10 @@ public class DataSyncManager : MonoBehaviour
                 },
                 () =>//没有同步数据
                 {
+                    if (isFbLoginWaitTimeOut)
+                    {
+                        return;
+                    }
                     EndWait();
                     Log.Info("##DataSync##Facebook login no sync data");
                     UploadLocal();
@@ -90,6 +94,10 @@ public class DataSyncManager : MonoBehaviour
                 },
                 () => //出现错误
                 {
+                    if (isFbLoginWaitTimeOut)
+                    {
+                        return;
+                    }
                     EndWait();
                     Log.Error("##DataSync##Facebook login get web sync data error");
                     AppFacade.Instance.GetAsyncTaskManager().OnAsyncTaskFail("FbLoginDialogShowQueue");
@@ -501,10 +509,7 @@ public class BusinessDataSyncManager
     }
     public void DoSync()
     {
-        if(DataPath == null)
-        {
-            DataPath = string.Format("{0}/{1}_Business", "AndroidSyncData", AppFacade.Instance.GetDataManager().FireBaseData.FBUserID);
-        }
+        DataPath = string.Format("{0}/{1}_Business", "AndroidSyncData", AppFacade.Instance.GetDataManager().FireBaseData.FBUserID);
         Log.Info("##BusinessDataSync##sync data task start");
         Download(webData =>
         {   //取到同步数据 

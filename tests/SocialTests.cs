@@ -86,4 +86,20 @@ public class FacebookAndSyncTests
             Assert.Equal(1, GameRun.Data.LevelData.UnlockedLevel);
         });
     }
+
+    [Fact]
+    public void APurchaseRecordAfterLoggingInAsAnotherUserSyncsToThatUser() => Isolated.Run(() =>
+    {
+        GameRun.Start(TestData.NewFolder());
+        FacebookStandIn.SignIn("1001", "Ann", "ann@example.com", null, null);
+        LogIn();
+        GameRun.Type("send FBLoginGift Claim");
+        FacebookStandIn.SignIn("1002", "Bob", "bob@example.com", null, null);
+        GameRun.Type("send SettingPanel OnClickFaceBook");
+        // A purchase record, as a purchase that passed the store's checks writes it.
+        GameRun.Data.ShopData.PurchaserSucceed("com.example.wordgame.promo.coins");
+        GameHost.Wait(1);
+        Assert.Contains("promo.coins", FirebaseStandIn.Get("AndroidSyncData/1002_Business"));
+        Assert.DoesNotContain("promo.coins", FirebaseStandIn.Get("AndroidSyncData/1001_Business"));
+    });
 }
