@@ -421,7 +421,7 @@ public class ReportDataManager : MonoBehaviour
 
         // Post Http  Excuter
 
-        AppFacade.Instance.GetDownloadManager().PostForm("http://stats-b.backend.example/words/insert/billbuy", form, (string text, Dictionary<string, string> responseHeaders) =>
+        AppFacade.Instance.GetDownloadManager().PostForm("https://stats-b.backend.example/words/insert/billbuy", form, (string text, Dictionary<string, string> responseHeaders) =>
         {
         }, (string error) =>
         {
@@ -652,8 +652,8 @@ public class ReportDataManager : MonoBehaviour
         Newtonsoft.Json.Linq.JObject json = new Newtonsoft.Json.Linq.JObject(
             new Newtonsoft.Json.Linq.JProperty("userid", CUtils.GetUserID()),
             new Newtonsoft.Json.Linq.JProperty("time", t.ToString()),
-            new Newtonsoft.Json.Linq.JProperty("installTime", AppFacade.Instance.GetDataManager().PlayerData.InstallAppTime.Date.ToString("yyyy-MM-dd-HH")),
-            new Newtonsoft.Json.Linq.JProperty("region", Language.settings.defaultLangCode),
+            new Newtonsoft.Json.Linq.JProperty("installTime", AppFacade.Instance.GetDataManager().PlayerData.InstallAppTime.ToString("yyyy-MM-dd-HH")),
+            new Newtonsoft.Json.Linq.JProperty("region", CUtils.GetCountryCode()),
             new Newtonsoft.Json.Linq.JProperty("version", Application.version),
             new Newtonsoft.Json.Linq.JProperty("appid", Application.identifier),
             new Newtonsoft.Json.Linq.JProperty("userType", usertype)
@@ -709,12 +709,12 @@ public class ReportDataManager : MonoBehaviour
         Newtonsoft.Json.Linq.JObject json = new Newtonsoft.Json.Linq.JObject(
             new Newtonsoft.Json.Linq.JProperty("userid", CUtils.GetUserID()),
             new Newtonsoft.Json.Linq.JProperty("time", t.ToString()),
-            new Newtonsoft.Json.Linq.JProperty("region", Language.settings.defaultLangCode),
+            new Newtonsoft.Json.Linq.JProperty("region", CUtils.GetCountryCode()),
             new Newtonsoft.Json.Linq.JProperty("version", Application.version),
             new Newtonsoft.Json.Linq.JProperty("appid", Application.identifier),
             new Newtonsoft.Json.Linq.JProperty("userType", usertype),
             new Newtonsoft.Json.Linq.JProperty("userFirstType", AppFacade.Instance.GetDataManager().BusinessData.FirstTag),
-            new Newtonsoft.Json.Linq.JProperty("firstDate", AppFacade.Instance.GetDataManager().PlayerData.InstallAppTime.Date.ToString("yyyy-MM-dd-HH"))
+            new Newtonsoft.Json.Linq.JProperty("firstDate", AppFacade.Instance.GetDataManager().PlayerData.InstallAppTime.ToString("yyyy-MM-dd-HH"))
         );
 
 
@@ -808,7 +808,7 @@ public class ReportDataManager : MonoBehaviour
             new Newtonsoft.Json.Linq.JProperty("time", t.ToString()),
             new Newtonsoft.Json.Linq.JProperty("buyItem", buyItem),
             new Newtonsoft.Json.Linq.JProperty("buyLevel", AppFacade.Instance.GetDataManager().LevelData.CurrentAbsUnlockLevel),
-            new Newtonsoft.Json.Linq.JProperty("installTime", AppFacade.Instance.GetDataManager().PlayerData.InstallAppTime.Date.ToString("yyyy-MM-dd-HH")),
+            new Newtonsoft.Json.Linq.JProperty("installTime", AppFacade.Instance.GetDataManager().PlayerData.InstallAppTime.ToString("yyyy-MM-dd-HH")),
             new Newtonsoft.Json.Linq.JProperty("region", CUtils.GetCountryCode()),
             new Newtonsoft.Json.Linq.JProperty("version", Application.version),
             new Newtonsoft.Json.Linq.JProperty("appid", Application.identifier),
@@ -883,7 +883,7 @@ public class ReportDataManager : MonoBehaviour
 
         // Post Http  Excuter
 
-        AppFacade.Instance.GetDownloadManager().PostForm("http://stats.backend.example/words/insertprice", form, (string text, Dictionary<string, string> responseHeaders) =>
+        AppFacade.Instance.GetDownloadManager().PostForm("https://stats.backend.example/words/insertprice", form, (string text, Dictionary<string, string> responseHeaders) =>
         {
             GameAnalytics.fabridLogEvent("PostUserBuy_new_idfa_successful");
 
@@ -941,7 +941,7 @@ public class ReportDataManager : MonoBehaviour
             new Newtonsoft.Json.Linq.JProperty("levelNum", AppFacade.Instance.GetDataManager().LevelData.CurrentAbsLevel),
             new Newtonsoft.Json.Linq.JProperty("levelStart_at", start.ToString()),
             new Newtonsoft.Json.Linq.JProperty("levelComplete_at", complete.ToString()),
-            new Newtonsoft.Json.Linq.JProperty("region", Language.settings.defaultLangCode),
+            new Newtonsoft.Json.Linq.JProperty("region", CUtils.GetCountryCode()),
             new Newtonsoft.Json.Linq.JProperty("version", Application.version),
             new Newtonsoft.Json.Linq.JProperty("appid", Application.identifier),
             new Newtonsoft.Json.Linq.JProperty("userType", usertype),
@@ -1200,7 +1200,7 @@ public class ReportDataManager : MonoBehaviour
             // passlevel_dayN field.
             var dict = new Dictionary<string, string>()
             {
-                { "install_date", AppFacade.Instance.GetDataManager().PlayerData.InstallAppTime.Date.ToString("yyyy-MM-dd-HH") },
+                { "install_date", AppFacade.Instance.GetDataManager().PlayerData.InstallAppTime.ToString("yyyy-MM-dd-HH") },
                 { "passlevel_day1", PlayerInfoUtils.Get1stWeekPassLevel(1).ToString() },
                 { "passlevel_day2" ,PlayerInfoUtils.Get1stWeekPassLevel(2).ToString()},
                 { "passlevel_day3" ,PlayerInfoUtils.Get1stWeekPassLevel(3).ToString()},
@@ -1842,7 +1842,7 @@ public class ReportDataManager : MonoBehaviour
         {
             {"abslevel",AppFacade.Instance.GetDataManager().LevelData.CurrentAbsUnlockLevel.ToString()},
             {"iapType",item.productId.Replace("com.wordguess.go.wordpuzzle.ios.us.", string.Empty)},
-            {"remaincoins",(AppFacade.Instance.GetDataManager().CurrencyData.CurrentBalance - int.Parse(item.productCoins)).ToString()},
+            {"remaincoins",(AppFacade.Instance.GetDataManager().CurrencyData.CurrentBalance - (XUtils.IsValidInt32(item.productCoins) ? int.Parse(item.productCoins) : 0)).ToString()},
             {"DayNumber",AppFacade.Instance.GetDataManager().PlayerData.GetDaysGapInstallApp().ToString()}
         }
        );
