@@ -82,10 +82,10 @@ public class PurchaseData : IData
         {
             if (CPlayerPrefs.GetBool(m_OldHalfHours[i], false))
             {
-                // Any purchase recorded under an old product ID sets the counter to 1 and saves
-                // it. This runs on every load, so a counter reset to 0 comes back as 1 while that
-                // old flag is still set.
-                PurchaseHalfHourTimes = 1;
+                // Any purchase recorded under an old product ID sets the counter to at least 1 and
+                // saves it. This runs on every load, so a counter reset to 0 comes back as 1 while
+                // that old flag is still set.
+                PurchaseHalfHourTimes = Math.Max(m_PurchaseHalfHourTimes, 1);
                 break;
             }
         }
@@ -94,7 +94,7 @@ public class PurchaseData : IData
         {
             if (CPlayerPrefs.GetBool(m_OldOneHours[i], false))
             {
-                PurchaseOneHourTimes = 1;
+                PurchaseOneHourTimes = Math.Max(m_PurchaseOneHourTimes, 1);
                 break;
             }
         }
@@ -234,9 +234,8 @@ public class PurchaseData : IData
 
     public bool IsPurchaserSucceed(string productId)
     {
-        // This reads the field directly, not PurchasedItems, so it depends on m_PurchasedItems
-        // already being non-null.
-        return m_PurchasedItems.ContainsKey(productId);
+        // Through PurchasedItems, so nothing saved yet reads as not bought.
+        return PurchasedItems.ContainsKey(productId);
     }
 
     public bool ShowNoAdsSale
@@ -255,10 +254,9 @@ public class PurchaseData : IData
         set
         {
             m_SubscriptionBeginTime = value;
-            // This is written with the current culture, not InvariantCulture like the limit-sale
-            // times. A device whose locale changes may then fail to parse the value on load and
-            // fall back to 1970.
-            CPlayerPrefs.SetString("sub_begin_time", value.ToString());
+            // Written with the invariant culture, as the limit-sale times, so that ConvertTime
+            // reads it back on any device locale.
+            CPlayerPrefs.SetString("sub_begin_time", value.ToString(CultureInfo.InvariantCulture));
         }
     }
 
@@ -278,7 +276,7 @@ public class PurchaseData : IData
         set
         {
             m_SubscriptionActivityBegainTime = value;
-            CPlayerPrefs.SetString("sub_a_1", value.ToString());
+            CPlayerPrefs.SetString("sub_a_1", value.ToString(CultureInfo.InvariantCulture));
         }
     }
 
