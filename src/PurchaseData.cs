@@ -234,8 +234,9 @@ public class PurchaseData : IData
 
     public bool IsPurchaserSucceed(string productId)
     {
-        // Through PurchasedItems, so nothing saved yet reads as not bought.
-        return PurchasedItems.ContainsKey(productId);
+        // This reads the field directly, not PurchasedItems, so it depends on m_PurchasedItems
+        // already being non-null.
+        return m_PurchasedItems.ContainsKey(productId);
     }
 
     public bool ShowNoAdsSale
