@@ -339,7 +339,8 @@ public class DailySelectController : BaseController
     }
 
     /// <summary>
-    /// Only enabled cells are updated; disabled cells keep whatever stars they last showed.
+    /// Enabled cells show their first nums stars; disabled cells show none, so a grey cell drops
+    /// the stars it showed for another month.
     /// </summary>
     private void SetStarNums(Transform starTrans, int nums, bool enable)
     {
@@ -355,6 +356,13 @@ public class DailySelectController : BaseController
                 {
                     starTrans.GetChild(i).GetChild(0).GetComponent<Image>().enabled = false;
                 }
+            }
+        }
+        else
+        {
+            for (int i = 0; i < starTrans.childCount; i++)
+            {
+                starTrans.GetChild(i).GetChild(0).GetComponent<Image>().enabled = false;
             }
         }
     }

@@ -50,6 +50,27 @@ public class DailyAndSystemTests
     });
 
     [Fact]
+    public void CalendarPagedBackShowsNoStarsOnTheGreyDaysOfOtherMonths() => Isolated.Run(() =>
+    {
+        GameRun.Start(TestData.NewFolder());
+        System.DateTime today = System.DateTime.Now;
+        for (System.DateTime day = today.AddMonths(-2).AddDays(1 - today.Day); day <= today; day = day.AddDays(1))
+            CUtils.SetDailyStars(day.Year, day.Month, day.Day, 3);
+        Load("Map", 9);
+        GameRun.Type("send Daily ShowDailyPanel");
+        DailySelectController calendar = Object.FindObjectOfType<DailySelectController>();
+        for (int month = 0; month < 2; month++)
+        {
+            GameRun.Type("send Calendar LastMonth");
+            for (int i = 0; i < calendar.starsTransform.Length; i++)
+            {
+                if (calendar.textcontent.transform.GetChild(i).GetComponent<Text>().color.Equals(Color.gray))
+                    Assert.All(calendar.starsTransform[i].GetComponentsInChildren<Image>(), star => Assert.False(star.enabled));
+            }
+        }
+    });
+
+    [Fact]
     public void DailyCrossingAnswerShowsTheSharedSquareForBothWordsAndTheWinPaysAndReturnsToTheMap() => Isolated.Run(() =>
     {
         GameRun.Start(TestData.NewFolder());
