@@ -43,7 +43,7 @@ public class DailyWinDialog : Dialog
     /// <summary>
     /// Index 0 is empty so DateTime.Month (1 to 12) indexes directly.
     /// </summary>
-    string[] monthName = new string[]{"","January","February","March","April","May ","June ","July","August ","September","October ","November","December"};
+    string[] monthName = new string[]{"","January","February","March","April","May","June","July","August","September","October","November","December"};
     protected override void Start()
     {
         base.Start();
@@ -212,6 +212,8 @@ public class DailyWinDialog : Dialog
         
     public void NextButton()
     {
+        // Disabled first so a second tap cannot credit the reward twice.
+        dailyNextButton.interactable = false;
         Sound.instance.PlayButton();
         StartCoroutine(ClaimCoroutine());
     }
