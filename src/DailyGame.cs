@@ -19,14 +19,13 @@ public class DailyGame : BaseGame {
 
     private GameObject sceneButterfly;  //场景内的蝴蝶
     private Cell butterFlyCell; //吃掉蝴蝶时候的字母格子
-    private string[] monthName = { string.Empty, "January", "February", "March", "April", "May ", "June ", "July", "August ", "September", "October ", "November", "December" };
+    private string[] monthName = { string.Empty, "January", "February", "March", "April", "May", "June", "July", "August", "September", "October", "November", "December" };
 
     public override void Init()
     {
         base.Init();
         LoadLevelProgress();
-        // Month names are indexed 1 to 12, so entry 0 is empty. Some names carry a trailing space
-        // that appears in the label.
+        // Month names are indexed 1 to 12, so entry 0 is empty.
         levelName.text = monthName[DateTime.Now.Month] + " " + DateTime.Now.Day;
         ShowDailyComp();
         // Empty saved progress means a fresh day, so the butterfly starts on the first cell.

@@ -48,7 +48,7 @@ namespace PlayLogic
         private int oldScore;
         private int newScore;
 
-        private string[] monthName = { string.Empty, "January", "February", "March", "April", "May ", "June ", "July", "August ", "September", "October ", "November", "December" };
+        private string[] monthName = { string.Empty, "January", "February", "March", "April", "May", "June", "July", "August", "September", "October", "November", "December" };
 
         [Space]
         public Transform coinsStartTrans;
