@@ -5,7 +5,8 @@ public class HintRewardDialog : Dialog
     /// <summary>
     /// Adds one normal hint each time this dialog starts, whichever way it is later closed.
     /// </summary>
-    private void Start () {
+    protected override void Start () {
+        base.Start ();
         AppFacade.Instance.GetDataManager ().SkillData.AddNormalHintCount (1);
     }
 }

@@ -29,6 +29,21 @@ public class RewardTests
     });
 
     [Fact]
+    public void WatchedVideoThatRewardsAHintOpensTheHintDialogOnTheSceneCamera() => Isolated.Run(() =>
+    {
+        GameRun.Start(TestData.NewFolder());
+        GameRun.OpenLevel(6);
+        GameRun.Data.BusinessData.ConfigData.ADsConfig.GamePlayRewardVideoConfig.RewardHint = true;
+        AdsStandIn.MakeVideoReady();
+        GameHost.Wait(2);
+        int hints = GameRun.Data.SkillData.NormalHintRemainCount;
+
+        GameRun.Type("send LevelMaster TVButtonClick");
+        Assert.Equal(hints + 1, GameRun.Data.SkillData.NormalHintRemainCount);
+        Assert.Same(UnityEngine.Camera.main, Player.Find("HintRewardDialog").GetComponent<UnityEngine.Canvas>().worldCamera);
+    });
+
+    [Fact]
     public void RateDialogPaysItsRewardOnce() => Isolated.Run(() =>
     {
         GameRun.Start(TestData.NewFolder());
