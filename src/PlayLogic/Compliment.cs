@@ -40,13 +40,12 @@ namespace PlayLogic
 
         public void showComboNum(int correcTimes)
         {
-            // Counted for every call, even when the combo number is not shown, yet only
-            // decremented when the animation finishes. Outside the last level and daily mode the
-            // count only grows.
-            addScoreCount++;
+            // Counted only when the combo number is shown, since only its animation decrements
+            // the count.
             if (AppFacade.Instance.GetDataManager().LevelData.IsLastLevel()
                 || AppFacade.Instance.GetDataManager().LevelData.gameMode == LevelData.GameMode.Daily)
             {
+                addScoreCount++;
                 StartCoroutine(ShowComboNum(correcTimes));
             }
         }
