@@ -31,7 +31,7 @@ public class SpecificHint : HintBase
     public bool freeTime;
 
     private Cell selectedCell;
-    private List<Cell> cellsHad;
+    private List<Cell> cellsHad = new List<Cell>();
 
     private Tweener rawImageFadeTween;
 
@@ -84,6 +84,7 @@ public class SpecificHint : HintBase
        if (remainCount > 0)
        {
            _remainCount.text = remainCount.ToString();
+           _skillCountObject.SetActive(true);
            _coinsObject.SetActive(false);
        }
 
@@ -205,8 +206,8 @@ public class SpecificHint : HintBase
 
         _confirmBox.SetActive(false);
 
-        // Assumes SpecificHintClick has filled cellsHad; every cell's highlight material is
-        // cleared, including those never highlighted.
+        // cellsHad stays empty until SpecificHintClick fills it; every cell's highlight material
+        // is cleared, including those never highlighted.
         foreach (var _cell in cellsHad)
         {
             _cell.ExitSpecificHintStatus();

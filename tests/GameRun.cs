@@ -1,3 +1,6 @@
+using System;
+using System.Reflection;
+using UnityStandIn;
 using UnityEngine.SceneManagement;
 
 /// <summary>Drives the game through the host as a player would, and reads its state.</summary>
@@ -24,6 +27,17 @@ static class GameRun
     public static void Type(string line)
     {
         GameHost.Command(line);
+    }
+
+    /// <summary>The player leaves the app for that long and comes back: the time it left is moved back.</summary>
+    public static void AwayFor(double hours)
+    {
+        AppResetDataManager manager = UnityEngine.Object.FindObjectOfType<AppResetDataManager>();
+        FieldInfo left = typeof(AppResetDataManager).GetField("playergoHomeDateTime", BindingFlags.NonPublic | BindingFlags.Instance);
+        Player.SetFocus(false);
+        left.SetValue(manager, ((DateTime)left.GetValue(manager)).AddHours(-hours));
+        Player.SetFocus(true);
+        GameHost.Wait(2);
     }
 
     /// <summary>Draws every answer of the level on screen.</summary>

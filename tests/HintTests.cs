@@ -113,6 +113,45 @@ public class HintTests
     });
 
     [Fact]
+    public void SpecificHintShowsItsFreeCountAgainWhenUsesAreGrantedAfterItRanOut() => Isolated.Run(() =>
+    {
+        GameRun.Start(TestData.NewFolder());
+        Skills.SpecificHintRemainCount = 1;
+        GameRun.OpenLevel(9);
+        Cell picked = Game.GetCellsDictionary()[0][0];
+        GameRun.Type("send SpecificHint SpecificHintClick");
+        GameRun.Type(string.Format("send Cell_{0}_{1} SpecificClick", picked.row, picked.col));
+        GameRun.Type("send SpecificHint YesButtonClick");
+        Assert.False(Player.Find("SpecificHint/Count").activeInHierarchy);
+
+        GameRun.Type("key Escape");
+        GameRun.Type("send SettingPanel ClickCommondButton");
+        GameRun.Type("type ConsoleDialog AddSpecificHintCount,2");
+        GameRun.Type("send ConsoleDialog ClickCommond");
+        Assert.True(Player.Find("SpecificHint/Count").activeInHierarchy);
+        Assert.Equal("2", Player.Find("SpecificHint/Count/RemainCount").GetComponent<UnityEngine.UI.Text>().text);
+    });
+
+    [Fact]
+    public void SpecificHintLeftOpenWhenTheGameReturnsToLoginIsCancelledByEscapeInTheNextLevel() => Isolated.Run(() =>
+    {
+        GameRun.Start(TestData.NewFolder());
+        GameRun.OpenLevel(9);
+        GameRun.Type("send SpecificHint SpecificHintClick");
+        GameRun.AwayFor(2.5);
+        GameRun.Type("send Login ClickPlayButton");
+        GameRun.OpenLevel(9);
+
+        Skills.SpecificHintRemainCount = 0;
+        GameRun.Data.CurrencyData.DebitBalance(Coins);
+        GameRun.Type("send SpecificHint SpecificHintClick");
+        GameRun.Type("key Escape");
+        Assert.False(MonoSingleton<StaticUI>.Instance.isSpecialHintShowing);
+        GameRun.Type("key Escape");
+        Assert.True(MonoSingleton<StaticUI>.Instance.IsSettingShowing());
+    });
+
+    [Fact]
     public void HintThatCompletesTheLastWordCompletesTheLevel() => Isolated.Run(() =>
     {
         GameRun.Start(TestData.NewFolder());

@@ -1,6 +1,4 @@
-using System;
 using System.Linq;
-using System.Reflection;
 using UnityStandIn;
 using Xunit;
 
@@ -10,17 +8,6 @@ public class MapAndSystemTests
     static MapNormalLevel Node(int number)
     {
         return Player.Find("Level" + number).GetComponent<MapNormalLevel>();
-    }
-
-    /// <summary>The player leaves the app for that long and comes back: the time it left is moved back.</summary>
-    static void AwayFor(double hours)
-    {
-        AppResetDataManager manager = UnityEngine.Object.FindObjectOfType<AppResetDataManager>();
-        FieldInfo left = typeof(AppResetDataManager).GetField("playergoHomeDateTime", BindingFlags.NonPublic | BindingFlags.Instance);
-        Player.SetFocus(false);
-        left.SetValue(manager, ((DateTime)left.GetValue(manager)).AddHours(-hours));
-        Player.SetFocus(true);
-        GameHost.Wait(2);
     }
 
     [Fact]
@@ -82,9 +69,9 @@ public class MapAndSystemTests
     public void FocusAfterMoreThanTwoHoursAwayReturnsToLogin() => Isolated.Run(() =>
     {
         GameRun.Start(TestData.NewFolder());
-        AwayFor(1.5);
+        GameRun.AwayFor(1.5);
         Assert.Equal("PlayScene", GameRun.Scene);
-        AwayFor(2.5);
+        GameRun.AwayFor(2.5);
         Assert.Equal("Login", GameRun.Scene);
     });
 
