@@ -111,6 +111,7 @@ public class UserGuid : MonoBehaviour {
 			ExtraWord.instance.ShowBanIcon (true);
 		} else if (ShowBoardIndex == 1) {
 			CloseAllLineWordGuid(WordRegionTransform);
+			ShowBoardIndex = -1;
 		} else {
 			ShowBoardIndex = -1;
 		}
@@ -199,17 +200,18 @@ public class UserGuid : MonoBehaviour {
 		StopAllCoroutines ();
 		isShow = true;
 		points.Clear ();
-		// For each answer letter, the first on-screen tile with that text is taken, so a repeated
-		// letter maps to the same tile twice.
+		listScreenPosLetter.Clear ();
+		indexes.Clear ();
+		// For each answer letter, the first on-screen tile with that text that no earlier letter
+		// took is used, so a repeated letter maps to its own tile.
 		for (int i = 0; i < AnswerWord.Length; i++) {
 			for (int j = 0; j < letterTexts.Count; j++) {
-				if (letterTexts [j].text == AnswerWord[i] + string.Empty) {
+				if (letterTexts [j].text == AnswerWord[i] + string.Empty && !indexes.Contains (j)) {
+					indexes.Add (j);
 					points.Add (letterTexts [j].transform.position);
 
 					//将世界坐标转换为屏幕坐标，存储到item列表中
 					Vector3 vec = Camera.main.WorldToScreenPoint (letterTexts [j].transform.position);  
-					// listScreenPosLetter is never cleared here, so repeated guides append to
-					// earlier points.
 					listScreenPosLetter.Add (new Vector2 (vec.x, vec.y));
 					break;
 				}
@@ -298,7 +300,7 @@ public class UserGuid : MonoBehaviour {
 
 	public void CloseDailyGuid(){
 		for (int i = 0; i < DailyImages.Length; i++) {
-			DailyImages [i].raycastTarget = false;
+			DailyImages [i].raycastTarget = true;
 			DailyImages [i].material = null;
 		}
 	}
