@@ -7,8 +7,13 @@ public class LineDrawerController : MonoBehaviour
     public RectTransform TextBG;
 	private void Start() 
     {
-        // The listener is added in Start and never removed.
+        // The listener is added in Start and removed in OnDestroy.
         EventDispatcher.AddEventListener<bool>(GlobalEvents.LineDrawerShow, OnLineDrawerShow);
+    }
+
+    private void OnDestroy()
+    {
+        EventDispatcher.RemoveEventListener<bool>(GlobalEvents.LineDrawerShow, OnLineDrawerShow);
     }
 
     public void OnLineDrawerShow(bool isShow)
