@@ -53,6 +53,11 @@ public class DailyGame : BaseGame {
         lastCell.letterText.text = string.Empty;
         lastCell.AnswerImageAni.SetTrigger("Hide");
         lastCell.transform.SetParent(cellNotShowTrans);
+        // The butterfly leaves the cell it was on, so only the reverted cell holds the flag.
+        if (butterFlyCell != null)
+        {
+            butterFlyCell.hasButterfly = false;
+        }
         lastCell.hasButterfly = true;
         butterFlyCell = null;
         if (sceneButterfly!=null)
@@ -179,8 +184,14 @@ public class DailyGame : BaseGame {
         }
         else
         {
-            // When the butterfly sits on the last cell of cellsHad it stays where it is.
-            if (++currentIndex < cellsHad.Count)
+            // The butterfly moves on to the next hidden cell in cellsHad order, and past the last
+            // one to the first hidden cell; its word is not solved, so one is left.
+            currentIndex = cellsHad.FindIndex(currentIndex + 1, item => !item.isShown);
+            if (currentIndex == -1)
+            {
+                currentIndex = cellsHad.FindIndex(item => !item.isShown);
+            }
+            if (currentIndex != -1)
             {
                 // GetComponent is called on sceneButterfly before the null check below, so a
                 // destroyed butterfly throws here first.
@@ -221,8 +232,9 @@ public class DailyGame : BaseGame {
         foreach (Cell cell in cells)
         {
             // Only one move is made per hint group, even if several hinted cells carry the
-            // butterfly flag.
-            if (cell.hasButterfly)
+            // butterfly flag; with no butterfly cell set there is nothing to move, as in the
+            // single-cell overload.
+            if (cell.hasButterfly && butterFlyCell)
             {
                 MoveNextLetter();
                 break;
@@ -425,9 +437,9 @@ public class DailyGame : BaseGame {
     /// </summary>
     private void ButterflyBeCatched()
     {
-        GameObject FlowerGameObject = Instantiate(ButterflyGameObject);
-        // The 5-coin reward and the progress bar count only apply while a scene butterfly exists.
-        // The copy is still instantiated otherwise.
+        GameObject FlowerGameObject = sceneButterfly != null ? Instantiate(ButterflyGameObject) : null;
+        // The 5-coin reward and the progress bar count only apply while a scene butterfly exists;
+        // otherwise no copy is made.
         if (FlowerGameObject != null && sceneButterfly != null)
         {
             FlowerGameObject.GetComponent<Flower>().setRect(sceneButterfly.transform.parent.GetComponent<RectTransform>());

@@ -93,6 +93,22 @@ public class DailyAndSystemTests
     });
 
     [Fact]
+    public void HintedButterflyMovesOnToAHiddenCellPastOneAlreadyShown() => Isolated.Run(() =>
+    {
+        GameRun.Start(TestData.NewFolder());
+        GameRun.Data.LevelData.gameMode = LevelData.GameMode.Daily;
+        Load("DailyGameScene", 9);
+        Cell next = Game.GetCellsDictionary()[0][1];
+        GameRun.Type("send SpecificHint SpecificHintClick");
+        GameRun.Type(string.Format("send Cell_{0}_{1} SpecificClick", next.row, next.col));
+        GameRun.Type("send SpecificHint YesButtonClick");
+        GameRun.Type("send NormalHint HintClick");
+        Assert.True(Game.GetCellsDictionary()[0][0].isShown);
+        Assert.Single(Game.GetCellsHad(), cell => cell.hasButterfly);
+        Assert.All(Game.GetCellsHad().Where(cell => cell.hasButterfly), cell => Assert.False(cell.isShown));
+    });
+
+    [Fact]
     public void BackKeyOnLoginAsksToQuitIsIgnoredUnderTheDialogAndConfirmingEndsTheRun() => Isolated.Run(() =>
     {
         GameRun.Start(TestData.NewFolder());
