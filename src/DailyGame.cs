@@ -345,7 +345,7 @@ public class DailyGame : BaseGame {
                 // Other answers revealed as a side effect of this word count toward the combo and
                 // are marked found.
                 List<int> comboIdx = CheckNewFindAnswer();
-                _comboManager.Combo(comboIdx.Count);
+                _comboManager.Combo(1 + comboIdx.Count);
                 foreach (int idx in comboIdx)
                 {
                     answerHasFindIndex.Add(idx);

@@ -109,6 +109,18 @@ public class DailyAndSystemTests
     });
 
     [Fact]
+    public void DailyAnswersInARowScoreACombo() => Isolated.Run(() =>
+    {
+        GameRun.Start(TestData.NewFolder());
+        GameRun.Data.LevelData.gameMode = LevelData.GameMode.Daily;
+        Load("DailyGameScene", 9);
+        var answers = GameRun.Data.LevelData.gameLevelData.answerList;
+        GameRun.Type("send Pan PlayWord " + answers[answers.Count - 1]);
+        GameRun.Type("send Pan PlayWord " + answers[answers.Count - 2]);
+        Assert.True(Game._comboManager.IsComboStatus());
+    });
+
+    [Fact]
     public void BackKeyOnLoginAsksToQuitIsIgnoredUnderTheDialogAndConfirmingEndsTheRun() => Isolated.Run(() =>
     {
         GameRun.Start(TestData.NewFolder());
