@@ -45,8 +45,9 @@ public class ExtraWordBox : MonoBehaviour
         if (AppFacade.Instance.GetDataManager().SourceData != null &&   AppFacade.Instance.GetDataManager().SourceData.extraWordData != null)
         {
             // Targets step first, then second, then third, then normal. Any target that matches
-            // neither the first nor the second count pays the third reward and moves to the normal
-            // target.
+            // neither the first nor the second count moves to the normal target; it pays the third
+            // reward at the third count and the normal reward otherwise, as the bonus-word dialog
+            // does.
             if (target == AppFacade.Instance.GetDataManager().SourceData.extraWordData.FirstTargetCount)
             {
                 autoCoinReward = AppFacade.Instance.GetDataManager().SourceData.extraWordData.FirstReward;
@@ -59,7 +60,7 @@ public class ExtraWordBox : MonoBehaviour
             }
             else
             {
-                autoCoinReward = AppFacade.Instance.GetDataManager().SourceData.extraWordData.ThirdReward;
+                autoCoinReward = target == AppFacade.Instance.GetDataManager().SourceData.extraWordData.ThirdTargetCount ? AppFacade.Instance.GetDataManager().SourceData.extraWordData.ThirdReward : AppFacade.Instance.GetDataManager().SourceData.extraWordData.NormalReward;
                 AppFacade.Instance.GetDataManager().PlayerData.ExtraTarget = AppFacade.Instance.GetDataManager().SourceData.extraWordData.NormalTargetCount;
             }
         }
@@ -124,6 +125,8 @@ public class ExtraWordBox : MonoBehaviour
         closeButton.GetComponent<CanvasGroup>().DOFade(1, 0.5f);
         if (AppFacade.Instance.GetAdManager().BonusWordVideoIsAvailable())
         {
+            // A video watched from an earlier box left the button off.
+            watchButton.interactable = true;
             watchButton.GetComponent<CanvasGroup>().DOFade(1, 0.5f);
         }
         else

@@ -44,6 +44,28 @@ public class RewardTests
     });
 
     [Fact]
+    public void BonusBoxOffersItsVideoAgainAfterOneWasWatched() => Isolated.Run(() =>
+    {
+        GameRun.Start(TestData.NewFolder());
+        GameRun.OpenLevel(8);
+        PlayerData player = GameRun.Data.PlayerData;
+        var bonus = GameRun.Data.LevelData.gameLevelData.extraWordList;
+        UnityEngine.UI.Button watch = Player.Find("ExtraWordBox/Watch").GetComponent<UnityEngine.UI.Button>();
+        for (int i = 0; i < 2; i++)
+        {
+            AdsStandIn.MakeVideoReady();
+            player.ExtraProgress = player.ExtraTarget - 1;
+            GameRun.Type("send Pan PlayWord " + bonus[i]);
+            GameHost.Wait(5);
+            Assert.True(watch.interactable);
+            GameRun.Type("send ExtraWordBox WatchVideo");
+            Assert.True(Player.Find("Gift").activeInHierarchy);
+            GameRun.Type("send Gift Claim");
+            GameHost.Wait(40);
+        }
+    });
+
+    [Fact]
     public void RateDialogPaysItsRewardOnce() => Isolated.Run(() =>
     {
         GameRun.Start(TestData.NewFolder());
