@@ -17,6 +17,7 @@ public class ComboBGEffect : MonoBehaviour
 
     //原始scale
     private Vector3 originLocalScale = Vector3.one;
+    private Tweener comboHideTween;
 
     // Use this for initialization
     void Start()
@@ -69,13 +70,15 @@ public class ComboBGEffect : MonoBehaviour
             }
             else
             {
+                // A hide still running would deactivate the layer when it completes.
+                comboHideTween.Kill();
                 BG_Combo.gameObject.SetActive(true);
                 BG_Combo.DOScale(originLocalScale, 0.8f);
             }
         }
         else
         {
-            BG_Combo.DOScale(originLocalScale * 1.2f, 0.8f).OnComplete(() => { BG_Combo.gameObject.SetActive(false); });
+            comboHideTween = BG_Combo.DOScale(originLocalScale * 1.2f, 0.8f).OnComplete(() => { BG_Combo.gameObject.SetActive(false); });
             BG_Combo_max.DOScale(originLocalScale * 1.2f, 0.8f).OnComplete(() => { BG_Combo_max.gameObject.SetActive(false); });
         }
     }
@@ -91,13 +94,15 @@ public class ComboBGEffect : MonoBehaviour
             }
             else
             {
+                // A hide still running would deactivate the layer when it completes.
+                comboHideTween.Kill();
                 BG_Combo.gameObject.SetActive(true);
                 BG_Combo.DOScale(originLocalScale, 0.8f);
             }
         }
         else
         {
-            BG_Combo.DOScale(originLocalScale * 1.2f, 0.8f).OnComplete(() => { BG_Combo.gameObject.SetActive(false); });
+            comboHideTween = BG_Combo.DOScale(originLocalScale * 1.2f, 0.8f).OnComplete(() => { BG_Combo.gameObject.SetActive(false); });
             BG_Combo_max.DOScale(originLocalScale * 1.2f, 0.8f).OnComplete(() => { BG_Combo_max.gameObject.SetActive(false); });
         }
     }

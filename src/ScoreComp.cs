@@ -12,6 +12,7 @@ public class ScoreComp : MonoBehaviour {
 
 	public Text scoreText;
 	int OldScore;
+	Tweener scoreTween;
 
     void Start () {
 		EventUtil.EventDispatcher.AddEventListener (GlobalEvents.PlayerScoreChanged, PlayerScoreChanged);
@@ -20,6 +21,7 @@ public class ScoreComp : MonoBehaviour {
 
 	void OnDestroy(){
 		EventUtil.EventDispatcher.RemoveEventListener (GlobalEvents.PlayerScoreChanged, PlayerScoreChanged);
+		scoreTween.Kill ();
 	}
 
 	void PlayerScoreChanged(){
@@ -32,9 +34,10 @@ public class ScoreComp : MonoBehaviour {
             }
             else
             {
-                // The tween writes into OldScore itself, so the next change starts counting from
-                // where this one stopped.
-                DOTween.To(() => OldScore, x => OldScore = x, PlayerScore.Playerscore, 0.5f).OnUpdate(() => {
+                // The tween writes into OldScore itself, so the next change stops it and starts
+                // counting from where it stopped.
+                scoreTween.Kill();
+                scoreTween = DOTween.To(() => OldScore, x => OldScore = x, PlayerScore.Playerscore, 0.5f).OnUpdate(() => {
                     // While counting, the number is drawn larger and yellow, and on completion it
                     // goes back to plain text.
                     scoreText.text = "<size=50><color=#fbdb30>" + OldScore + "</color></size>";
