@@ -31,7 +31,7 @@ public class SpecificHint : HintBase
     public bool freeTime;
 
     private Cell selectedCell;
-    private List<Cell> cellsHad = new List<Cell>();
+    private List<Cell> cellsHad;
 
     private Tweener rawImageFadeTween;
 
@@ -206,8 +206,8 @@ public class SpecificHint : HintBase
 
         _confirmBox.SetActive(false);
 
-        // cellsHad stays empty until SpecificHintClick fills it; every cell's highlight material
-        // is cleared, including those never highlighted.
+        // Assumes SpecificHintClick has filled cellsHad; every cell's highlight material is
+        // cleared, including those never highlighted.
         foreach (var _cell in cellsHad)
         {
             _cell.ExitSpecificHintStatus();
@@ -348,6 +348,17 @@ public class SpecificHint : HintBase
         Sound.instance.Play(Sound.Others.SpecificChangeCell, 1);
 
     }
+
+    private void OnDestroy()
+    {
+        // A hint still open when its scene ends (the game going back to Login) clears the flag, so
+        // the back key of the next scenes, and the next level's hint, do not act on it.
+        if (isActive)
+        {
+            MonoSingleton<StaticUI>.Instance.isSpecialHintShowing = false;
+        }
+    }
+
          void Update()
      {
          // Escape cancels the hint unless the user guide is on screen.

@@ -133,13 +133,16 @@ public class HintTests
     });
 
     [Fact]
-    public void SpecificHintLeftOpenWhenTheGameReturnsToLoginIsCancelledByEscapeInTheNextLevel() => Isolated.Run(() =>
+    public void SpecificHintLeftOpenWhenTheGameReturnsToLoginNoLongerHoldsTheBackKey() => Isolated.Run(() =>
     {
         GameRun.Start(TestData.NewFolder());
         GameRun.OpenLevel(9);
         GameRun.Type("send SpecificHint SpecificHintClick");
         GameRun.AwayFor(2.5);
         GameRun.Type("send Login ClickPlayButton");
+        GameRun.Type("key Escape");
+        Assert.True(MonoSingleton<StaticUI>.Instance.IsSettingShowing());
+        GameRun.Type("key Escape");
         GameRun.OpenLevel(9);
 
         Skills.SpecificHintRemainCount = 0;
