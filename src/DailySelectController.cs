@@ -386,12 +386,11 @@ public class DailySelectController : BaseController
 
     }
     /// <summary>
-    /// Stars go on today plus the month offset, so this relies on monthNum being 0 while the daily
-    /// is played.
+    /// Stars go on today, whichever month the calendar was paged to when Play was tapped.
     /// </summary>
     public void PlayerWinThisLevel()
     {
-        DateTime dateTime = DateTime.Now.AddMonths(monthNum);
+        DateTime dateTime = DateTime.Now;
         CUtils.SetDailyStars(dateTime.Year, dateTime.Month, dateTime.Day, FindObjectOfType<DailyProgressBar>().GetCurrentCatchedNums());
         GlobalGameValue.instance.isDailyLevel = false;
     }
