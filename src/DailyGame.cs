@@ -19,14 +19,13 @@ public class DailyGame : BaseGame {
 
     private GameObject sceneButterfly;  //场景内的蝴蝶
     private Cell butterFlyCell; //吃掉蝴蝶时候的字母格子
-    private string[] monthName = { string.Empty, "January", "February", "March", "April", "May ", "June ", "July", "August ", "September", "October ", "November", "December" };
+    private string[] monthName = { string.Empty, "January", "February", "March", "April", "May", "June", "July", "August", "September", "October", "November", "December" };
 
     public override void Init()
     {
         base.Init();
         LoadLevelProgress();
-        // Month names are indexed 1 to 12, so entry 0 is empty. Some names carry a trailing space
-        // that appears in the label.
+        // Month names are indexed 1 to 12, so entry 0 is empty.
         levelName.text = monthName[DateTime.Now.Month] + " " + DateTime.Now.Day;
         ShowDailyComp();
         // Empty saved progress means a fresh day, so the butterfly starts on the first cell.
@@ -54,6 +53,11 @@ public class DailyGame : BaseGame {
         lastCell.letterText.text = string.Empty;
         lastCell.AnswerImageAni.SetTrigger("Hide");
         lastCell.transform.SetParent(cellNotShowTrans);
+        // The butterfly leaves the cell it was on, so only the reverted cell holds the flag.
+        if (butterFlyCell != null)
+        {
+            butterFlyCell.hasButterfly = false;
+        }
         lastCell.hasButterfly = true;
         butterFlyCell = null;
         if (sceneButterfly!=null)
@@ -180,8 +184,14 @@ public class DailyGame : BaseGame {
         }
         else
         {
-            // When the butterfly sits on the last cell of cellsHad it stays where it is.
-            if (++currentIndex < cellsHad.Count)
+            // The butterfly moves on to the next hidden cell in cellsHad order, and past the last
+            // one to the first hidden cell; its word is not solved, so one is left.
+            currentIndex = cellsHad.FindIndex(currentIndex + 1, item => !item.isShown);
+            if (currentIndex == -1)
+            {
+                currentIndex = cellsHad.FindIndex(item => !item.isShown);
+            }
+            if (currentIndex != -1)
             {
                 // GetComponent is called on sceneButterfly before the null check below, so a
                 // destroyed butterfly throws here first.
@@ -222,8 +232,9 @@ public class DailyGame : BaseGame {
         foreach (Cell cell in cells)
         {
             // Only one move is made per hint group, even if several hinted cells carry the
-            // butterfly flag.
-            if (cell.hasButterfly)
+            // butterfly flag; with no butterfly cell set there is nothing to move, as in the
+            // single-cell overload.
+            if (cell.hasButterfly && butterFlyCell)
             {
                 MoveNextLetter();
                 break;
@@ -334,7 +345,7 @@ public class DailyGame : BaseGame {
                 // Other answers revealed as a side effect of this word count toward the combo and
                 // are marked found.
                 List<int> comboIdx = CheckNewFindAnswer();
-                _comboManager.Combo(comboIdx.Count);
+                _comboManager.Combo(1 + comboIdx.Count);
                 foreach (int idx in comboIdx)
                 {
                     answerHasFindIndex.Add(idx);
@@ -426,9 +437,9 @@ public class DailyGame : BaseGame {
     /// </summary>
     private void ButterflyBeCatched()
     {
-        GameObject FlowerGameObject = Instantiate(ButterflyGameObject);
-        // The 5-coin reward and the progress bar count only apply while a scene butterfly exists.
-        // The copy is still instantiated otherwise.
+        GameObject FlowerGameObject = sceneButterfly != null ? Instantiate(ButterflyGameObject) : null;
+        // The 5-coin reward and the progress bar count only apply while a scene butterfly exists;
+        // otherwise no copy is made.
         if (FlowerGameObject != null && sceneButterfly != null)
         {
             FlowerGameObject.GetComponent<Flower>().setRect(sceneButterfly.transform.parent.GetComponent<RectTransform>());

@@ -84,6 +84,7 @@ public class SpecificHint : HintBase
        if (remainCount > 0)
        {
            _remainCount.text = remainCount.ToString();
+           _skillCountObject.SetActive(true);
            _coinsObject.SetActive(false);
        }
 
@@ -347,6 +348,17 @@ public class SpecificHint : HintBase
         Sound.instance.Play(Sound.Others.SpecificChangeCell, 1);
 
     }
+
+    private void OnDestroy()
+    {
+        // A hint still open when its scene ends (the game going back to Login) clears the flag, so
+        // the back key of the next scenes, and the next level's hint, do not act on it.
+        if (isActive)
+        {
+            MonoSingleton<StaticUI>.Instance.isSpecialHintShowing = false;
+        }
+    }
+
          void Update()
      {
          // Escape cancels the hint unless the user guide is on screen.

@@ -50,6 +50,27 @@ public class DailyAndSystemTests
     });
 
     [Fact]
+    public void CalendarPagedBackShowsNoStarsOnTheGreyDaysOfOtherMonths() => Isolated.Run(() =>
+    {
+        GameRun.Start(TestData.NewFolder());
+        System.DateTime today = System.DateTime.Now;
+        for (System.DateTime day = today.AddMonths(-2).AddDays(1 - today.Day); day <= today; day = day.AddDays(1))
+            CUtils.SetDailyStars(day.Year, day.Month, day.Day, 3);
+        Load("Map", 9);
+        GameRun.Type("send Daily ShowDailyPanel");
+        DailySelectController calendar = Object.FindObjectOfType<DailySelectController>();
+        for (int month = 0; month < 2; month++)
+        {
+            GameRun.Type("send Calendar LastMonth");
+            for (int i = 0; i < calendar.starsTransform.Length; i++)
+            {
+                if (calendar.textcontent.transform.GetChild(i).GetComponent<Text>().color.Equals(Color.gray))
+                    Assert.All(calendar.starsTransform[i].GetComponentsInChildren<Image>(), star => Assert.False(star.enabled));
+            }
+        }
+    });
+
+    [Fact]
     public void DailyCrossingAnswerShowsTheSharedSquareForBothWordsAndTheWinPaysAndReturnsToTheMap() => Isolated.Run(() =>
     {
         GameRun.Start(TestData.NewFolder());
@@ -69,6 +90,34 @@ public class DailyAndSystemTests
         GameHost.Wait(3);
         Assert.Equal("Map", GameRun.Scene);
         Assert.Equal(coins + 25, Coins);
+    });
+
+    [Fact]
+    public void HintedButterflyMovesOnToAHiddenCellPastOneAlreadyShown() => Isolated.Run(() =>
+    {
+        GameRun.Start(TestData.NewFolder());
+        GameRun.Data.LevelData.gameMode = LevelData.GameMode.Daily;
+        Load("DailyGameScene", 9);
+        Cell next = Game.GetCellsDictionary()[0][1];
+        GameRun.Type("send SpecificHint SpecificHintClick");
+        GameRun.Type(string.Format("send Cell_{0}_{1} SpecificClick", next.row, next.col));
+        GameRun.Type("send SpecificHint YesButtonClick");
+        GameRun.Type("send NormalHint HintClick");
+        Assert.True(Game.GetCellsDictionary()[0][0].isShown);
+        Assert.Single(Game.GetCellsHad(), cell => cell.hasButterfly);
+        Assert.All(Game.GetCellsHad().Where(cell => cell.hasButterfly), cell => Assert.False(cell.isShown));
+    });
+
+    [Fact]
+    public void DailyAnswersInARowScoreACombo() => Isolated.Run(() =>
+    {
+        GameRun.Start(TestData.NewFolder());
+        GameRun.Data.LevelData.gameMode = LevelData.GameMode.Daily;
+        Load("DailyGameScene", 9);
+        var answers = GameRun.Data.LevelData.gameLevelData.answerList;
+        GameRun.Type("send Pan PlayWord " + answers[answers.Count - 1]);
+        GameRun.Type("send Pan PlayWord " + answers[answers.Count - 2]);
+        Assert.True(Game._comboManager.IsComboStatus());
     });
 
     [Fact]
