@@ -72,24 +72,23 @@ public class GloFriendsPanel : MonoBehaviour
 
     /// <summary>
     /// A reply of 23 characters or less counts as failure. Longer text is cached on the parent
-    /// before parsing, so a reply that fails to deserialize stays cached and is parsed again on the
-    /// next open.
+    /// once it has parsed, so a reply that fails to deserialize is fetched again on the next open.
     /// </summary>
     void GetListCallBack(string infoList)
     {
         if (infoList.Length > 23)
         {
             BetaLog.Log.Info("===>" + infoList, null);
+            AppFacade.Instance.GetDataManager().RankData.ScoreRankData = Newtonsoft.Json.JsonConvert.DeserializeObject<ScoreRankData>(infoList);
             if (parentRankPanel)
                 parentRankPanel.tempRankInfo = infoList;
-            AppFacade.Instance.GetDataManager().RankData.ScoreRankData = Newtonsoft.Json.JsonConvert.DeserializeObject<ScoreRankData>(infoList);
 
 
-            // Order matters: nulls must be removed before CheckSelfRank, because the index it
-            // finds becomes the displayed rank and a null entry ahead of the player would shift
-            // it.
-            SetSelfState();
+            // Order matters: nulls must be removed before SetSelfState and CheckSelfRank, which
+            // read every entry, and the index CheckSelfRank finds becomes the displayed rank, so a
+            // null entry ahead of the player would shift it.
             DeleteUnUseful();
+            SetSelfState();
             CheckSelfRank();
 
 

@@ -86,7 +86,8 @@ public class InviteFriendDialog : Dialog
     {
         if (FaceBookManager.InvitableFriends != null)
         {
-            this.friendData = FaceBookManager.InvitableFriends;
+            // A copy: the rows are built from it after a wait, while a new login refills the list.
+            this.friendData = new List<FBFriendItem>(FaceBookManager.InvitableFriends);
             // At most 14 pooled items. bIndex is the last row of that pool: 14 items give 14 / 2 -
             // 1 = 6.
             if (friendData.Count >= 14)
@@ -134,7 +135,7 @@ public class InviteFriendDialog : Dialog
         posDownY = Camera.main.WorldToScreenPoint(viewport[1].position).y;
         if ((posUpY == 2000f && posDownY == -650f) || posUpY == posDownY)
         {
-            while ((posUpY != 2000f && posUpY != posDownY) || (posDownY != -650f && posUpY != posDownY))
+            while ((posUpY == 2000f && posDownY == -650f) || posUpY == posDownY)
             {
                 yield return new WaitForSeconds(0.1f);
                 posUpY = Camera.main.WorldToScreenPoint(viewport[0].position).y;

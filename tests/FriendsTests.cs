@@ -1,3 +1,6 @@
+using System;
+using System.Text;
+using Newtonsoft.Json.Linq;
 using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
@@ -41,6 +44,20 @@ public class FriendsTests
     });
 
     [Fact]
+    public void InviteDialogOpenedAtLoginListsEachInvitableFriendOnce() => Isolated.Run(() =>
+    {
+        FacebookStandIn.SignIn("me", "Me", null, null, new[] { new FacebookStandIn.Friend("i1", "Cy", null, false), new FacebookStandIn.Friend("i2", "Di", null, false) });
+        GameRun.Start(TestData.NewFolder());
+        GameRun.Type("key Escape");
+        GameRun.Type("send SettingPanel OnClickFaceBook");
+        GameRun.Type("send FBLoginGift Claim");
+        GameRun.Type("send SettingPanel OnClickFaceBook");
+        GameHost.Wait(2);
+        Assert.Equal(2, Player.Find("contentTransform").GetComponentsInChildren<FriendItem>().Length);
+        Assert.Equal("2/2", Player.Find("txt_Count").GetComponent<Text>().text);
+    });
+
+    [Fact]
     public void RankPanelListsTheWeeksPlayersAndLastWeeksPlacePaysItsRewardOnce() => Isolated.Run(() =>
     {
         GameHost.Boot(TestData.NewFolder());
@@ -71,5 +88,32 @@ public class FriendsTests
         GameRun.Type("send Activities ClosePanel");
         GameRun.Type("send Sidebar ShowPanel 1");
         Assert.True(Player.Find("InBoxItem1") == null);
+    });
+
+    [Fact]
+    public void RankPanelListsTheWeekWhenTheServersListHoldsAnEmptyRow() => Isolated.Run(() =>
+    {
+        GameHost.Boot(TestData.NewFolder());
+        string self = IronSourceAgent.GetIDFA();
+        GameServerStandIn.UploadScore(Row("a", 900), 0);
+        GameServerStandIn.UploadScore(Row(self, 50), 0);
+        GameHost.Wait(GameHost.StartSeconds);
+        GameRun.Type("send SettingPanel BottomButtonClick");
+        GameHost.Wait(2);
+        // The server's list of the week starts with a null row.
+        Func<WebRequest, WebResponse> server = Web.Handler;
+        Web.Handler = request =>
+        {
+            WebResponse answer = server(request);
+            if (request.Path != "/words/score/getList")
+                return answer;
+            JObject list = JObject.Parse(Encoding.UTF8.GetString(answer.Bytes));
+            ((JArray)list["data"]["gloInfoList"]).Insert(0, JValue.CreateNull());
+            return WebResponse.Ok(list.ToString());
+        };
+
+        GameRun.Type("send Activities ShowPanel 0");
+        Assert.Equal(2, Player.Find("Players").GetComponentsInChildren<RankGloInfoCard>().Length);
+        Assert.Equal("My Rank: 2", Player.Find("myRankText").GetComponent<Text>().text);
     });
 }

@@ -203,6 +203,9 @@ public static class InitScene
             d.tap = new Toggle[] { Child(d.gameObject, "InviteTap").AddComponent<Toggle>(), Child(d.gameObject, "FriendsTap").AddComponent<Toggle>() };
             d.panel = new GameObject[] { Child(d.gameObject, "InvitePanel"), Child(d.gameObject, "FriendsPanel") };
             d.viewport = new Transform[] { Child(d.gameObject, "ViewportTop").transform, Child(d.gameObject, "ViewportBottom").transform };
+            // The list's top and bottom edges, apart as on a screen: they bound the rows' band.
+            d.viewport[0].localPosition = new Vector3(0, 400, 0);
+            d.viewport[1].localPosition = new Vector3(0, -400, 0);
             // Every friend starts checked: the rows' toggles and the check-all toggle are on.
             Child(Child(Child(d.gameObject, "Content"), "Panel_friend"), "Toggle", typeof(Toggle)).GetComponent<Toggle>().isOn = true;
             d.friendItem = Child(d.gameObject, "FriendItem").AddComponent<FriendItem>();
