@@ -125,8 +125,9 @@ public class Dialog : MonoBehaviour
         } else {
             Leave ();
             // Resets scale to one, so a reused dialog does not keep a scale left by the hide
-            // animation.
-            anim.transform.localScale = Vector3.one;
+            // animation; a dialog without an animator has none to reset.
+            if (anim != null)
+                anim.transform.localScale = Vector3.one;
             gameObject.SetActive (false);
         }
         // Cleared on both paths, including when no hide animation ran.

@@ -10,7 +10,6 @@ public class OkDialog : Dialog {
         if (onOkClick != null) {
             onOkClick ();
         }
-        Sound.instance.PlayButton (Sound.Button.Default);
         Close ();
     }
 }

@@ -371,6 +371,11 @@ public class PromoteController : MonoBehaviour {
             yield return new WaitForSeconds(1.0f);
             remainingTime--;
         }
+        // A sale ended meanwhile (a tag change, or its expiry seen elsewhere) has already moved the
+        // rotation on.
+        if (!AppFacade.Instance.GetDataManager().ShopData.LimitSaleIsActive) {
+            yield break;
+        }
         AddPopupProgress();
         AppFacade.Instance.GetDataManager().ShopData.LimitSaleIsActive = false;
         EventDispatcher.TriggerEvent(GlobalEvents.LimitSaleEnd);

@@ -52,10 +52,15 @@ public class ShopPiggyBankItem : ShopBaseItem
         textMore.text = CaculateSaleMore();
         // sprites needs an entry for every possible Level value.
         imageCat.sprite = sprites[level];
+        // The badge shows from the adjust threshold on, so Reset shows it again once the balance
+        // reaches it.
         if (balance < int.Parse(iapItem.piggybankadjustcoins))
         {
-            // Initialize never re-activates the badge, so once hidden it stays hidden after Reset.
             imageMore.SetActive(false);
+        }
+        else
+        {
+            imageMore.SetActive(true);
         }
     }
 

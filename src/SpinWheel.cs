@@ -156,9 +156,9 @@ public class SpinWheel : MonoBehaviour
         }
         Debug.Log("total_probability==========" + total_probability);
 
-        // Draws from 1 to total-1 because the upper bound is exclusive; with weights 35,9,... a
-        // draw of 36 lands on slot 1.
-        target = UnityEngine.Random.Range(1, total_probability);
+        // Draws from 1 to total (the upper bound is exclusive), so each slot has as many draws as
+        // its weight; with weights 35,9,... a draw of 36 lands on slot 1.
+        target = UnityEngine.Random.Range(1, total_probability + 1);
         // Reads exactly eight weights, so the probability list must have at least eight entries.
         for (var i = 0; i < 8; i++)
         {

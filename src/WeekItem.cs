@@ -68,10 +68,11 @@ public class WeekItem : MonoBehaviour
                 Title.gameObject.SetActive(false);
                 Seal.gameObject.SetActive(false);
                 Award.SetActive(false);
-                // Claim starts the BoxJump loop, which repeats until the component is disabled or
-                // its coroutines are stopped.
+                // Claim starts the BoxJump loop, which repeats until the card is sealed or the
+                // component is disabled; a loop of an earlier Claim is stopped first.
                 ani.SetTrigger("Jump");
                 Dailygiftboxpar.SetActive(true);
+                StopAllCoroutines();
                 StartCoroutine(BoxJump());
                 Dailygiftboxpar.SetActive(true);
                 Dailygiftboxopenpar.SetActive(false);
@@ -83,6 +84,7 @@ public class WeekItem : MonoBehaviour
                 Title.gameObject.SetActive(false);
                 ani.SetBool("Idle", false);
                 Icon.gameObject.SetActive(false);
+                StopAllCoroutines();
                 StartCoroutine(GetGift());
                 break;
             case DayState.Tomorrow:
