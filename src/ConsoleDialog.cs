@@ -239,14 +239,14 @@ public class ConsoleDialog : Dialog
 
 
     /// <summary>
-    /// Goes down into any value whose text contains ':' as nested JSON, and adds one text row for
-    /// each of the other values.
+    /// Goes down into any value that is a nested JSON object, and adds one text row for each of the
+    /// other values.
     /// </summary>
     private void SetHashTableText(string strConfig) {
         Debug.Log(strConfig);
         Hashtable hst = JsonConvert.DeserializeObject<Hashtable>(strConfig);
         foreach (var item in hst.Keys) {
-            if (!hst[item].ToString().Contains(":")) {
+            if (!(hst[item] is JObject)) {
                 Text text = Instantiate(ConfigText, ConfigText.transform.parent);
                 text.text = hst[item].ToString();
             }

@@ -88,7 +88,7 @@ public class DownLoadConfigFsm : FSMState
         }
         else
         {        
-            string localPath = string.Format("{0}{1}{2}", "jar:file://", Application.streamingAssetsPath, "/AdsConfig");
+            string localPath = string.Format("{0}{1}", Application.streamingAssetsPath, "/AdsConfig");
             MonoSingleton<DownloadController>.Instance.GetString(localPath, OnLocalCallback, OnLocalError);
         }
     }
@@ -97,7 +97,7 @@ public class DownLoadConfigFsm : FSMState
     {
         Debug.LogError(error);
 
-        string localPath = string.Format("{0}{1}{2}", "jar:file://", Application.streamingAssetsPath, "/AdsConfig");
+        string localPath = string.Format("{0}{1}", Application.streamingAssetsPath, "/AdsConfig");
         MonoSingleton<DownloadController>.Instance.GetString(localPath, OnLocalCallback, OnLocalError);
     }
 

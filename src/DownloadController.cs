@@ -137,8 +137,7 @@ public class DownloadController : MonoSingleton<DownloadController>
         {
             if (assetBundle != null)
             {
-                byte[] bytes = webRequest.downloadHandler.data;
-                assetBundle(AssetBundle.LoadFromMemory(bytes));
+                assetBundle(DownloadHandlerAssetBundle.GetContent(webRequest));
             }
             else
             {
@@ -207,8 +206,7 @@ public class DownloadController : MonoSingleton<DownloadController>
             {
                 byte[] data = File.ReadAllBytes(localPath);
                 Texture2D tx = new Texture2D(width, height, TextureFormat.ARGB32, false);
-                tx.LoadImage(data);
-                if (tx != null)
+                if (tx.LoadImage(data))
                 {
                     if (callback != null)
                         callback(tx);

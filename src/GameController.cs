@@ -135,13 +135,17 @@ public class GameController : MonoBehaviour
                 }
                 catch (Exception e)
                 {
-
+                    Debug.LogException(e);
                 }
+            }
+            else
+            {
+                OnAdsLoadError(text);
             }
         }
         else
         {
-            string JsonSteamingPath = string.Format("{0}{1}{2}", "jar:file://", Application.streamingAssetsPath, "/AdsConfig");
+            string JsonSteamingPath = string.Format("{0}{1}", Application.streamingAssetsPath, "/AdsConfig");
 
             MonoSingleton<DownloadController>.Instance.GetString(JsonSteamingPath, OnLocalCallback, OnLocalError);
         }
@@ -161,7 +165,7 @@ public class GameController : MonoBehaviour
             }
             catch (Exception e)
             {
-
+                Debug.LogException(e);
             }
         }
     }
@@ -169,7 +173,7 @@ public class GameController : MonoBehaviour
     void OnAdsLoadError(string error)
     {
         Debug.LogError("=====>"+error);
-        string JsonSteamingPath = string.Format("{0}{1}{2}", "jar:file://", Application.streamingAssetsPath, "/AdsConfig");
+        string JsonSteamingPath = string.Format("{0}{1}", Application.streamingAssetsPath, "/AdsConfig");
 
         MonoSingleton<DownloadController>.Instance.GetString(JsonSteamingPath, OnLocalCallback, OnLocalError);
     }

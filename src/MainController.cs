@@ -62,13 +62,15 @@ public class MainController : BaseController
     /// Index 0 is empty so DateTime.Month (1 to 12) indexes the month name directly, e.g. month 3
     /// gives "March".
     /// </summary>
-    private string[] monthName = new string[] { string.Empty, "January", "February", "March", "April", "May ", "June ", "July", "August ", "September", "October ", "November", "December" };
+    private string[] monthName = new string[] { string.Empty, "January", "February", "March", "April", "May", "June", "July", "August", "September", "October", "November", "December" };
 
     int worldcount;
 
     int OldScore;
 
     public RuntimeAnimatorController showReward;
+
+    private Application.LogCallback logCallback;
 
     protected override void Awake()
     {
@@ -729,14 +731,15 @@ public class MainController : BaseController
     void CatchunHandleException()
     {
         //可以捕捉到所有错误信息
-        Application.logMessageReceived += delegate (string condition, string trace, LogType type)
+        logCallback = delegate (string condition, string trace, LogType type)
         {
             // Only LogType.Exception messages are sent; errors and asserts are not. The handler is
-            // added on each Start.
+            // added on each Start and removed at OnDestroy.
             if(type.ToString()== "Exception"){
                 UnityReportData.PostUseExceptoin_new(condition, trace);
             }
         };
+        Application.logMessageReceived += logCallback;
 
         //语言上报
         UnityReportData.LanguageMayBeError();
@@ -757,7 +760,7 @@ public class MainController : BaseController
         int waitTime = 30;
         try
         {
-            waitTime = Convert.ToInt32(ChannelAdsController.instance.channelAdsData.rewardVideoData.GameRewardVideoWaitTime);
+            waitTime = int.Parse(ChannelAdsController.instance.channelAdsData.rewardVideoData.GameRewardVideoWaitTime);
         }
         catch (Exception)
         {
@@ -810,5 +813,6 @@ public class MainController : BaseController
     private void OnDestroy()
     {
         IronSourceEvents.onRewardedVideoAvailabilityChangedEvent -= OnRewardedVideoAvailabilityChanged;
+        Application.logMessageReceived -= logCallback;
     }
 }

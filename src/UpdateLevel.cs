@@ -83,6 +83,11 @@ public class UpdateLevel : MonoBehaviour {
 		}
 	}
 
+	void OnDestroy()
+	{
+		EventDispatcher.RemoveEventListener(GlobalEvents.LoadJson,OnLocalCallback);
+	}
+
 	private void InitAB()
 	{
 		// Set before the work below, so a throw inside InitAB still counts as loaded and is not
@@ -202,8 +207,9 @@ public class UpdateLevel : MonoBehaviour {
 		List<string> url_group = new List<string>() { uri };
 		updater_.StartUpdate(url_group);
 		
-		// downloadLoop is never reset to true, so after one finished download a later run of this
-		// coroutine starts the updater but never reports success or failure.
+		// downloadLoop is set again for each run, so a later run also waits for and reports its
+		// own success or failure.
+		downloadLoop = true;
 		while(downloadLoop) {
 			yield return new WaitForSeconds(0.05f);
            
@@ -237,11 +243,10 @@ public class UpdateLevel : MonoBehaviour {
 	void OnApplicationFocus(bool focus)
     {
 		#region 广告相关
-		// times starts at 0 and is only incremented inside this branch, so the config post here
-		// runs only if something else raises it first.
+		// times counts the focus changes; the first one, at launch, posts nothing, and each focus
+		// regained after it posts the config request.
 		if (times >= 1 )
 		{
-			times++;
 			if (focus)
 			{
 		
@@ -267,6 +272,7 @@ public class UpdateLevel : MonoBehaviour {
 				}
 			}
         }
+		times++;
 		
      #endregion   
     }
@@ -288,8 +294,8 @@ public class UpdateLevel : MonoBehaviour {
 
 		       // 执行新的词库加载
 		       string currentversion = Language.Get("AppVersion");
-		       // Uses the localized AppVersion rather than the build id that OnLocalCallback uses,
-		       // so the two paths can match different config entries.
+		       // Matched on the build id, as OnLocalCallback does: the key the library config is keyed by.
+		       currentversion = IronSourceAgent.GetBuildId();
 		       bool canupdate = SubWordLibCanUpdate(currentversion);
 		       if (canupdate)
 		       {

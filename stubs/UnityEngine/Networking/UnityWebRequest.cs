@@ -1,5 +1,6 @@
 // Stand-ins for UnityEngine.Networking: UnityWebRequest (GetAssetBundle and Send) and its download
-// handler. Answered by UnityStandIn.Web on the next frame, never by the network.
+// handlers (the bundle one hands over the downloaded bundle). Answered by UnityStandIn.Web on the
+// next frame, never by the network.
 using System;
 using UnityStandIn;
 
@@ -10,6 +11,14 @@ namespace UnityEngine.Networking
         internal byte[] received;
 
         public byte[] data { get { return received; } }
+    }
+
+    public class DownloadHandlerAssetBundle : DownloadHandler
+    {
+        public static AssetBundle GetContent(UnityWebRequest www)
+        {
+            return AssetBundle.LoadFromMemory(www.downloadHandler.data);
+        }
     }
 
     public class UnityWebRequest : IDisposable
