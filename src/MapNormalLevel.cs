@@ -77,7 +77,7 @@ public class MapNormalLevel : MapBaseLevel, IFBListener
             // All three setup colours have alpha 0, so the number starts hidden.
             // PlayUnlockedAnimation later sets opaque white or black.
             levelText.color = new Color(0.3f, 0.3f, 0.332f, 0f);
-            this.lockedRender.sprite = this.solvedSprite;
+            this.unlockedRender.sprite = this.solvedSprite;
             this.lockedRender.gameObject.SetActive(false);
             this.unlockedRender.gameObject.SetActive(true);
         }

@@ -67,6 +67,24 @@ public class MapAndSystemTests
     });
 
     [Fact]
+    public void MapShowsNodesSolvedBeforeTheLastVisitAsSolved() => Isolated.Run(() =>
+    {
+        GameRun.Start(TestData.NewFolder());
+        GameRun.OpenLevel(2);
+        GameRun.Type("key Escape");
+        GameRun.Type("send SettingPanel BottomButtonClick");
+        GameHost.Wait(5);
+        GameRun.Type("key Escape");
+        GameRun.Type("send SettingPanel BottomButtonClick");
+        GameRun.Type("send Login ClickPlayButton");
+        GameHost.Wait(5);
+        Assert.Equal("Map", GameRun.Scene);
+        Assert.Equal("solved", Node(1).unlockedRender.sprite?.name);
+        Assert.Equal("solved", Node(2).unlockedRender.sprite?.name);
+        Assert.Equal("current", Node(3).unlockedRender.sprite?.name);
+    });
+
+    [Fact]
     public void SettingsBottomButtonGoesFromPlayToMapAndFromMapToLogin() => Isolated.Run(() =>
     {
         GameRun.Start(TestData.NewFolder());

@@ -138,7 +138,8 @@ public static class MapScene
     }
 
     /// <summary>
-    /// A level node. Its unlocked sprite is the solved one until Initialize makes it the current one.
+    /// A level node. Its renderers carry no sprite until Initialize gives them the solved, current or
+    /// locked one.
     /// </summary>
     private static MapNormalLevel LevelNodePrefab()
     {
@@ -153,7 +154,6 @@ public static class MapScene
             level.lockedSprite = new Sprite { name = "locked" };
             level.lockedRender = Child(node, "Locked").AddComponent<SpriteRenderer>();
             level.unlockedRender = Child(node, "Unlocked").AddComponent<SpriteRenderer>();
-            level.unlockedRender.sprite = level.solvedSprite;
             level.coinsRenderer = Child(node, "Coins").AddComponent<SpriteRenderer>();
             level.levelText = Child(node, "Number").AddComponent<TextMesh>();
             level.unlockAnimator = node.AddComponent<Animator>();
