@@ -79,8 +79,7 @@ public class ButtonListController : MonoBehaviour, IFireBaseListener
 
         if (FireBaseController.Instance == null)
             return;
-        // Registers when logged in now or earlier, but OnDisable removes the listener only when
-        // FB.IsLoggedIn.
+        // Registers when logged in now or earlier; OnDisable removes it under the same test.
         if (FB.IsLoggedIn || CUtils.GetPlayerFBLogined())
         {
             FireBaseGragh.RegisterListener(this, FireBaseController.Instance.GetGiftPath());
@@ -94,7 +93,7 @@ public class ButtonListController : MonoBehaviour, IFireBaseListener
 
         if (FireBaseController.Instance == null)
             return;
-        if (FB.IsLoggedIn)
+        if (FB.IsLoggedIn || CUtils.GetPlayerFBLogined())
         {
             FireBaseGragh.RemoveListener(this, FireBaseController.Instance.GetGiftPath());
         }
@@ -136,7 +135,10 @@ public class ButtonListController : MonoBehaviour, IFireBaseListener
         if (FB.IsLoggedIn || CUtils.GetPlayerFBLogined())
         {
             // Can register again after OnEnable has already registered for the same path.
-            FireBaseGragh.RegisterListener(this, FireBaseController.Instance.GetGiftPath());
+            if (FireBaseController.Instance != null)
+            {
+                FireBaseGragh.RegisterListener(this, FireBaseController.Instance.GetGiftPath());
+            }
 
             for (int i = 0; i < FacebookNotLoginTips.Length; i++)
             {
@@ -234,6 +236,7 @@ public class ButtonListController : MonoBehaviour, IFireBaseListener
         {
             slideCaseButtonList[lastCaseIndex].ChangeButtonStatus();
             Destroy(currentPanel);
+            FirstSceneController.instance.HidePanelAction -= HidePanel;
         }
 
         // With no Facebook login, every case except 0 shows prefab 4, the login panel, told which
@@ -259,8 +262,8 @@ public class ButtonListController : MonoBehaviour, IFireBaseListener
         MapController.instance.BlockMap(true);
         EventDispatcher.TriggerEvent(GlobalEvents.MapAlphaChange, 0f);
 
-        // Each show adds HidePanel once and each hide removes it once, keeping the handler count
-        // balanced.
+        // Each show adds HidePanel once and each hide or switch removes it once, keeping the
+        // handler count balanced.
         FirstSceneController.instance.HidePanelAction += HidePanel;
     }
 

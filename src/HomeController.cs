@@ -136,8 +136,8 @@ public class HomeController : BaseController {
     private void OnShowDailyReawrd(){
     }
 
-    // Use this for initialization
-    void Start () {
+    // Attached each time the home screen shows; OnDisable detaches them when it hides.
+    void OnEnable () {
         EventDispatcher.AddEventListener(GlobalEvents.LoadJson, OnLoadDataSuccess);
         EventDispatcher.AddEventListener(GlobalEvents.ShowPromoteDialog, OnShowPromoteDialog);
         EventDispatcher.AddEventListener(GlobalEvents.ShowDailyReawrd, OnShowDailyReawrd);
@@ -153,8 +153,8 @@ public class HomeController : BaseController {
     }
 
     /// <summary>
-    /// Start runs only once, so after the first disable these handlers stay detached even if the
-    /// object is enabled again.
+    /// Detaches the handlers OnEnable attached; they are attached again when the object is enabled
+    /// again.
     /// </summary>
     void OnDisable()
     {

@@ -76,11 +76,13 @@ public class LifeComponent : MonoBehaviour
         {
             timeSpanDisplay = AppFacade.Instance.GetDataManager().PlayerData.LatestLifeTime + addLifeSpan - DateTime.Now;
 
-            // When time runs out a life is added. The countdown text is only redrawn on a later
-            // refresh.
+            // When time runs out a life is added and the next countdown starts where this one
+            // ended. The countdown text is only redrawn on a later refresh.
             if (timeSpanDisplay <= TimeSpan.Zero)
             {
                 AppFacade.Instance.GetDataManager().PlayerData.LifeCount++;
+                AppFacade.Instance.GetDataManager().PlayerData.LatestLifeTime += addLifeSpan;
+                lifeCountText.text = AppFacade.Instance.GetDataManager().PlayerData.LifeCount.ToString();
             }
             else
             {
@@ -96,8 +98,9 @@ public class LifeComponent : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds one life for each full 30 minutes since LatestLifeTime and keeps the remainder. For
-    /// example, 75 minutes adds 2, sets LatestLifeTime to 15 minutes ago, and returns 15 minutes.
+    /// Adds one life for each full 30 minutes since LatestLifeTime, up to five lives, and keeps the
+    /// remainder. For example, 75 minutes adds 2, sets LatestLifeTime to 15 minutes ago, and returns
+    /// 15 minutes.
     /// </summary>
     TimeSpan CalculateTimeDisplay()
     {
@@ -110,7 +113,7 @@ public class LifeComponent : MonoBehaviour
             timespan -= addLifeSpan;
             n++;
         }
-        AppFacade.Instance.GetDataManager().PlayerData.LifeCount += n;
+        AppFacade.Instance.GetDataManager().PlayerData.LifeCount = Math.Min(AppFacade.Instance.GetDataManager().PlayerData.LifeCount + n, 5);
         AppFacade.Instance.GetDataManager().PlayerData.LatestLifeTime= DateTime.Now - timespan;
 
         return addLifeSpan - timespan;
@@ -118,6 +121,11 @@ public class LifeComponent : MonoBehaviour
 
     public void ReduceButtonClick()
     {
+        if (AppFacade.Instance.GetDataManager().PlayerData.LifeCount <= 0)
+        {
+            return;
+        }
+
         // At full lives no timer was running, so the countdown starts from now.
         if (AppFacade.Instance.GetDataManager().PlayerData.LifeCount >= 5)
         {

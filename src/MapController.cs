@@ -63,7 +63,11 @@ public class MapController : BaseController
     {
         yield return new WaitForSeconds(0.8f);
         // subGuideScript is only set by ReadyNewSubwordGuide, so the ready event must arrive
-        // before this 0.8 second wait ends.
+        // before this 0.8 second wait ends. Once guide 6 has been passed no guide is made.
+        if (subGuideScript == null)
+        {
+            yield break;
+        }
         subGuideScript.SetMaplevelPosition(vec);
         subGuideScript.StartGuide();
     }

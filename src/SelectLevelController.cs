@@ -48,6 +48,9 @@ public class SelectLevelController : BaseController {
         var world = MonoSingleton<DataManager>.Instance.LevelData.CurrentWorld;
         var subWorld = MonoSingleton<DataManager>.Instance.LevelData.CurrentSubWorld;
         var lvl = MonoSingleton<DataManager>.Instance.LevelData.UnlockedLevel;
+        // ReActive can come before Start, so the world count and the progress image are read here.
+        worldCount = GameLib.Instance.GetWordLib().worldCount;
+        progress = subWorldIcon.transform.Find("progress").GetComponent<Image>();
 
         // Once the current world is past the last world, show the last world's final section,
         // index 4, so the icon and level lookups stay in range.
@@ -85,8 +88,8 @@ public class SelectLevelController : BaseController {
                     );
         }
 
-        // Layout needs the scroll height and progress image from Start, so the first activation
-        // before Start skips repositioning.
+        // Layout needs the scroll height from Start, so the first activation before Start skips
+        // repositioning.
         if (hasStart)
         {
             // Only 18 level buttons are placed, so levelButtonList must hold at least 18 entries.

@@ -144,8 +144,7 @@ public class WorldController : BaseController {
 
             WorldList[unlockWorld].transform.GetChild(1).GetComponent<NewWorldItem>().UnlockSubWorld();
 
-            // SavedUnlockWorld is not updated here, so this branch is entered again on the next
-            // check while unlockWorld stays higher.
+            SavedUnlockWorld = unlockWorld;
             SavedUnlockSubWorld = 0;
         }
         

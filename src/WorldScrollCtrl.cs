@@ -105,6 +105,9 @@ public class WorldScrollCtrl : MonoBehaviour
         {
             index = worldCount - 1;
         }
+        // The content opens on that world's page, and paging goes on from it.
+        currentIndex = index;
+        scrollContent.SetLocalX(-(index * worldDelta));
         SetThemeStatus(index);
         StartCoroutine(WorldItemAppear(worldList[index]));
     }
@@ -232,8 +235,7 @@ public class WorldScrollCtrl : MonoBehaviour
         {
             leftThemeTweener = leftTheme.transform.DOScale(1f, 0.3f);
             rightThemeTweener = rightTheme.transform.DOScale(1f, 0.3f);
-            // The last-world case always uses themeList[7] as its left neighbour.
-            leftTheme.sprite = themeList[7];
+            leftTheme.sprite = themeList[index - 1];
 
             rightTheme.sprite = themeEnd;
         }
