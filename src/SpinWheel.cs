@@ -70,7 +70,7 @@ public class SpinWheel : MonoBehaviour
         int Waittime = 30;
         try
         {
-            Waittime = Convert.ToInt32(ChannelAdsController.instance.channelAdsData.rewardVideoData.GameRewardVideoWaitTime);
+            Waittime = int.Parse(ChannelAdsController.instance.channelAdsData.rewardVideoData.GameRewardVideoWaitTime);
         }
         catch (Exception) { }
 
