@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
 
-/// <summary>Jobs 6, 11, 18 and 20: the daily panel, the daily puzzle, the back key, the console.</summary>
+/// <summary>The daily panel, the daily puzzle, the back key, the console.</summary>
 public class DailyAndSystemTests
 {
     static BaseGame Game

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityStandIn;
 using Xunit;
 
-/// <summary>The framework rules every job rests on: events and the delayed call.</summary>
+/// <summary>The framework rules the game rests on: events and the delayed call.</summary>
 public class FrameworkTests
 {
     class Owner : MonoBehaviour { }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
 
-/// <summary>Jobs 23 and 24: a friend's gift claimed from the inbox, the weekly rank panel and its reward.</summary>
+/// <summary>Friends and the weekly ranking: a friend's gift claimed from the inbox, the invite dialog, the weekly rank panel and its reward.</summary>
 public class FriendsTests
 {
     static int Coins

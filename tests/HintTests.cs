@@ -3,7 +3,7 @@ using System.Linq;
 using UnityStandIn;
 using Xunit;
 
-/// <summary>Job 10: the normal, multi and specific hints, how they are paid, and what too few coins does.</summary>
+/// <summary>The normal, multi and specific hints, how they are paid, and what too few coins does.</summary>
 public class HintTests
 {
     static BaseGame Game

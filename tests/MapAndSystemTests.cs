@@ -2,7 +2,7 @@ using System.Linq;
 using UnityStandIn;
 using Xunit;
 
-/// <summary>Jobs 4, 5, 17, 21 and 26: login, the level map, settings, coming back, reports.</summary>
+/// <summary>Login, the level map, settings, coming back, reports.</summary>
 public class MapAndSystemTests
 {
     static MapNormalLevel Node(int number)

@@ -1,7 +1,7 @@
 using UnityStandIn;
 using Xunit;
 
-/// <summary>Jobs 16 and 19: a watched video's gift and the rate reward are paid as the game sets them.</summary>
+/// <summary>A watched video's gift and the rate reward are paid as the game sets them.</summary>
 public class RewardTests
 {
     static int Coins

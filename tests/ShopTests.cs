@@ -1,7 +1,7 @@
 using UnityStandIn;
 using Xunit;
 
-/// <summary>Jobs 13, 14 and 15: the shop, the promotion offers and the piggy bank, bought through the store.</summary>
+/// <summary>The shop, the promotion offers and the piggy bank, bought through the store.</summary>
 public class ShopTests
 {
     static int Coins

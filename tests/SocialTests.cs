@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityStandIn;
 using Xunit;
 
-/// <summary>Jobs 22 and 25: the Facebook login and the cloud sync, with a user the stand-in signs in.</summary>
+/// <summary>The Facebook login and the cloud sync, with a user the stand-in signs in.</summary>
 public class FacebookAndSyncTests
 {
     static bool Shows(string dialog)

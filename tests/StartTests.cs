@@ -5,7 +5,7 @@ using EventUtil;
 using UnityStandIn;
 using Xunit;
 
-/// <summary>Jobs 1-3: the start, the per-day and per-launch bookkeeping, the business config.</summary>
+/// <summary>The start, the per-day and per-launch bookkeeping, the business config.</summary>
 public class StartTests
 {
     [Fact]
