@@ -36,13 +36,12 @@ namespace DG.Tweening
         public static Tweener DOBlendableLocalMoveBy(this Transform target, Vector3 byValue, float duration, bool snapping = false)
         {
             Vector3 applied = Vector3.zero;
-            var t = TweenValues.Vector(target, () => Vector3.zero, v =>
+            return TweenValues.Vector(target, () => Vector3.zero, v =>
             {
                 Vector3 step = Snap(v, snapping) - applied;
                 applied += step;
                 target.localPosition = target.localPosition + step;
             }, byValue, duration);
-            return t;
         }
 
         // ---- Transform: scale ----

@@ -123,8 +123,7 @@ namespace UnityEngine
             }
             if (type == typeof(GameObject))
             {
-                GameObject placeholder = Prefabs.Build(() => new GameObject(name));
-                return placeholder;
+                return Prefabs.Build(() => new GameObject(name));
             }
             if (type == typeof(Sprite))
             {
