@@ -357,12 +357,12 @@ public static class InitScene
         return go;
     }
 
-    private static AudioClip[] Clips(Type names)
+    private static AudioClip[] Clips(Type clipEnum)
     {
-        string[] values = Enum.GetNames(names);
-        AudioClip[] clips = new AudioClip[values.Length];
-        for (int i = 0; i < values.Length; i++)
-            clips[i] = new AudioClip { name = values[i] };
+        string[] names = Enum.GetNames(clipEnum);
+        AudioClip[] clips = new AudioClip[names.Length];
+        for (int i = 0; i < names.Length; i++)
+            clips[i] = new AudioClip { name = names[i] };
         return clips;
     }
 

@@ -35,7 +35,7 @@ public static class PlaySceneScene
         // The level's controller and its game.
         GameObject master = new GameObject("LevelMaster");
         LevelMaster levelMaster = master.AddComponent<LevelMaster>();
-        BaseGame game = daily ? (BaseGame)master.AddComponent<DailyGame>() : master.AddComponent<ClassicGame>();
+        BaseGame game = daily ? master.AddComponent<DailyGame>() : master.AddComponent<ClassicGame>();
         levelMaster.BaseUIGroup = baseGroup;
         levelMaster.PriorUIGroup = priorGroup;
         levelMaster.gamePtr = game;
@@ -98,7 +98,7 @@ public static class PlaySceneScene
         skillBar.transform.localPosition = new Vector3(0, -180, 0);
         skillBar.hideOffsetY = -300f;
         BuildHints(game, levelMaster, skillBar.transform, wordRegion);
-        GameAniComp gameAniComp = BuildEffects(game, baseGroup, canvas.transform, rubyFly);
+        GameAniComp gameAniComp = BuildEffects(game, baseGroup, canvas.transform);
         gameAniComp.animationList = new[] { topBar, skillBar };
         gameAniComp.scoreAnimation = scoreBar;
         gameAniComp.rubyBalanceAnimation = coinBar;
@@ -201,7 +201,7 @@ public static class PlaySceneScene
     /// <summary>
     /// Combo praise, the score pack and its win flowers, and the panel slides.
     /// </summary>
-    private static GameAniComp BuildEffects(BaseGame game, Transform baseGroup, Transform canvas, GameObject rubyFly)
+    private static GameAniComp BuildEffects(BaseGame game, Transform baseGroup, Transform canvas)
     {
         ScorePack scorePack = Make<ScorePack>("ScorePack", baseGroup);
         scorePack.transform.localPosition = new Vector3(-260, 480, 0);
@@ -390,7 +390,7 @@ public static class PlaySceneScene
         return info;
     }
 
-    #region 预制体
+    #region Prefabs
 
     /// <summary>
     /// One letter square: its letter, coin star, answer colour and the effects a hint plays.
