@@ -462,8 +462,8 @@ public class ReportDataManager : MonoBehaviour
         }
 
         // Seconds since the Unix epoch in UTC. Here t is computed but not included in the JSON.
-        TimeSpan cha = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
-        long t = Convert.ToInt64(cha.TotalSeconds);
+        TimeSpan sinceEpoch = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
+        long t = Convert.ToInt64(sinceEpoch.TotalSeconds);
 
         Newtonsoft.Json.Linq.JObject json = new Newtonsoft.Json.Linq.JObject(
               new Newtonsoft.Json.Linq.JProperty("userid",  CUtils.GetUserID()),
@@ -571,8 +571,8 @@ public class ReportDataManager : MonoBehaviour
             CUtils.SetUserID(SystemInfo.deviceUniqueIdentifier);
         }
 
-        TimeSpan cha = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
-        long t = Convert.ToInt64(cha.TotalSeconds);
+        TimeSpan sinceEpoch = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
+        long t = Convert.ToInt64(sinceEpoch.TotalSeconds);
 
 
         var usertype = "free";
@@ -639,8 +639,8 @@ public class ReportDataManager : MonoBehaviour
             CUtils.SetUserID(SystemInfo.deviceUniqueIdentifier);
         }
 
-        TimeSpan cha = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
-        long t = Convert.ToInt64(cha.TotalSeconds);
+        TimeSpan sinceEpoch = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
+        long t = Convert.ToInt64(sinceEpoch.TotalSeconds);
 
         var usertype = "free";
 
@@ -696,8 +696,8 @@ public class ReportDataManager : MonoBehaviour
             CUtils.SetUserID(SystemInfo.deviceUniqueIdentifier);
         }
 
-        TimeSpan cha = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
-        long t = Convert.ToInt64(cha.TotalSeconds);
+        TimeSpan sinceEpoch = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
+        long t = Convert.ToInt64(sinceEpoch.TotalSeconds);
 
         var usertype = "free";
 
@@ -792,8 +792,8 @@ public class ReportDataManager : MonoBehaviour
         {
             CUtils.SetUserID(SystemInfo.deviceUniqueIdentifier);
         }
-        TimeSpan cha = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
-        long t = Convert.ToInt64(cha.TotalSeconds);
+        TimeSpan sinceEpoch = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
+        long t = Convert.ToInt64(sinceEpoch.TotalSeconds);
 
         var usertype = "free";
 
@@ -924,8 +924,8 @@ public class ReportDataManager : MonoBehaviour
         {
             CUtils.SetUserID(SystemInfo.deviceUniqueIdentifier);
         }
-        TimeSpan cha = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
-        long t = Convert.ToInt64(cha.TotalSeconds);
+        TimeSpan sinceEpoch = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
+        long t = Convert.ToInt64(sinceEpoch.TotalSeconds);
 
         var usertype = "free";
 

@@ -215,15 +215,15 @@ public class UnityReportData
 		}
 		// Whole seconds since the Unix epoch in UTC, with fractions rounded by Convert.ToInt64.
 		// For example 1.5 s after the epoch gives 2.
-		System.TimeSpan   eoachtimer= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
-		long   akfowifs =System.Convert.ToInt64( eoachtimer.TotalSeconds);
+		System.TimeSpan   sinceEpoch= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
+		long   seconds =System.Convert.ToInt64( sinceEpoch.TotalSeconds);
 
 		JObject result = new JObject (
 			new JProperty("appid", Application.identifier),  
 			new JProperty("appver", Application.version),
 			new JProperty("userid", CUtils.GetUserID()),
 			new JProperty("buyItems", productID), 
-			new JProperty("buyTime", akfowifs.ToString()),
+			new JProperty("buyTime", seconds.ToString()),
 			new JProperty("firstBuy", CUtils.GetActiveTime()),
 			new JProperty("buyLevel", abslevel),
 			new JProperty("leaveCoins", CurrencyController.GetBalance().ToString()),
@@ -260,14 +260,14 @@ public class UnityReportData
 		}
 
 
-		System.TimeSpan   eoachtimer= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
-		long   akfowifs =System.Convert.ToInt64( eoachtimer.TotalSeconds);
+		System.TimeSpan   sinceEpoch= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
+		long   seconds =System.Convert.ToInt64( sinceEpoch.TotalSeconds);
 
 		JObject result = new JObject (
 			new JProperty("appid", Application.identifier),  
 			new JProperty("appver", Application.version),
 			new JProperty("userid", CUtils.GetUserID()),
-			new JProperty("times", akfowifs.ToString()), 
+			new JProperty("times", seconds.ToString()), 
 			new JProperty("hintLevel", abslevel),
 			new JProperty("city", CUtils.GetCountryCode())
 		);
@@ -338,8 +338,8 @@ public class UnityReportData
 			CUtils.SetUserID(SystemInfo.deviceUniqueIdentifier);
 		}
 
-		System.TimeSpan   eoachtimer= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
-		long   akfowifs =System.Convert.ToInt64( eoachtimer.TotalSeconds);
+		System.TimeSpan   sinceEpoch= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
+		long   seconds =System.Convert.ToInt64( sinceEpoch.TotalSeconds);
 		//userType  付费 免费
 
 		string userType = "free";
@@ -354,7 +354,7 @@ public class UnityReportData
 		
 		JObject result = new JObject (
 			new JProperty("userid", CUtils.GetUserID()),
-			new JProperty("time", akfowifs.ToString()),
+			new JProperty("time", seconds.ToString()),
 			new JProperty("version", Application.version), 
 			new JProperty("appid", Application.identifier), 
 			new JProperty("levelNum", abslevel),
@@ -390,8 +390,8 @@ public class UnityReportData
 			CUtils.SetUserID(SystemInfo.deviceUniqueIdentifier);
 		}
 
-		System.TimeSpan   eoachtimer= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
-		long   akfowifs =System.Convert.ToInt64( eoachtimer.TotalSeconds);
+		System.TimeSpan   sinceEpoch= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
+		long   seconds =System.Convert.ToInt64( sinceEpoch.TotalSeconds);
 
 		//userType  付费 免费
 
@@ -405,7 +405,7 @@ public class UnityReportData
 		// under the same key.
 		JObject result = new JObject (
 			new JProperty("userid", CUtils.GetUserID()),
-			new JProperty("time", akfowifs.ToString()),
+			new JProperty("time", seconds.ToString()),
 			new JProperty("installTime", PlayerInfoUtils.GetInstallTime()), 
 			new JProperty("region", Language.settings.defaultLangCode), 
 			new JProperty("version", Application.version), 
@@ -439,8 +439,8 @@ public class UnityReportData
 			CUtils.SetUserID(SystemInfo.deviceUniqueIdentifier);
 		}
 
-		System.TimeSpan   eoachtimer= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
-		long   akfowifs =System.Convert.ToInt64( eoachtimer.TotalSeconds);
+		System.TimeSpan   sinceEpoch= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
+		long   seconds =System.Convert.ToInt64( sinceEpoch.TotalSeconds);
 		//userType  付费 免费
 
 		string userType = "free";
@@ -453,7 +453,7 @@ public class UnityReportData
 		// same kinds of values as strings.
 		JObject result = new JObject (
 			new JProperty("userid", CUtils.GetUserID()),
-			new JProperty("time", akfowifs.ToString()),
+			new JProperty("time", seconds.ToString()),
 			new JProperty("buyItem", buyItem),
 			new JProperty("buyLevel", MonoSingleton<DataManager> .Instance.LevelData.CurrentAbsUnlockLevel),
 			new JProperty("installTime", PlayerInfoUtils.GetInstallTime()), 
@@ -516,8 +516,8 @@ public class UnityReportData
 			CUtils.SetUserID(SystemInfo.deviceUniqueIdentifier);
 		}
 
-		System.TimeSpan   eoachtimer= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
-		long   akfowifs =System.Convert.ToInt64( eoachtimer.TotalSeconds);
+		System.TimeSpan   sinceEpoch= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
+		long   seconds =System.Convert.ToInt64( sinceEpoch.TotalSeconds);
 		//userType  付费 免费
 
 		string userType = "free";
@@ -612,18 +612,18 @@ public class UnityReportData
 	{
 		try
 		{
-			string weufywe = string.Empty;
+			string passlevel_day_average = string.Empty;
 			try {
 				// Integer division, so the average is truncated (7 passed days over 3 login days
 				// gives "2"). A zero login-day count throws, the catch leaves the value empty, and
 				// the event is still sent.
-				weufywe = (PlayerInfoUtils.GetPassLevelDay()/ PlayerInfoUtils.GetLoginDays()).ToString ();
+				passlevel_day_average = (PlayerInfoUtils.GetPassLevelDay()/ PlayerInfoUtils.GetLoginDays()).ToString ();
 			} catch (System.Exception e) {
 				Debug.LogError ("PlayerChangePay");
 			}
 			// Any throw while building the parameters, such as from a null singleton, skips the
 			// whole event and is only logged as "PlayerChangePay2".
-			GameAnalytics.LogEventWithParameters ("free_change_pay",new Dictionary<string, string>{ { "abslevel",MonoSingleton<DataManager>.Instance.LevelData.CurrentAbsUnlockLevel.ToString()},{ "firstpay_day",CUtils.GetDays().ToString()},{ "pay_interval_day",PlayerInfoUtils.GetTwoBuyDistanceTime().ToString()},{ "IAPTYPE",iaptype},{ "openshop_num",MonoSingleton<DataManager>.Instance.PlayerData.OpenShopTimes .ToString()},{"login_continue_day",PlayerInfoUtils.GetLoginContinueDay().ToString()},{"passlevel_day_average",weufywe},{"shop_iap_btn",PlayerInfoUtils.PlayerClickShopItem().ToString()},{"ad_shop",PlayerInfoUtils.Get_ad_video_completedTimes().ToString()}});
+			GameAnalytics.LogEventWithParameters ("free_change_pay",new Dictionary<string, string>{ { "abslevel",MonoSingleton<DataManager>.Instance.LevelData.CurrentAbsUnlockLevel.ToString()},{ "firstpay_day",CUtils.GetDays().ToString()},{ "pay_interval_day",PlayerInfoUtils.GetTwoBuyDistanceTime().ToString()},{ "IAPTYPE",iaptype},{ "openshop_num",MonoSingleton<DataManager>.Instance.PlayerData.OpenShopTimes .ToString()},{"login_continue_day",PlayerInfoUtils.GetLoginContinueDay().ToString()},{"passlevel_day_average",passlevel_day_average},{"shop_iap_btn",PlayerInfoUtils.PlayerClickShopItem().ToString()},{"ad_shop",PlayerInfoUtils.Get_ad_video_completedTimes().ToString()}});
 	
 		}
 		catch (System.Exception e)
@@ -650,12 +650,12 @@ public class UnityReportData
 
 		try
 		{
-			string weufywe = string.Empty;
+			string passlevel_day_average = string.Empty;
 			try {
-				weufywe = (PlayerInfoUtils.GetPassLevelDay()/ PlayerInfoUtils.GetLoginDays()).ToString ();
+				passlevel_day_average = (PlayerInfoUtils.GetPassLevelDay()/ PlayerInfoUtils.GetLoginDays()).ToString ();
 			} catch (System.Exception e) {
 			}
-			GameAnalytics.LogEventWithParameters("free_change_pay_2",new Dictionary<string, string>{{"install_date",PlayerInfoUtils.GetInstallTime()},{"passlevel_day1",PlayerInfoUtils.Get1stWeekPassLevel(1).ToString()},{"passlevel_day2",PlayerInfoUtils.Get1stWeekPassLevel(2).ToString()},{"passlevel_day3",PlayerInfoUtils.Get1stWeekPassLevel(3).ToString()},{"passlevel_day4",PlayerInfoUtils.Get1stWeekPassLevel(4).ToString()},{"passlevel_day5",PlayerInfoUtils.Get1stWeekPassLevel(5).ToString()},{"login_continue_day",PlayerInfoUtils.GetLoginContinueDay().ToString()},{"passlevel_day_average",weufywe},{"keeplogingamedays",PlayerInfoUtils.keeplogingamedays.ToString()},{"keeplogingamedays_max",PlayerInfoUtils.keeplogingamedays_max.ToString()},{"opengametimes",PlayerInfoUtils.opengametimes.ToString()},{"abslevel",MonoSingleton<DataManager>.Instance.LevelData.CurrentAbsUnlockLevel.ToString()},{"usehint_avg",PlayerInfoUtils.usehint_avg.ToString()},{"retrytimes_avg",PlayerInfoUtils.retry_timers_aug.ToString()}});
+			GameAnalytics.LogEventWithParameters("free_change_pay_2",new Dictionary<string, string>{{"install_date",PlayerInfoUtils.GetInstallTime()},{"passlevel_day1",PlayerInfoUtils.Get1stWeekPassLevel(1).ToString()},{"passlevel_day2",PlayerInfoUtils.Get1stWeekPassLevel(2).ToString()},{"passlevel_day3",PlayerInfoUtils.Get1stWeekPassLevel(3).ToString()},{"passlevel_day4",PlayerInfoUtils.Get1stWeekPassLevel(4).ToString()},{"passlevel_day5",PlayerInfoUtils.Get1stWeekPassLevel(5).ToString()},{"login_continue_day",PlayerInfoUtils.GetLoginContinueDay().ToString()},{"passlevel_day_average",passlevel_day_average},{"keeplogingamedays",PlayerInfoUtils.keeplogingamedays.ToString()},{"keeplogingamedays_max",PlayerInfoUtils.keeplogingamedays_max.ToString()},{"opengametimes",PlayerInfoUtils.opengametimes.ToString()},{"abslevel",MonoSingleton<DataManager>.Instance.LevelData.CurrentAbsUnlockLevel.ToString()},{"usehint_avg",PlayerInfoUtils.usehint_avg.ToString()},{"retrytimes_avg",PlayerInfoUtils.retry_timers_aug.ToString()}});
 		}
 		catch (Exception e)
 		{
