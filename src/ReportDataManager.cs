@@ -65,9 +65,6 @@ public class ReportDataManager : MonoBehaviour
     /// <param name="itemType"></param>
     public static void IAPSuccessPopup(IapItem itemType)
     {
-        string absLevel = string.Empty;
-        int coinNum = 0;
-
         Dictionary<string, string> dic = new Dictionary<string, string>();
         // The same prefix stripping as ShopItemClick, so both events report the same short
         // iapType.
@@ -81,9 +78,6 @@ public class ReportDataManager : MonoBehaviour
     /// </summary>
     public static void IAPSuccessPopup(string id)
     {
-        string absLevel = string.Empty;
-        int coinNum = 0;
-
         Dictionary<string, string> dic = new Dictionary<string, string>();
         dic.Add("iapType", id.Replace("com.wordguess.go.wordpuzzle.ios.us.", string.Empty));
         GameAnalytics.LogEventWithParameters("iapsuccess_popup", dic);
@@ -523,8 +517,6 @@ public class ReportDataManager : MonoBehaviour
             json.Add(new Newtonsoft.Json.Linq.JProperty("buildType", "release"));
         }
 
-        var t1 = json.ToString();
-
         WWWForm form = new WWWForm();
         form.AddField("row", json.ToString());
 
@@ -599,8 +591,6 @@ public class ReportDataManager : MonoBehaviour
         );
 
 
-        var dddstr = json.ToString();
-
         WWWForm form = new WWWForm();
         form.AddField("row", json.ToString());
 
@@ -660,8 +650,6 @@ public class ReportDataManager : MonoBehaviour
         );
 
 
-        var dddstr = json.ToString();
-
         WWWForm form = new WWWForm();
         form.AddField("row", json.ToString());
 
@@ -717,8 +705,6 @@ public class ReportDataManager : MonoBehaviour
             new Newtonsoft.Json.Linq.JProperty("firstDate", AppFacade.Instance.GetDataManager().PlayerData.InstallAppTime.ToString("yyyy-MM-dd-HH"))
         );
 
-
-        var dddstr = json.ToString();
 
         WWWForm form = new WWWForm();
         form.AddField("row", json.ToString());
@@ -818,8 +804,6 @@ public class ReportDataManager : MonoBehaviour
 
         BetaLog.Log.Info(json.ToString());
 
-        var dddstr = json.ToString();
-
         WWWForm form = new WWWForm();
         form.AddField("row", json.ToString());
 
@@ -875,8 +859,6 @@ public class ReportDataManager : MonoBehaviour
         );
 
         json.Add(new Newtonsoft.Json.Linq.JProperty("platform", "Android"));
-
-        var dddstr = json.ToString();
 
         WWWForm form = new WWWForm();
         form.AddField("row", json.ToString());
@@ -948,8 +930,6 @@ public class ReportDataManager : MonoBehaviour
             new Newtonsoft.Json.Linq.JProperty("wordVersion", CUtils.GetWordVersionInfo())
         );
 
-
-        var dddstr = json.ToString();
 
         WWWForm form = new WWWForm();
         form.AddField("row", json.ToString());

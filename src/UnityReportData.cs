@@ -30,9 +30,6 @@ public class UnityReportData
 
 	public static void IAPSuccessPopup(IapItem itemType)
 	{
-		string keyName = string.Empty;
-		int index = 0;
-
 		GameAnalytics.LogEventWithParameters("iapsuccess_popup",new Dictionary<string, string>{ { "iapType",itemType.productId.Replace("com.wordguess.go.wordpuzzle.ios.us.", string.Empty) }});
 	}
 
@@ -275,8 +272,6 @@ public class UnityReportData
 
 		System.Console.WriteLine(result.ToString());
 
-		string reslt = result.ToString ();
-
 		WWWForm form = new WWWForm();
 		form.AddField ("jsons", result.ToString());
 
@@ -311,8 +306,6 @@ public class UnityReportData
 		{
 			result.Add(new JProperty("buildType", "release"));
 		}
-
-		string resl = result.ToString ();
 
 		WWWForm form = new WWWForm();
 		form.AddField ("row", result.ToString());
@@ -366,8 +359,6 @@ public class UnityReportData
 		);
 
 
-		string reslt = result.ToString ();
-
 		WWWForm form = new WWWForm();
 		form.AddField ("row", result.ToString());
 
@@ -412,7 +403,6 @@ public class UnityReportData
 			new JProperty("appid", Application.identifier), 
 			new JProperty("userType", userType)
 		);
-		string reslt = result.ToString ();
 
 		WWWForm form = new WWWForm();
 		form.AddField ("row", result.ToString());
@@ -464,8 +454,6 @@ public class UnityReportData
 		);
 		Debug.Log (result.ToString ());
 
-		string reslt = result.ToString ();
-
 		WWWForm form = new WWWForm();
 		form.AddField ("row", result.ToString());
 		MonoSingleton<DownloadController>.Instance.PostForm("http://events.example/words/insertbuy",form,(text, responseHeaders) => {
@@ -491,8 +479,6 @@ public class UnityReportData
 		);
 
 		result.Add (new JProperty ("platform", "Android"));
-
-		string reslt = result.ToString ();
 
 		WWWForm form = new WWWForm();
 		form.AddField ("row", result.ToString());
@@ -542,8 +528,6 @@ public class UnityReportData
 			new JProperty("wordVersion", wordType + GameLib.Instance.GetWordLib().wordVersion.ToString())
 		);
 
-
-		string reslt = result.ToString ();
 
 		WWWForm form = new WWWForm();
 		form.AddField ("row", result.ToString());
