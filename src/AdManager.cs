@@ -532,7 +532,7 @@ public class AdManager : MonoBehaviour
             {
                 needHint = ADsConfig.ShopRewardVideoConfig.RewardHint;
                 coinReward = ADsConfig.ShopRewardVideoConfig.RewardCoin;
-                ReportDataManager.RewardVedioPlaySuccess();
+                ReportDataManager.RewardVideoPlaySuccess();
             }
             else if (eventName.Equals(REWARD_LACKCOIN))
             {

@@ -103,7 +103,7 @@ public class AppsflyerManager : MonoBehaviour
                     AppFacade.Instance.GetDataManager().SkillData.NormalHintCost = AppFacade.Instance.GetDataManager().SkillData.NormalHintCost * result;
                     BetaLog.Log.Info("用户倍率:" + result);
 
-                    ReportDataManager.PlayerHintCostMutile();
+                    ReportDataManager.PlayerHintCostMultiple();
                 }
                 else
                 {

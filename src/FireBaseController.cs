@@ -306,7 +306,7 @@ public class FireBaseController : MonoBehaviour {
                 rquAction(true);
             }
 
-            UnityReportData.FBSendGiftSucess();
+            UnityReportData.FBSendGiftSuccess();
         }
     }
 

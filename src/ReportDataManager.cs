@@ -131,7 +131,7 @@ public class ReportDataManager : MonoBehaviour
     /// <summary>
     /// 购买结果统计
     /// </summary>
-    public static void PurchedInfo()
+    public static void PurchasedInfo()
     {
         // The pay group value gets a "Group" prefix, so a group value of 2 is sent as "Group2".
         GameAnalytics.LogEventWithParameters("pay_group",new Dictionary<string, string>
@@ -163,7 +163,7 @@ public class ReportDataManager : MonoBehaviour
     /// <summary>
     /// 打开视频成功，看完视频
     /// </summary>
-    public static void RewardVedioPlaySuccess()
+    public static void RewardVideoPlaySuccess()
     {
         var absLevel = AppFacade.Instance.GetDataManager().LevelData.CurrentAbsUnlockLevel.ToString();
 
@@ -1025,7 +1025,7 @@ public class ReportDataManager : MonoBehaviour
     /// <summary>
     /// 玩家花了多少钱 做成了 multile hint cost.
     /// </summary>
-    public static void PlayerHintCostMutile()
+    public static void PlayerHintCostMultiple()
     {
         GameAnalytics.LogEventWithParameters("user_hint_double", new Dictionary<string, string>()
         {
@@ -1410,7 +1410,7 @@ public class ReportDataManager : MonoBehaviour
         });
     }
 
-    public static void FBSendGiftSucess()
+    public static void FBSendGiftSuccess()
     {
         GameAnalytics.LogEvent("FB_gift_send_sucessful");
     }
@@ -1628,7 +1628,7 @@ public class ReportDataManager : MonoBehaviour
             );
     }
 
-    public static void PormationShopItemButtonClick(string campaign, string storeId, IapItem item)
+    public static void PromotionShopItemButtonClick(string campaign, string storeId, IapItem item)
     {
         GameAnalytics.LogEventWithParameters("specialoffer_btn_click", new Dictionary<string, string>()
        {

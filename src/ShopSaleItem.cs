@@ -72,7 +72,7 @@ public class ShopSaleItem : ShopBaseItem
         // Shop-tab instances skip the promotion click report.
         if (isShopItem) return;
         string configName = AppFacade.Instance.GetDataManager().BusinessData.ConfigData.GetCurrentUserConfig().ConfigName;
-        ReportDataManager.PormationShopItemButtonClick(configName,
+        ReportDataManager.PromotionShopItemButtonClick(configName,
             AppFacade.Instance.GetDataManager().ShopData.StoreId, iapItem);
 
 

@@ -71,7 +71,7 @@ public class UnityReportData
         GameAnalytics.LogEventWithParameters("words_type", new Dictionary<string, string> { { "word_type", type }, { "word_version", GameLib.Instance.GetWordLib().wordVersion.ToString() } });
 	}
 
-	public static void PurchedInfo()
+	public static void PurchasedInfo()
 	{
         GameAnalytics.LogEventWithParameters("pay_group", new Dictionary<string, string> { { "paygroup", "Group" + CUtils.GetPlayerADGroup().ToString() } });
 	}
@@ -88,7 +88,7 @@ public class UnityReportData
 		GameAnalytics.LogEventWithParameters("ad_addgem",new Dictionary<string, string>{ { "absLevel",absLevel},{"shoptype",CUtils.GetShopType()},{"adclass",ChannelAdsController.instance.GetChannelKey()} });
 	}
 
-	public static void RewardVedioPlaySuccess()
+	public static void RewardVideoPlaySuccess()
 	{
 		string absLevel = MonoSingleton<DataManager> .Instance.LevelData.CurrentAbsUnlockLevel.ToString();
         GameAnalytics.LogEventWithParameters("ad_addgem_played", new Dictionary<string, string> { { "absLevel", absLevel }, { "shoptype", CUtils.GetShopType() }, { "adclass", ChannelAdsController.instance.GetChannelKey() } });
@@ -772,7 +772,7 @@ public class UnityReportData
         GameAnalytics.LogEventWithParameters("fb_invite_sent", new Dictionary<string, string> { { "count", type } });
     }
 
-	public static void FBSendGiftSucess()
+	public static void FBSendGiftSuccess()
 	{
 		GameAnalytics.LogEvent ("FB_gift_send_sucessful");
 	}
@@ -942,7 +942,7 @@ public class UnityReportData
         GameAnalytics.LogEventWithParameters("shop_btn_click", new Dictionary<string, string> { { "campaign", campaign }, { "storeId", storeId }, { "productId", item.productId } });
     }
 
-	public static void PormationShopItemButtonClick(string campaign,string storeId,IapItem item)
+	public static void PromotionShopItemButtonClick(string campaign,string storeId,IapItem item)
 	{
         GameAnalytics.LogEventWithParameters("specialoffer_btn_click", new Dictionary<string, string> { { "campaign", campaign }, { "storeId", storeId }, { "productId", item.productId } });
     }
