@@ -93,7 +93,7 @@ public class IapStore
         return list ?? IapItemLists[0];
     }
 
-    public List<IapItem> GetAttacthItemsById(string storeId)
+    public List<IapItem> GetAttatchItemsById(string storeId)
     {
         return GetListById(storeId).AttatchItems;
     }
@@ -109,7 +109,7 @@ public class IapStore
     /// </summary>
     public int GetSaleItemsCount(string storeId, bool hasSubscription)
     {
-        List<IapItem> items = AppFacade.Instance.GetDataManager().PlayerData.IsRemoveAd ? GetAttacthItemsById(storeId) : GetNoAttatchItemsById(storeId);
+        List<IapItem> items = AppFacade.Instance.GetDataManager().PlayerData.IsRemoveAd ? GetAttatchItemsById(storeId) : GetNoAttatchItemsById(storeId);
         int count = 0;
         foreach (IapItem item in items)
         {

@@ -49,7 +49,7 @@ public class ShopPiggyBankItem : ShopBaseItem
         // Shows the balance times the multiple, so 500 × 3 shows 1500. piggybankmultiple must
         // parse as an int.
         textCoins.text = (balance * int.Parse(iapItem.piggybankmultiple)).ToString();
-        textMore.text = CaculateSaleMore();
+        textMore.text = CalculateSaleMore();
         // sprites needs an entry for every possible Level value.
         imageCat.sprite = sprites[level];
         // The badge shows from the adjust threshold on, so Reset shows it again once the balance
@@ -74,7 +74,7 @@ public class ShopPiggyBankItem : ShopBaseItem
     }
 
 
-    private string CaculateSaleMore()
+    private string CalculateSaleMore()
     {
         int balance = AppFacade.Instance.GetDataManager().PiggyBankData.CurrencyBalance;
         float price = float.Parse(iapItem.productDollarPrice);

@@ -109,7 +109,7 @@ public class StoreDialog : ShopBaseDialog
         bool haveSub = AppFacade.Instance.GetDataManager().PlayerData.IsSubscription;
         int saleCount = store.GetSaleItemsCount(storeId, haveSub);
 
-        List<IapItem> items = AppFacade.Instance.GetDataManager().PlayerData.IsRemoveAd ? store.GetAttacthItemsById(storeId) : store.GetNoAttatchItemsById(storeId);
+        List<IapItem> items = AppFacade.Instance.GetDataManager().PlayerData.IsRemoveAd ? store.GetAttatchItemsById(storeId) : store.GetNoAttatchItemsById(storeId);
         Build(items, saleCount);
 
         StartCoroutine(AutoMove());
