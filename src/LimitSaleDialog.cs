@@ -35,11 +35,11 @@ public class LimitSaleDialog : PromoteDialog {
                 return;
             }
 
-            IapItem itemTmp = iapStore.GetIapItemContainsPurchasedItem (storeId, iapItem.productId);
-            if (itemTmp == null) {
+            IapItem limitedOfferItem = iapStore.GetIapItemContainsPurchasedItem (storeId, iapItem.productId);
+            if (limitedOfferItem == null) {
                 promotionItem.iapItem = iapStore.GetDefaultLimitedOfferIapItem (storeId);
             } else {
-                promotionItem.iapItem = itemTmp;
+                promotionItem.iapItem = limitedOfferItem;
             }
         } else {
             promotionItem.iapItem = iapStore.GetDefaultLimitedOfferIapItem (storeId);

@@ -317,9 +317,9 @@ public class PromoteController : MonoBehaviour {
                     if (maxPriceIapItem == null) {
                         return null;
                     }
-                    IapItem promoteItem2 = iapStore.GetIapItemContainsPurchasedItem(storeID, maxPriceIapItem.productId);
-                    if (promoteItem2 != null) {
-                        return promoteItem2;
+                    IapItem limitedOfferItem = iapStore.GetIapItemContainsPurchasedItem(storeID, maxPriceIapItem.productId);
+                    if (limitedOfferItem != null) {
+                        return limitedOfferItem;
                     }
                 }
                 IapItem defaultItem = iapStore.GetDefaultLimitedOfferIapItem(storeID);

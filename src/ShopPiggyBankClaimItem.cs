@@ -175,10 +175,10 @@ public class ShopPiggyBankClaimItem : ShopBaseItem
         // ClaimTime keeps its previous value.
         AppFacade.Instance.GetDownloadManager().GetStringWithTimeOut("http://game.online.example/api/wordMania/checkCurTime", OnClaimTime, OnError, 3f);
         StartCoroutine(PlayCoinAnimation(coinStart.transform, rubyBalance));
-        string platerTag = AppFacade.Instance.GetDataManager().BusinessData.PlayerTag;
+        string playerTag = AppFacade.Instance.GetDataManager().BusinessData.PlayerTag;
         int freeClaimTimes = AppFacade.Instance.GetDataManager().PiggyBankData.FreeClaimTimes;
         // This reports the count after the increment above.
-        ReportDataManager.PiggyBankClaimOnClick(platerTag, freeClaimTimes.ToString());
+        ReportDataManager.PiggyBankClaimOnClick(playerTag, freeClaimTimes.ToString());
     }
 
     /// <summary>
@@ -258,8 +258,8 @@ public class ShopPiggyBankClaimItem : ShopBaseItem
             textClock.gameObject.SetActive(false);
             claimButton.interactable = CoinIsFull();
         }
-        string speedInR2 = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)span.TotalHours, span.Minutes, span.Seconds);
-        CExtension.SetText(textClock, speedInR2);
+        string timeText = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)span.TotalHours, span.Minutes, span.Seconds);
+        CExtension.SetText(textClock, timeText);
     }
     /// <summary>
     /// The jar counts as full when its balance reaches piggybanklimitcoins. Claiming always

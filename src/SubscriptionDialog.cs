@@ -33,11 +33,11 @@ public class SubscriptionDialog : PromoteDialog
         }
 
         int levelNum = AppFacade.Instance.GetDataManager().LevelData.CurrentAbsUnlockLevel ;
-        string scenario = AppFacade.Instance.GetDataManager().BusinessData.PlayerTag;
+        string playerTag = AppFacade.Instance.GetDataManager().BusinessData.PlayerTag;
 
         string storeId = AppFacade.Instance.GetDataManager().ShopData.StoreId;
 
-        ReportDataManager.SubscriptionPopup(levelNum.ToString(), scenario, storeId, dialogData.iapitem.productId);
+        ReportDataManager.SubscriptionPopup(levelNum.ToString(), playerTag, storeId, dialogData.iapitem.productId);
     }
 
     public void ShowSubscriptionPrivilegeDialog()
