@@ -34,10 +34,10 @@ public class BusinessConfigManager : MonoBehaviour
     }
 
     void OnLoadNetDataFail() {
-        string config = AppFacade.Instance.GetDataManager().PlayerData.SuperNetUrl;
-        if (!string.IsNullOrEmpty(config))
+        string url = AppFacade.Instance.GetDataManager().PlayerData.SuperNetUrl;
+        if (!string.IsNullOrEmpty(url))
         {
-            AppFacade.Instance.GetDownloadManager().GetBytes(config, OnRequestConfigResponse, true, OnRequestConfigError);
+            AppFacade.Instance.GetDownloadManager().GetBytes(url, OnRequestConfigResponse, true, OnRequestConfigError);
         }
         else
         {
@@ -46,10 +46,10 @@ public class BusinessConfigManager : MonoBehaviour
     }
 
     void OnLoadIapNetDataFail() {
-        string config = AppFacade.Instance.GetDataManager().PlayerData.IapNetUrl;
-        if (!string.IsNullOrEmpty(config))
+        string url = AppFacade.Instance.GetDataManager().PlayerData.IapNetUrl;
+        if (!string.IsNullOrEmpty(url))
         {
-            AppFacade.Instance.GetDownloadManager().GetBytes(config, OnRequestIapConfigResponse, true, null);
+            AppFacade.Instance.GetDownloadManager().GetBytes(url, OnRequestIapConfigResponse, true, null);
         }
     }
 
@@ -66,12 +66,12 @@ public class BusinessConfigManager : MonoBehaviour
         int.TryParse(IronSourceAgent.GetBuildId(), out newVersionId);
         BetaLog.Log.Info("清理缓存：" + newVersionId);
         if (newVersionId > AppFacade.Instance.GetDataManager().BusinessData.VersionId) {
-            string config = AppFacade.Instance.GetDataManager().PlayerData.SuperNetUrl;
-            BetaLog.Log.Info("清理缓存：" + config);
-            if (!string.IsNullOrEmpty(config))
+            string url = AppFacade.Instance.GetDataManager().PlayerData.SuperNetUrl;
+            BetaLog.Log.Info("清理缓存：" + url);
+            if (!string.IsNullOrEmpty(url))
             {
                 BetaLog.Log.Info("清理缓存：del");
-                AppFacade.Instance.GetDownloadManager().DelLocalFile(config);
+                AppFacade.Instance.GetDownloadManager().DelLocalFile(url);
                 AppFacade.Instance.GetDataManager().PlayerData.SuperNetUrl = string.Empty;
             }
             AppFacade.Instance.GetDataManager().BusinessData.VersionId = newVersionId;
@@ -81,9 +81,9 @@ public class BusinessConfigManager : MonoBehaviour
     #region onlineConfig
     void _RequestConfig()
     {
-        string config = AppFacade.Instance.GetDataManager().NetData.data.initUrl;
-        AppFacade.Instance.GetDataManager().PlayerData.SuperNetUrl = config;
-        AppFacade.Instance.GetDownloadManager().GetBytes(config, OnRequestConfigResponse, true, OnRequestConfigError);
+        string url = AppFacade.Instance.GetDataManager().NetData.data.initUrl;
+        AppFacade.Instance.GetDataManager().PlayerData.SuperNetUrl = url;
+        AppFacade.Instance.GetDownloadManager().GetBytes(url, OnRequestConfigResponse, true, OnRequestConfigError);
     }
 
     void OnRequestConfigResponse(byte[] bytes)
@@ -102,8 +102,8 @@ public class BusinessConfigManager : MonoBehaviour
         catch (Exception e)
         {
             BetaLog.Log.Info("解析失败，如果有本地文件，先删除本地文件");
-            string config = AppFacade.Instance.GetDataManager().NetData.data.initUrl;
-            AppFacade.Instance.GetDownloadManager().DelLocalFile(config);
+            string url = AppFacade.Instance.GetDataManager().NetData.data.initUrl;
+            AppFacade.Instance.GetDownloadManager().DelLocalFile(url);
             Debug.LogException(e);
         }
         if (configData != null)
@@ -146,8 +146,8 @@ public class BusinessConfigManager : MonoBehaviour
         catch (Exception e)
         {
             BetaLog.Log.Info("解析失败，如果有本地文件，先删除本地文件");
-            string config = AppFacade.Instance.GetDataManager().IapNetData.data.initUrl;
-            AppFacade.Instance.GetDownloadManager().DelLocalFile(config);
+            string url = AppFacade.Instance.GetDataManager().IapNetData.data.initUrl;
+            AppFacade.Instance.GetDownloadManager().DelLocalFile(url);
             Debug.LogException(e);
         }
         if (configData != null)

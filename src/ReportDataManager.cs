@@ -500,10 +500,10 @@ public class ReportDataManager : MonoBehaviour
 
         json.Add(new Newtonsoft.Json.Linq.JProperty("appOS", "ANDROID")); 
 
-        var dataManager = AppFacade.Instance.GetDownloadManager();
+        var downloadManager = AppFacade.Instance.GetDownloadManager();
 
         // With no download manager the record is dropped silently, before the build type is read.
-        if (dataManager == null)
+        if (downloadManager == null)
         {
             return;
         }
@@ -952,7 +952,7 @@ public class ReportDataManager : MonoBehaviour
     /// </summary>
     public static void PlayerLogin()
     {
-        var d = AppFacade.Instance.GetDataManager().BusinessData.PlayerCostAllMoneyNums;
+        var spentMoney = AppFacade.Instance.GetDataManager().BusinessData.PlayerCostAllMoneyNums;
          
         var absLevel =  AppFacade.Instance.GetDataManager().LevelData.CurrentAbsUnlockLevel.ToString();
 
@@ -979,7 +979,7 @@ public class ReportDataManager : MonoBehaviour
         // it again.
         Firstopen();
 
-        if (d > 0)
+        if (spentMoney > 0)
         {
             var key2 = "player_shoped";
 

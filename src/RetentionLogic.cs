@@ -35,13 +35,13 @@ public class RetentionLogic : MonoBehaviour
             else
             {
                 //非首次登录
-                var lastOpenTime = DateTime.FromBinary(savedBinary);
+                var firstOpenTime = DateTime.FromBinary(savedBinary);
                 // Measured from the first open, which is never overwritten once set.
-                TimeSpan ts2 = webTime - lastOpenTime;
+                TimeSpan sinceFirstOpen = webTime - firstOpenTime;
 
                 // Days counts whole 24-hour spans: 30 hours after first open gives 1, reported as
                 // day two only once.
-                if (ts2.Days == 1 && !CPlayerPrefs.GetBool("twoDayRetention"))
+                if (sinceFirstOpen.Days == 1 && !CPlayerPrefs.GetBool("twoDayRetention"))
                 {
                     Log.Info(">>>> 上报twoDayRetention");
                     CPlayerPrefs.SetBool("twoDayRetention", true);
@@ -53,7 +53,7 @@ public class RetentionLogic : MonoBehaviour
 
                 // Days == 6 means 144 to 167 hours after first open; a player who does not launch
                 // in that window never reports it.
-                if (ts2.Days == 6 && !CPlayerPrefs.GetBool("sevenDayRetention"))
+                if (sinceFirstOpen.Days == 6 && !CPlayerPrefs.GetBool("sevenDayRetention"))
                 {
                     Log.Info(">>>> 上报sevenDayRetention");
                     CPlayerPrefs.SetBool("sevenDayRetention", true);
@@ -63,7 +63,7 @@ public class RetentionLogic : MonoBehaviour
                     });
                 }
 
-                Log.Info(">>>>ts " + ts2.Days + ": " + ts2.Hours + " :" + ts2.Minutes + " :" + ts2.Seconds);
+                Log.Info(">>>>ts " + sinceFirstOpen.Days + ": " + sinceFirstOpen.Hours + " :" + sinceFirstOpen.Minutes + " :" + sinceFirstOpen.Seconds);
             }
         }, (error) =>
         {
