@@ -14,9 +14,6 @@ using BetaLog;
 /// </summary>
 public class AppSDK 
 {
-    private static Action wx;
-
-
     /// <summary>
     /// Coroutine. The load bar steps through 40, 43, 45, 50, 55, 60 and 65 here. StartApp sets 75
     /// once this returns, so these values must stay between 5 and 75.

@@ -140,7 +140,7 @@ public class ShopPiggyBankClaimItem : ShopBaseItem
         for (int i = 0; i < length; i++)
         {
             GameObject coin = coinList.Pop();
-            if (coin != null && coin != null)
+            if (coin != null)
             {
                 UnityEngine.Object.Destroy(coin);
             }

@@ -32,7 +32,7 @@ public class ShopPiggyBankItem : ShopBaseItem
         for (int i = 0; i < length; i++)
         {
             var coin = coinList.Pop();
-            if (coin != null && coin != null)
+            if (coin != null)
             {
                 UnityEngine.Object.Destroy(coin);
             }

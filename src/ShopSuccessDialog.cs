@@ -16,7 +16,6 @@ public class ShopSuccessDialog : Dialog
     public override void RefreshData()
     {
         base.RefreshData();
-        giftCoins = 25;
         giftCoins = dialogData.coin;
         if (description == null)
             return;
