@@ -680,35 +680,35 @@ public class UnityReportData
 
 	public static void LanguageMayBeError()
 	{
-		string depsys = string.Empty;
+		string phoneLanguage = string.Empty;
 		if (Application.systemLanguage == SystemLanguage.French) {
-			depsys = "FR";
+			phoneLanguage = "FR";
 		} else if (Application.systemLanguage == SystemLanguage.German) {
-			depsys = "DE";
+			phoneLanguage = "DE";
 		} else {
-			depsys = "EN";
+			phoneLanguage = "EN";
 		}
 		// 0, 1 and 2 map to EN, FR and DE. Any other system language is treated as EN above.
 		int xmlNumber = CPlayerPrefs.GetInt ("Player_Languages_info_word");
-		string xmlDeps = string.Empty;
+		string xmlLanguage = string.Empty;
 		if(xmlNumber == 1)
 		{
-			xmlDeps = "FR";
+			xmlLanguage = "FR";
 		}
 		else if(xmlNumber == 2)
 		{
-			xmlDeps = "DE";
+			xmlLanguage = "DE";
 		}
 		else if(xmlNumber == 0)
 		{
-			xmlDeps = "EN";
+			xmlLanguage = "EN";
 		}
 		// The three codes are compared pairwise, so any single mismatch reports all three as
-		// phone_lang_xml. A stored number other than 0, 1 or 2 leaves xmlDeps empty, which always
+		// phone_lang_xml. A stored number other than 0, 1 or 2 leaves xmlLanguage empty, which always
 		// counts as a mismatch.
-		if(xmlDeps != depsys || xmlDeps != Language.settings.defaultLangCode || depsys != Language.settings.defaultLangCode)
+		if(xmlLanguage != phoneLanguage || xmlLanguage != Language.settings.defaultLangCode || phoneLanguage != Language.settings.defaultLangCode)
 		{
-			GameAnalytics.LogEventWithParameters ("languageMayBeError",new Dictionary<string, string>{{"Phone_Xml_Cpl",depsys+"_"+Language.settings.defaultLangCode+"_"+xmlDeps}});
+			GameAnalytics.LogEventWithParameters ("languageMayBeError",new Dictionary<string, string>{{"Phone_Xml_Cpl",phoneLanguage+"_"+Language.settings.defaultLangCode+"_"+xmlLanguage}});
 		}
 	}
 
