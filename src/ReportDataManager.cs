@@ -1272,14 +1272,14 @@ public class ReportDataManager : MonoBehaviour
     /// 玩家检测到目前词汇和界面词汇冲突
     /// </summary>
     /// <param name="language"></param>
-    /// <param name="language2"></param>
-    public static void PlayerLanGuageError(string language,string language2)
+    /// <param name="usedLanguage"></param>
+    public static void PlayerLanGuageError(string language,string usedLanguage)
     {
 
         GameAnalytics.LogEventWithParameters("PlayerLanGuageError", new Dictionary<string, string>()
         {
             {"nativalanguage",language},
-            { "uselanguage",language2}
+            { "uselanguage",usedLanguage}
         });
     }
     /// <summary>

@@ -673,9 +673,9 @@ public class UnityReportData
         GameAnalytics.LogEventWithParameters("fb_btn_share", new Dictionary<string, string> { { "type", type } });
     }
 
-    public static void PlayerLanGuageError(string language, string language2)
+    public static void PlayerLanGuageError(string language, string usedLanguage)
     {
-        GameAnalytics.LogEventWithParameters("PlayerLanGuageError", new Dictionary<string, string> { { "nativalanguage", language }, { "uselanguage", language2 } });
+        GameAnalytics.LogEventWithParameters("PlayerLanGuageError", new Dictionary<string, string> { { "nativalanguage", language }, { "uselanguage", usedLanguage } });
     }
 
 	public static void LanguageMayBeError()
