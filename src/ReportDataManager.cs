@@ -65,9 +65,6 @@ public class ReportDataManager : MonoBehaviour
     /// <param name="itemType"></param>
     public static void IAPSuccessPopup(IapItem itemType)
     {
-        string absLevel = string.Empty;
-        int coinNum = 0;
-
         Dictionary<string, string> dic = new Dictionary<string, string>();
         // The same prefix stripping as ShopItemClick, so both events report the same short
         // iapType.
@@ -81,9 +78,6 @@ public class ReportDataManager : MonoBehaviour
     /// </summary>
     public static void IAPSuccessPopup(string id)
     {
-        string absLevel = string.Empty;
-        int coinNum = 0;
-
         Dictionary<string, string> dic = new Dictionary<string, string>();
         dic.Add("iapType", id.Replace("com.wordguess.go.wordpuzzle.ios.us.", string.Empty));
         GameAnalytics.LogEventWithParameters("iapsuccess_popup", dic);
@@ -137,7 +131,7 @@ public class ReportDataManager : MonoBehaviour
     /// <summary>
     /// 购买结果统计
     /// </summary>
-    public static void PurchedInfo()
+    public static void PurchasedInfo()
     {
         // The pay group value gets a "Group" prefix, so a group value of 2 is sent as "Group2".
         GameAnalytics.LogEventWithParameters("pay_group",new Dictionary<string, string>
@@ -169,7 +163,7 @@ public class ReportDataManager : MonoBehaviour
     /// <summary>
     /// 打开视频成功，看完视频
     /// </summary>
-    public static void RewardVedioPlaySuccess()
+    public static void RewardVideoPlaySuccess()
     {
         var absLevel = AppFacade.Instance.GetDataManager().LevelData.CurrentAbsUnlockLevel.ToString();
 
@@ -462,8 +456,8 @@ public class ReportDataManager : MonoBehaviour
         }
 
         // Seconds since the Unix epoch in UTC. Here t is computed but not included in the JSON.
-        TimeSpan cha = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
-        long t = Convert.ToInt64(cha.TotalSeconds);
+        TimeSpan sinceEpoch = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
+        long t = Convert.ToInt64(sinceEpoch.TotalSeconds);
 
         Newtonsoft.Json.Linq.JObject json = new Newtonsoft.Json.Linq.JObject(
               new Newtonsoft.Json.Linq.JProperty("userid",  CUtils.GetUserID()),
@@ -506,10 +500,10 @@ public class ReportDataManager : MonoBehaviour
 
         json.Add(new Newtonsoft.Json.Linq.JProperty("appOS", "ANDROID")); 
 
-        var dataManager = AppFacade.Instance.GetDownloadManager();
+        var downloadManager = AppFacade.Instance.GetDownloadManager();
 
         // With no download manager the record is dropped silently, before the build type is read.
-        if (dataManager == null)
+        if (downloadManager == null)
         {
             return;
         }
@@ -522,8 +516,6 @@ public class ReportDataManager : MonoBehaviour
         {
             json.Add(new Newtonsoft.Json.Linq.JProperty("buildType", "release"));
         }
-
-        var t1 = json.ToString();
 
         WWWForm form = new WWWForm();
         form.AddField("row", json.ToString());
@@ -571,8 +563,8 @@ public class ReportDataManager : MonoBehaviour
             CUtils.SetUserID(SystemInfo.deviceUniqueIdentifier);
         }
 
-        TimeSpan cha = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
-        long t = Convert.ToInt64(cha.TotalSeconds);
+        TimeSpan sinceEpoch = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
+        long t = Convert.ToInt64(sinceEpoch.TotalSeconds);
 
 
         var usertype = "free";
@@ -598,8 +590,6 @@ public class ReportDataManager : MonoBehaviour
             new Newtonsoft.Json.Linq.JProperty("wordVersion", CUtils.GetWordVersionInfo())
         );
 
-
-        var dddstr = json.ToString();
 
         WWWForm form = new WWWForm();
         form.AddField("row", json.ToString());
@@ -639,8 +629,8 @@ public class ReportDataManager : MonoBehaviour
             CUtils.SetUserID(SystemInfo.deviceUniqueIdentifier);
         }
 
-        TimeSpan cha = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
-        long t = Convert.ToInt64(cha.TotalSeconds);
+        TimeSpan sinceEpoch = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
+        long t = Convert.ToInt64(sinceEpoch.TotalSeconds);
 
         var usertype = "free";
 
@@ -659,8 +649,6 @@ public class ReportDataManager : MonoBehaviour
             new Newtonsoft.Json.Linq.JProperty("userType", usertype)
         );
 
-
-        var dddstr = json.ToString();
 
         WWWForm form = new WWWForm();
         form.AddField("row", json.ToString());
@@ -696,8 +684,8 @@ public class ReportDataManager : MonoBehaviour
             CUtils.SetUserID(SystemInfo.deviceUniqueIdentifier);
         }
 
-        TimeSpan cha = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
-        long t = Convert.ToInt64(cha.TotalSeconds);
+        TimeSpan sinceEpoch = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
+        long t = Convert.ToInt64(sinceEpoch.TotalSeconds);
 
         var usertype = "free";
 
@@ -717,8 +705,6 @@ public class ReportDataManager : MonoBehaviour
             new Newtonsoft.Json.Linq.JProperty("firstDate", AppFacade.Instance.GetDataManager().PlayerData.InstallAppTime.ToString("yyyy-MM-dd-HH"))
         );
 
-
-        var dddstr = json.ToString();
 
         WWWForm form = new WWWForm();
         form.AddField("row", json.ToString());
@@ -792,8 +778,8 @@ public class ReportDataManager : MonoBehaviour
         {
             CUtils.SetUserID(SystemInfo.deviceUniqueIdentifier);
         }
-        TimeSpan cha = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
-        long t = Convert.ToInt64(cha.TotalSeconds);
+        TimeSpan sinceEpoch = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
+        long t = Convert.ToInt64(sinceEpoch.TotalSeconds);
 
         var usertype = "free";
 
@@ -817,8 +803,6 @@ public class ReportDataManager : MonoBehaviour
         );
 
         BetaLog.Log.Info(json.ToString());
-
-        var dddstr = json.ToString();
 
         WWWForm form = new WWWForm();
         form.AddField("row", json.ToString());
@@ -876,8 +860,6 @@ public class ReportDataManager : MonoBehaviour
 
         json.Add(new Newtonsoft.Json.Linq.JProperty("platform", "Android"));
 
-        var dddstr = json.ToString();
-
         WWWForm form = new WWWForm();
         form.AddField("row", json.ToString());
 
@@ -924,8 +906,8 @@ public class ReportDataManager : MonoBehaviour
         {
             CUtils.SetUserID(SystemInfo.deviceUniqueIdentifier);
         }
-        TimeSpan cha = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
-        long t = Convert.ToInt64(cha.TotalSeconds);
+        TimeSpan sinceEpoch = DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0);
+        long t = Convert.ToInt64(sinceEpoch.TotalSeconds);
 
         var usertype = "free";
 
@@ -949,8 +931,6 @@ public class ReportDataManager : MonoBehaviour
         );
 
 
-        var dddstr = json.ToString();
-
         WWWForm form = new WWWForm();
         form.AddField("row", json.ToString());
 
@@ -972,7 +952,7 @@ public class ReportDataManager : MonoBehaviour
     /// </summary>
     public static void PlayerLogin()
     {
-        var d = AppFacade.Instance.GetDataManager().BusinessData.PlayerCostAllMoneyNums;
+        var spentMoney = AppFacade.Instance.GetDataManager().BusinessData.PlayerCostAllMoneyNums;
          
         var absLevel =  AppFacade.Instance.GetDataManager().LevelData.CurrentAbsUnlockLevel.ToString();
 
@@ -999,7 +979,7 @@ public class ReportDataManager : MonoBehaviour
         // it again.
         Firstopen();
 
-        if (d > 0)
+        if (spentMoney > 0)
         {
             var key2 = "player_shoped";
 
@@ -1045,7 +1025,7 @@ public class ReportDataManager : MonoBehaviour
     /// <summary>
     /// 玩家花了多少钱 做成了 multile hint cost.
     /// </summary>
-    public static void PlayerHintCostMutile()
+    public static void PlayerHintCostMultiple()
     {
         GameAnalytics.LogEventWithParameters("user_hint_double", new Dictionary<string, string>()
         {
@@ -1292,14 +1272,14 @@ public class ReportDataManager : MonoBehaviour
     /// 玩家检测到目前词汇和界面词汇冲突
     /// </summary>
     /// <param name="language"></param>
-    /// <param name="language2"></param>
-    public static void PlayerLanGuageError(string language,string language2)
+    /// <param name="usedLanguage"></param>
+    public static void PlayerLanGuageError(string language,string usedLanguage)
     {
 
         GameAnalytics.LogEventWithParameters("PlayerLanGuageError", new Dictionary<string, string>()
         {
             {"nativalanguage",language},
-            { "uselanguage",language2}
+            { "uselanguage",usedLanguage}
         });
     }
     /// <summary>
@@ -1430,7 +1410,7 @@ public class ReportDataManager : MonoBehaviour
         });
     }
 
-    public static void FBSendGiftSucess()
+    public static void FBSendGiftSuccess()
     {
         GameAnalytics.LogEvent("FB_gift_send_sucessful");
     }
@@ -1648,7 +1628,7 @@ public class ReportDataManager : MonoBehaviour
             );
     }
 
-    public static void PormationShopItemButtonClick(string campaign, string storeId, IapItem item)
+    public static void PromotionShopItemButtonClick(string campaign, string storeId, IapItem item)
     {
         GameAnalytics.LogEventWithParameters("specialoffer_btn_click", new Dictionary<string, string>()
        {

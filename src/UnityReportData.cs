@@ -30,9 +30,6 @@ public class UnityReportData
 
 	public static void IAPSuccessPopup(IapItem itemType)
 	{
-		string keyName = string.Empty;
-		int index = 0;
-
 		GameAnalytics.LogEventWithParameters("iapsuccess_popup",new Dictionary<string, string>{ { "iapType",itemType.productId.Replace("com.wordguess.go.wordpuzzle.ios.us.", string.Empty) }});
 	}
 
@@ -74,7 +71,7 @@ public class UnityReportData
         GameAnalytics.LogEventWithParameters("words_type", new Dictionary<string, string> { { "word_type", type }, { "word_version", GameLib.Instance.GetWordLib().wordVersion.ToString() } });
 	}
 
-	public static void PurchedInfo()
+	public static void PurchasedInfo()
 	{
         GameAnalytics.LogEventWithParameters("pay_group", new Dictionary<string, string> { { "paygroup", "Group" + CUtils.GetPlayerADGroup().ToString() } });
 	}
@@ -91,7 +88,7 @@ public class UnityReportData
 		GameAnalytics.LogEventWithParameters("ad_addgem",new Dictionary<string, string>{ { "absLevel",absLevel},{"shoptype",CUtils.GetShopType()},{"adclass",ChannelAdsController.instance.GetChannelKey()} });
 	}
 
-	public static void RewardVedioPlaySuccess()
+	public static void RewardVideoPlaySuccess()
 	{
 		string absLevel = MonoSingleton<DataManager> .Instance.LevelData.CurrentAbsUnlockLevel.ToString();
         GameAnalytics.LogEventWithParameters("ad_addgem_played", new Dictionary<string, string> { { "absLevel", absLevel }, { "shoptype", CUtils.GetShopType() }, { "adclass", ChannelAdsController.instance.GetChannelKey() } });
@@ -215,15 +212,15 @@ public class UnityReportData
 		}
 		// Whole seconds since the Unix epoch in UTC, with fractions rounded by Convert.ToInt64.
 		// For example 1.5 s after the epoch gives 2.
-		System.TimeSpan   eoachtimer= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
-		long   akfowifs =System.Convert.ToInt64( eoachtimer.TotalSeconds);
+		System.TimeSpan   sinceEpoch= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
+		long   seconds =System.Convert.ToInt64( sinceEpoch.TotalSeconds);
 
 		JObject result = new JObject (
 			new JProperty("appid", Application.identifier),  
 			new JProperty("appver", Application.version),
 			new JProperty("userid", CUtils.GetUserID()),
 			new JProperty("buyItems", productID), 
-			new JProperty("buyTime", akfowifs.ToString()),
+			new JProperty("buyTime", seconds.ToString()),
 			new JProperty("firstBuy", CUtils.GetActiveTime()),
 			new JProperty("buyLevel", abslevel),
 			new JProperty("leaveCoins", CurrencyController.GetBalance().ToString()),
@@ -260,22 +257,20 @@ public class UnityReportData
 		}
 
 
-		System.TimeSpan   eoachtimer= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
-		long   akfowifs =System.Convert.ToInt64( eoachtimer.TotalSeconds);
+		System.TimeSpan   sinceEpoch= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
+		long   seconds =System.Convert.ToInt64( sinceEpoch.TotalSeconds);
 
 		JObject result = new JObject (
 			new JProperty("appid", Application.identifier),  
 			new JProperty("appver", Application.version),
 			new JProperty("userid", CUtils.GetUserID()),
-			new JProperty("times", akfowifs.ToString()), 
+			new JProperty("times", seconds.ToString()), 
 			new JProperty("hintLevel", abslevel),
 			new JProperty("city", CUtils.GetCountryCode())
 		);
 
 
 		System.Console.WriteLine(result.ToString());
-
-		string reslt = result.ToString ();
 
 		WWWForm form = new WWWForm();
 		form.AddField ("jsons", result.ToString());
@@ -312,8 +307,6 @@ public class UnityReportData
 			result.Add(new JProperty("buildType", "release"));
 		}
 
-		string resl = result.ToString ();
-
 		WWWForm form = new WWWForm();
 		form.AddField ("row", result.ToString());
 
@@ -338,8 +331,8 @@ public class UnityReportData
 			CUtils.SetUserID(SystemInfo.deviceUniqueIdentifier);
 		}
 
-		System.TimeSpan   eoachtimer= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
-		long   akfowifs =System.Convert.ToInt64( eoachtimer.TotalSeconds);
+		System.TimeSpan   sinceEpoch= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
+		long   seconds =System.Convert.ToInt64( sinceEpoch.TotalSeconds);
 		//userType  付费 免费
 
 		string userType = "free";
@@ -354,7 +347,7 @@ public class UnityReportData
 		
 		JObject result = new JObject (
 			new JProperty("userid", CUtils.GetUserID()),
-			new JProperty("time", akfowifs.ToString()),
+			new JProperty("time", seconds.ToString()),
 			new JProperty("version", Application.version), 
 			new JProperty("appid", Application.identifier), 
 			new JProperty("levelNum", abslevel),
@@ -365,8 +358,6 @@ public class UnityReportData
 			new JProperty("wordVersion", wordType + GameLib.Instance.GetWordLib().wordVersion.ToString())
 		);
 
-
-		string reslt = result.ToString ();
 
 		WWWForm form = new WWWForm();
 		form.AddField ("row", result.ToString());
@@ -390,8 +381,8 @@ public class UnityReportData
 			CUtils.SetUserID(SystemInfo.deviceUniqueIdentifier);
 		}
 
-		System.TimeSpan   eoachtimer= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
-		long   akfowifs =System.Convert.ToInt64( eoachtimer.TotalSeconds);
+		System.TimeSpan   sinceEpoch= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
+		long   seconds =System.Convert.ToInt64( sinceEpoch.TotalSeconds);
 
 		//userType  付费 免费
 
@@ -405,14 +396,13 @@ public class UnityReportData
 		// under the same key.
 		JObject result = new JObject (
 			new JProperty("userid", CUtils.GetUserID()),
-			new JProperty("time", akfowifs.ToString()),
+			new JProperty("time", seconds.ToString()),
 			new JProperty("installTime", PlayerInfoUtils.GetInstallTime()), 
 			new JProperty("region", Language.settings.defaultLangCode), 
 			new JProperty("version", Application.version), 
 			new JProperty("appid", Application.identifier), 
 			new JProperty("userType", userType)
 		);
-		string reslt = result.ToString ();
 
 		WWWForm form = new WWWForm();
 		form.AddField ("row", result.ToString());
@@ -439,8 +429,8 @@ public class UnityReportData
 			CUtils.SetUserID(SystemInfo.deviceUniqueIdentifier);
 		}
 
-		System.TimeSpan   eoachtimer= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
-		long   akfowifs =System.Convert.ToInt64( eoachtimer.TotalSeconds);
+		System.TimeSpan   sinceEpoch= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
+		long   seconds =System.Convert.ToInt64( sinceEpoch.TotalSeconds);
 		//userType  付费 免费
 
 		string userType = "free";
@@ -453,7 +443,7 @@ public class UnityReportData
 		// same kinds of values as strings.
 		JObject result = new JObject (
 			new JProperty("userid", CUtils.GetUserID()),
-			new JProperty("time", akfowifs.ToString()),
+			new JProperty("time", seconds.ToString()),
 			new JProperty("buyItem", buyItem),
 			new JProperty("buyLevel", MonoSingleton<DataManager> .Instance.LevelData.CurrentAbsUnlockLevel),
 			new JProperty("installTime", PlayerInfoUtils.GetInstallTime()), 
@@ -463,8 +453,6 @@ public class UnityReportData
 			new JProperty("leftCoin", CurrencyController.GetBalance())
 		);
 		Debug.Log (result.ToString ());
-
-		string reslt = result.ToString ();
 
 		WWWForm form = new WWWForm();
 		form.AddField ("row", result.ToString());
@@ -492,8 +480,6 @@ public class UnityReportData
 
 		result.Add (new JProperty ("platform", "Android"));
 
-		string reslt = result.ToString ();
-
 		WWWForm form = new WWWForm();
 		form.AddField ("row", result.ToString());
 
@@ -516,8 +502,8 @@ public class UnityReportData
 			CUtils.SetUserID(SystemInfo.deviceUniqueIdentifier);
 		}
 
-		System.TimeSpan   eoachtimer= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
-		long   akfowifs =System.Convert.ToInt64( eoachtimer.TotalSeconds);
+		System.TimeSpan   sinceEpoch= System.DateTime.UtcNow - new System.DateTime(1970, 1, 1, 0, 0, 0, 0);
+		long   seconds =System.Convert.ToInt64( sinceEpoch.TotalSeconds);
 		//userType  付费 免费
 
 		string userType = "free";
@@ -542,8 +528,6 @@ public class UnityReportData
 			new JProperty("wordVersion", wordType + GameLib.Instance.GetWordLib().wordVersion.ToString())
 		);
 
-
-		string reslt = result.ToString ();
 
 		WWWForm form = new WWWForm();
 		form.AddField ("row", result.ToString());
@@ -612,18 +596,18 @@ public class UnityReportData
 	{
 		try
 		{
-			string weufywe = string.Empty;
+			string passlevel_day_average = string.Empty;
 			try {
 				// Integer division, so the average is truncated (7 passed days over 3 login days
 				// gives "2"). A zero login-day count throws, the catch leaves the value empty, and
 				// the event is still sent.
-				weufywe = (PlayerInfoUtils.GetPassLevelDay()/ PlayerInfoUtils.GetLoginDays()).ToString ();
+				passlevel_day_average = (PlayerInfoUtils.GetPassLevelDay()/ PlayerInfoUtils.GetLoginDays()).ToString ();
 			} catch (System.Exception e) {
 				Debug.LogError ("PlayerChangePay");
 			}
 			// Any throw while building the parameters, such as from a null singleton, skips the
 			// whole event and is only logged as "PlayerChangePay2".
-			GameAnalytics.LogEventWithParameters ("free_change_pay",new Dictionary<string, string>{ { "abslevel",MonoSingleton<DataManager>.Instance.LevelData.CurrentAbsUnlockLevel.ToString()},{ "firstpay_day",CUtils.GetDays().ToString()},{ "pay_interval_day",PlayerInfoUtils.GetTwoBuyDistanceTime().ToString()},{ "IAPTYPE",iaptype},{ "openshop_num",MonoSingleton<DataManager>.Instance.PlayerData.OpenShopTimes .ToString()},{"login_continue_day",PlayerInfoUtils.GetLoginContinueDay().ToString()},{"passlevel_day_average",weufywe},{"shop_iap_btn",PlayerInfoUtils.PlayerClickShopItem().ToString()},{"ad_shop",PlayerInfoUtils.Get_ad_video_completedTimes().ToString()}});
+			GameAnalytics.LogEventWithParameters ("free_change_pay",new Dictionary<string, string>{ { "abslevel",MonoSingleton<DataManager>.Instance.LevelData.CurrentAbsUnlockLevel.ToString()},{ "firstpay_day",CUtils.GetDays().ToString()},{ "pay_interval_day",PlayerInfoUtils.GetTwoBuyDistanceTime().ToString()},{ "IAPTYPE",iaptype},{ "openshop_num",MonoSingleton<DataManager>.Instance.PlayerData.OpenShopTimes .ToString()},{"login_continue_day",PlayerInfoUtils.GetLoginContinueDay().ToString()},{"passlevel_day_average",passlevel_day_average},{"shop_iap_btn",PlayerInfoUtils.PlayerClickShopItem().ToString()},{"ad_shop",PlayerInfoUtils.Get_ad_video_completedTimes().ToString()}});
 	
 		}
 		catch (System.Exception e)
@@ -650,12 +634,12 @@ public class UnityReportData
 
 		try
 		{
-			string weufywe = string.Empty;
+			string passlevel_day_average = string.Empty;
 			try {
-				weufywe = (PlayerInfoUtils.GetPassLevelDay()/ PlayerInfoUtils.GetLoginDays()).ToString ();
+				passlevel_day_average = (PlayerInfoUtils.GetPassLevelDay()/ PlayerInfoUtils.GetLoginDays()).ToString ();
 			} catch (System.Exception e) {
 			}
-			GameAnalytics.LogEventWithParameters("free_change_pay_2",new Dictionary<string, string>{{"install_date",PlayerInfoUtils.GetInstallTime()},{"passlevel_day1",PlayerInfoUtils.Get1stWeekPassLevel(1).ToString()},{"passlevel_day2",PlayerInfoUtils.Get1stWeekPassLevel(2).ToString()},{"passlevel_day3",PlayerInfoUtils.Get1stWeekPassLevel(3).ToString()},{"passlevel_day4",PlayerInfoUtils.Get1stWeekPassLevel(4).ToString()},{"passlevel_day5",PlayerInfoUtils.Get1stWeekPassLevel(5).ToString()},{"login_continue_day",PlayerInfoUtils.GetLoginContinueDay().ToString()},{"passlevel_day_average",weufywe},{"keeplogingamedays",PlayerInfoUtils.keeplogingamedays.ToString()},{"keeplogingamedays_max",PlayerInfoUtils.keeplogingamedays_max.ToString()},{"opengametimes",PlayerInfoUtils.opengametimes.ToString()},{"abslevel",MonoSingleton<DataManager>.Instance.LevelData.CurrentAbsUnlockLevel.ToString()},{"usehint_avg",PlayerInfoUtils.usehint_avg.ToString()},{"retrytimes_avg",PlayerInfoUtils.retry_timers_aug.ToString()}});
+			GameAnalytics.LogEventWithParameters("free_change_pay_2",new Dictionary<string, string>{{"install_date",PlayerInfoUtils.GetInstallTime()},{"passlevel_day1",PlayerInfoUtils.Get1stWeekPassLevel(1).ToString()},{"passlevel_day2",PlayerInfoUtils.Get1stWeekPassLevel(2).ToString()},{"passlevel_day3",PlayerInfoUtils.Get1stWeekPassLevel(3).ToString()},{"passlevel_day4",PlayerInfoUtils.Get1stWeekPassLevel(4).ToString()},{"passlevel_day5",PlayerInfoUtils.Get1stWeekPassLevel(5).ToString()},{"login_continue_day",PlayerInfoUtils.GetLoginContinueDay().ToString()},{"passlevel_day_average",passlevel_day_average},{"keeplogingamedays",PlayerInfoUtils.keeplogingamedays.ToString()},{"keeplogingamedays_max",PlayerInfoUtils.keeplogingamedays_max.ToString()},{"opengametimes",PlayerInfoUtils.opengametimes.ToString()},{"abslevel",MonoSingleton<DataManager>.Instance.LevelData.CurrentAbsUnlockLevel.ToString()},{"usehint_avg",PlayerInfoUtils.usehint_avg.ToString()},{"retrytimes_avg",PlayerInfoUtils.retry_timers_aug.ToString()}});
 		}
 		catch (Exception e)
 		{
@@ -689,42 +673,42 @@ public class UnityReportData
         GameAnalytics.LogEventWithParameters("fb_btn_share", new Dictionary<string, string> { { "type", type } });
     }
 
-    public static void PlayerLanGuageError(string language, string language2)
+    public static void PlayerLanGuageError(string language, string usedLanguage)
     {
-        GameAnalytics.LogEventWithParameters("PlayerLanGuageError", new Dictionary<string, string> { { "nativalanguage", language }, { "uselanguage", language2 } });
+        GameAnalytics.LogEventWithParameters("PlayerLanGuageError", new Dictionary<string, string> { { "nativalanguage", language }, { "uselanguage", usedLanguage } });
     }
 
 	public static void LanguageMayBeError()
 	{
-		string depsys = string.Empty;
+		string phoneLanguage = string.Empty;
 		if (Application.systemLanguage == SystemLanguage.French) {
-			depsys = "FR";
+			phoneLanguage = "FR";
 		} else if (Application.systemLanguage == SystemLanguage.German) {
-			depsys = "DE";
+			phoneLanguage = "DE";
 		} else {
-			depsys = "EN";
+			phoneLanguage = "EN";
 		}
 		// 0, 1 and 2 map to EN, FR and DE. Any other system language is treated as EN above.
 		int xmlNumber = CPlayerPrefs.GetInt ("Player_Languages_info_word");
-		string xmlDeps = string.Empty;
+		string xmlLanguage = string.Empty;
 		if(xmlNumber == 1)
 		{
-			xmlDeps = "FR";
+			xmlLanguage = "FR";
 		}
 		else if(xmlNumber == 2)
 		{
-			xmlDeps = "DE";
+			xmlLanguage = "DE";
 		}
 		else if(xmlNumber == 0)
 		{
-			xmlDeps = "EN";
+			xmlLanguage = "EN";
 		}
 		// The three codes are compared pairwise, so any single mismatch reports all three as
-		// phone_lang_xml. A stored number other than 0, 1 or 2 leaves xmlDeps empty, which always
+		// phone_lang_xml. A stored number other than 0, 1 or 2 leaves xmlLanguage empty, which always
 		// counts as a mismatch.
-		if(xmlDeps != depsys || xmlDeps != Language.settings.defaultLangCode || depsys != Language.settings.defaultLangCode)
+		if(xmlLanguage != phoneLanguage || xmlLanguage != Language.settings.defaultLangCode || phoneLanguage != Language.settings.defaultLangCode)
 		{
-			GameAnalytics.LogEventWithParameters ("languageMayBeError",new Dictionary<string, string>{{"Phone_Xml_Cpl",depsys+"_"+Language.settings.defaultLangCode+"_"+xmlDeps}});
+			GameAnalytics.LogEventWithParameters ("languageMayBeError",new Dictionary<string, string>{{"Phone_Xml_Cpl",phoneLanguage+"_"+Language.settings.defaultLangCode+"_"+xmlLanguage}});
 		}
 	}
 
@@ -788,7 +772,7 @@ public class UnityReportData
         GameAnalytics.LogEventWithParameters("fb_invite_sent", new Dictionary<string, string> { { "count", type } });
     }
 
-	public static void FBSendGiftSucess()
+	public static void FBSendGiftSuccess()
 	{
 		GameAnalytics.LogEvent ("FB_gift_send_sucessful");
 	}
@@ -958,7 +942,7 @@ public class UnityReportData
         GameAnalytics.LogEventWithParameters("shop_btn_click", new Dictionary<string, string> { { "campaign", campaign }, { "storeId", storeId }, { "productId", item.productId } });
     }
 
-	public static void PormationShopItemButtonClick(string campaign,string storeId,IapItem item)
+	public static void PromotionShopItemButtonClick(string campaign,string storeId,IapItem item)
 	{
         GameAnalytics.LogEventWithParameters("specialoffer_btn_click", new Dictionary<string, string> { { "campaign", campaign }, { "storeId", storeId }, { "productId", item.productId } });
     }
