@@ -328,7 +328,7 @@ public static class CUtils
     /// <summary>
     /// 这天的挑战已经玩过（有星星记录）时为 true
     /// </summary>
-    public static bool GetTodayisnotPlayed(int year, int month, int day)
+    public static bool IsDailyPlayed(int year, int month, int day)
     {
         return CPlayerPrefs.HasKey(DailyStarsKey(year, month, day));
     }

@@ -285,7 +285,7 @@ public class DailySelectController : BaseController
                 curser.transform.localPosition=new Vector3(0f,20f,0f);
                 curser.transform.SetSiblingIndex(0);
                 // A daily already played shows its earned stars instead of the play button.
-                if (CUtils.GetTodayisnotPlayed(year, month, currentmonth[i]))
+                if (CUtils.IsDailyPlayed(year, month, currentmonth[i]))
                 {
                     SetTodayState(false);
                     SetToadyStars(TodayGameObject, CUtils.GetDailyStars(year, month, currentmonth[i]));

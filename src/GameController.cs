@@ -304,7 +304,7 @@ public class GameController : MonoBehaviour
                 
 
             int[] ids = new int[] { 401 };
-            if (CUtils.GetTodayisnotPlayed(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day))
+            if (CUtils.IsDailyPlayed(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day))
             {
                 LocalNotification.SendNotification(401, time2, 16200, Language.Get("GAME_TITLE"), Language.Get("Noti_Daily_Des2"), "Daily", Language.Get("Noti_Daily_Title2"));
             }

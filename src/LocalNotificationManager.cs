@@ -67,7 +67,7 @@ public class LocalNotificationManager : MonoBehaviour
         {
             time = time.AddDays(1);
         }
-        if (!CUtils.GetTodayisnotPlayed(now.Year, now.Month, now.Day))
+        if (!CUtils.IsDailyPlayed(now.Year, now.Month, now.Day))
         {
             LocalNotification.SendNotification(401, time - now, 16200, Language.Get("GAME_TITLE"), Language.Get("Noti_Daily_Des2"), "Daily", Language.Get("Noti_Daily_Title2"));
         }

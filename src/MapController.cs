@@ -116,7 +116,7 @@ public class MapController : BaseController
                     }
                     CPlayerPrefs.SetBool("DailyHaveZhiYin", true);
                 }
-                if (CUtils.GetTodayisnotPlayed(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day))
+                if (CUtils.IsDailyPlayed(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day))
                 {
                     NewDailyIcon.SetActive(false);
                 }
