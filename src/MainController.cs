@@ -608,7 +608,7 @@ public class MainController : BaseController
         SetRewardVideoButtonState();
         CheckDialog();
         bool hasUserGuide = CheckUserGuide();
-        bool tempFlag = true;
+        bool lineDrawerPending = true;
 
         // Added on every slide without removing first, so the handler can be attached many times;
         // OnDestroy removes one.
@@ -632,12 +632,12 @@ public class MainController : BaseController
                     // hidden for the guide.
                     if (DataManager.Instance.LevelData.CurrentWorld != 0 || DataManager.Instance.LevelData.CurrentSubWorld != 0 || DataManager.Instance.LevelData.CurrentLevel != 0 || Prefs.hasPassGuide(0))
                     {
-                        // tempFlag makes the first finished slide tween the only one that shows
-                        // the line drawer.
-                        if (!hasUserGuide && tempFlag)
+                        // lineDrawerPending makes the first finished slide tween the only one that
+                        // shows the line drawer.
+                        if (!hasUserGuide && lineDrawerPending)
                         {
                             EventDispatcher.TriggerEvent(GlobalEvents.LineDrawerShow, true);
-                            tempFlag = false;
+                            lineDrawerPending = false;
                         }
                     }
                 });
@@ -717,8 +717,8 @@ public class MainController : BaseController
     {
         // The rate dialog is offered at absolute level 7 and 30 only, and replaces any open
         // dialog.
-        int absUnlockLevel = DataManager.Instance.LevelData.CurrentAbsLevel;
-        if (absUnlockLevel == 7 || absUnlockLevel == 30)
+        int absLevel = DataManager.Instance.LevelData.CurrentAbsLevel;
+        if (absLevel == 7 || absLevel == 30)
         {
             if (!CUtils.IsGameRated())
             {
@@ -766,7 +766,7 @@ public class MainController : BaseController
         {
 
         }
-        DialogController.instance.BindRewardVideoListener("game_rewarded_video", Convert.ToInt32(waitTime));
+        DialogController.instance.BindRewardVideoListener("game_rewarded_video", waitTime);
         ChannelAdsController.instance.ShowRewardBasedVideo();
         SetRewardVideoButtonState();
         //上报打点
