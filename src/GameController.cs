@@ -37,8 +37,8 @@ public class GameController : MonoBehaviour
 
     public void GetFrom(bool inlevel = false)
     {
-        int backf = IronSourceAgent.GetNotificationBackId();
-        if (backf==1 || backf==2 || backf ==3)
+        int backType = IronSourceAgent.GetNotificationBackId();
+        if (backType==1 || backType==2 || backType ==3)
         {
             showAnswer = true;
             if (inlevel==true)
@@ -48,7 +48,7 @@ public class GameController : MonoBehaviour
             }
             
         }
-        if (backf ==301)
+        if (backType ==301)
         {
             MyCanvasController.instance.DailyReward();
         }
@@ -295,22 +295,22 @@ public class GameController : MonoBehaviour
             DateTime midnight = DateTime.Today;
             DateTime current = DateTime.Now;
             DateTime time = midnight.AddHours(13);
-            TimeSpan time2 = time.Subtract(current);
-            if (time2 < TimeSpan.Zero) {
+            TimeSpan delay = time.Subtract(current);
+            if (delay < TimeSpan.Zero) {
                 time = midnight.AddDays(1);
                 time = time.AddHours(13);
-                time2 = time.Subtract(current);
+                delay = time.Subtract(current);
             }
                 
 
             int[] ids = new int[] { 401 };
             if (CUtils.IsDailyPlayed(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day))
             {
-                LocalNotification.SendNotification(401, time2, 16200, Language.Get("GAME_TITLE"), Language.Get("Noti_Daily_Des2"), "Daily", Language.Get("Noti_Daily_Title2"));
+                LocalNotification.SendNotification(401, delay, 16200, Language.Get("GAME_TITLE"), Language.Get("Noti_Daily_Des2"), "Daily", Language.Get("Noti_Daily_Title2"));
             }
             else
             {
-                LocalNotification.SendNotification(101, time2, 16200, Language.Get("GAME_TITLE"), Language.Get("Noti_Daily_Des"), "Daily", Language.Get("Noti_Daily_Title"));
+                LocalNotification.SendNotification(101, delay, 16200, Language.Get("GAME_TITLE"), Language.Get("Noti_Daily_Des"), "Daily", Language.Get("Noti_Daily_Title"));
             }
             CryptoPlayerPrefsX.SetIntArray("LocalNotification_Daily", ids);
         }
