@@ -286,11 +286,11 @@ public class UpdateLevel : MonoBehaviour {
 		// Bodies of 22 characters or fewer are treated as carrying no config and skipped.
 		if (text.Length>22)
 		{
-           IronSourceEntity l=JsonConvert.DeserializeObject<IronSourceEntity>(text);
+           IronSourceEntity entity=JsonConvert.DeserializeObject<IronSourceEntity>(text);
            
-	       if (l.data!=null)
+	       if (entity.data!=null)
 	       {
-		       string[] temps = l.data.FileInit.updateversion.Split(',');
+		       string[] temps = entity.data.FileInit.updateversion.Split(',');
 
 		       // 执行新的词库加载
 		       string currentversion = Language.Get("AppVersion");
@@ -347,15 +347,15 @@ public class UpdateLevel : MonoBehaviour {
 				
 		    // Config format is "build:version" pairs joined by ';', e.g. "42:7;43:9" means build
 		    // 43 wants library version 9 or newer.
-		    string[] elses = config.Split(';');
-		    Debug.Log("==>长度"+elses+":"+elses[0]);
+		    string[] entries = config.Split(';');
+		    Debug.Log("==>长度"+entries+":"+entries[0]);
 		    
-		    for (int i = 0; i < elses.Length; i++)
+		    for (int i = 0; i < entries.Length; i++)
 		    {
 			    // Entries of two characters or fewer are skipped as blank separators.
-			    if (elses[i].Length > 2)
+			    if (entries[i].Length > 2)
 			    {
-				    string[] subs = elses[i].Split(':');
+				    string[] subs = entries[i].Split(':');
 				    // Update only when the listed version is strictly greater than the installed
 				    // bundle version; an equal version does not download.
 				    if (subs[0] == currentversion && int.Parse(subs[1]) > AssetBundleManager.Instance.Version)
