@@ -254,14 +254,14 @@ public class DataManager : MonoSingleton<DataManager>
                 //一直是简单关
                 return WordData.WordInfo.GetGameLevel(worldIndex, subWorldIndex, levelIndex);
             case LevelData.LevelType.Hard:
-                GameLevel xGameLevel = WordData.AttatchWordInfo.GetGameLevel(worldIndex, subWorldIndex, levelIndex);
-                if (xGameLevel != null)
+                GameLevel hardGameLevel = WordData.AttatchWordInfo.GetGameLevel(worldIndex, subWorldIndex, levelIndex);
+                if (hardGameLevel != null)
                 {
                     BetaLog.Log.Info("再次进入动态关卡");
                     LevelData.DynamicLevel = LevelData.CurrentAbsUnlockLevel;
                     LevelData.CurrentLevelType = LevelData.LevelType.Hard;
                     AppFacade.Instance.GetDataManager().LevelData.IsDynamicLevel = true;
-                    return xGameLevel;
+                    return hardGameLevel;
                 }
                 break;
             default:
