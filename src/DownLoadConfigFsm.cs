@@ -145,9 +145,9 @@ public class DownLoadConfigFsm : FSMState
         for (int i = 1; i <= worldInfo.GetWorldCount(); ++i)
         {
             World world = worldInfo.GetWorldByIndex(i - 1);
-            // Runs to GetSubWordCount inclusive: j = 0 is the world's own image "3", later ones
+            // Runs to GetSubWorldCount inclusive: j = 0 is the world's own image "3", later ones
             // are sub-levels, e.g. "3_1", "3_2".
-            for (int j = 0; j <= world.GetSubWordCount(); ++j)
+            for (int j = 0; j <= world.GetSubWorldCount(); ++j)
             {
                 string bgName = "";
                 if (j == 0)

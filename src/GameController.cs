@@ -373,7 +373,7 @@ public class GameController : MonoBehaviour
             if (world == null) //未加载完成
                 yield break;
 
-            for (int j = 0; j <= world.GetSubWordCount(); j++)
+            for (int j = 0; j <= world.GetSubWorldCount(); j++)
             {
                 string bgName = ( j==0 ? i.ToString() : string.Format("{0}_{1}", i, j ));
                 if (listBackgroundData == null)

@@ -38,7 +38,7 @@ public class MapWorld : MonoBehaviour
         int absLevel = 0;
         for (int w = 0; w < wordInfo.GetWorldCount(); w++)
         {
-            int subWorldCount = wordInfo.GetWorldByIndex(w).GetSubWordCount();
+            int subWorldCount = wordInfo.GetWorldByIndex(w).GetSubWorldCount();
             for (int s = 0; s < subWorldCount; s++)
             {
                 int levelCount = Bravivio.Utils.GetNumLevels(w, s);

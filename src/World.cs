@@ -10,7 +10,7 @@ public class World
     public int index;
     public List<SubWorld> subworldlist;
 
-    public int GetSubWordCount()
+    public int GetSubWorldCount()
     {
         return subworldlist.Count;
     }
