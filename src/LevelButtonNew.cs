@@ -91,7 +91,7 @@ public class LevelButtonNew : MonoBehaviour
 			// row past the first, so level 7 gives y = 277.
 			if (level / 3 > 1)
 			{
-				y = (float)((level / 3 - 1) * 277);
+				y = (level / 3 - 1) * 277;
 			}
 			Transform parent = base.transform.parent.parent;
 			parent.localPosition = new Vector3(parent.localPosition.x, y, parent.localPosition.z);
@@ -100,8 +100,8 @@ public class LevelButtonNew : MonoBehaviour
 		{
 			background.sprite = currentSprite;
 			// 0xC2 is 194, so the locked grey is about 0.76 per channel at half alpha.
-			float num = (float)Convert.ToInt32("C2", 16) / 256f;
-			background.color = new Color(num, num, num, 0.5f);
+			float grey = Convert.ToInt32("C2", 16) / 256f;
+			background.color = new Color(grey, grey, grey, 0.5f);
 			// Child 0 is moved last so it draws over the other children.
 			base.transform.GetChild(0).SetAsLastSibling();
 			GetComponent<Button>().interactable = false;
@@ -120,31 +120,30 @@ public class LevelButtonNew : MonoBehaviour
 
 	private void SetLinesPosition(AnswerInfo aInfo, LineWordForSelectedLevel line, int maxRow, int maxCol)
 	{
-		int num = aInfo.answer.Length;
-		int num2 = Convert.ToInt32(aInfo.firstLetterRow);
-		int num3 = Convert.ToInt32(aInfo.firstLetterCol);
+		int row = aInfo.firstLetterRow;
+		int col = aInfo.firstLetterCol;
 		// Grid size is n cells plus 2% of a cell for each of the n-1 gaps. left and top center
 		// that grid in rt.
-		float num4 = (float)maxRow * cellSize + (float)(maxRow - 1) * cellSize * 0.02f;
-		float num5 = (float)maxCol * cellSize + (float)(maxCol - 1) * cellSize * 0.02f;
-		float left = 0.5f * (rt.rect.width - num5);
-		float top = 0.5f * (rt.rect.height - num4);
+		float gridHeight = maxRow * cellSize + (maxRow - 1) * cellSize * 0.02f;
+		float gridWidth = maxCol * cellSize + (maxCol - 1) * cellSize * 0.02f;
+		float left = 0.5f * (rt.rect.width - gridWidth);
+		float top = 0.5f * (rt.rect.height - gridHeight);
 		if (Convert.ToBoolean(aInfo.isHorizontal))
 		{
 			// Row or column k is offset by k × 1.02 cells. For example, cell 28 at column 3 gives
 			// 85.68. The 0 branch yields 0 either way.
-			float num6 = (num2 > 0) ? ((float)num2 * cellSize + (float)num2 * cellSize * 0.02f) : ((float)num2 * cellSize);
-			float num7 = (num3 > 0) ? ((float)num3 * cellSize + (float)num3 * cellSize * 0.02f) : ((float)num3 * cellSize);
+			float offsetY = (row > 0) ? (row * cellSize + row * cellSize * 0.02f) : (row * cellSize);
+			float offsetX = (col > 0) ? (col * cellSize + col * cellSize * 0.02f) : (col * cellSize);
 			// Horizontal words are one cell tall and lineWidth wide; vertical words swap the two.
-			line.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, top + num6, cellSize);
-			line.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, left + num7, line.lineWidth);
+			line.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, top + offsetY, cellSize);
+			line.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, left + offsetX, line.lineWidth);
 		}
 		else
 		{
-			float num6 = (num2 > 0) ? ((float)num2 * cellSize + (float)num2 * cellSize * 0.02f) : ((float)num2 * cellSize);
-			float num7 = (num3 > 0) ? ((float)num3 * cellSize + (float)num3 * cellSize * 0.02f) : ((float)num3 * cellSize);
-			line.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, top + num6, line.lineWidth);
-			line.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, left + num7, cellSize);
+			float offsetY = (row > 0) ? (row * cellSize + row * cellSize * 0.02f) : (row * cellSize);
+			float offsetX = (col > 0) ? (col * cellSize + col * cellSize * 0.02f) : (col * cellSize);
+			line.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Top, top + offsetY, line.lineWidth);
+			line.GetComponent<RectTransform>().SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, left + offsetX, cellSize);
 		}
 	}
 
@@ -152,12 +151,11 @@ public class LevelButtonNew : MonoBehaviour
 	{
 		int maxRow = layout.GetMaxRow();
 		int maxCol = layout.GetMaxCol();
-		int num = 0;
 		// cellSize is the largest size that fits both the height and the width. For example,
 		// height 200 over 5 rows gives 200 / 5.08 ≈ 39.4, which is then capped at 28.
-		cellSize = rt.rect.height / ((float)maxRow + (float)(maxRow - 1) * 0.02f);
-		float num2 = rt.rect.width / ((float)maxCol + (float)(maxCol - 1) * 0.02f);
-		cellSize = ((cellSize < num2) ? cellSize : num2);
+		cellSize = rt.rect.height / (maxRow + (maxRow - 1) * 0.02f);
+		float widthCellSize = rt.rect.width / (maxCol + (maxCol - 1) * 0.02f);
+		cellSize = ((cellSize < widthCellSize) ? cellSize : widthCellSize);
 		if (cellSize > 28f && useCut)
 		{
 			cellSize = 28f;
@@ -169,7 +167,7 @@ public class LevelButtonNew : MonoBehaviour
 			LineWordForSelectedLevel lineWordForSelectedLevel = UnityEngine.Object.Instantiate(lineWord, rt.transform);
 			lineWordForSelectedLevel.transform.localScale = Vector3.one;
 			lineWordForSelectedLevel.transform.localPosition = Vector3.zero;
-			lineWordForSelectedLevel.isHorizontal = ((datum.isHorizontal == 1) ? true : false);
+			lineWordForSelectedLevel.isHorizontal = datum.isHorizontal == 1;
 			lineWordForSelectedLevel.firstRow = datum.firstLetterRow;
 			lineWordForSelectedLevel.firstCol = datum.firstLetterCol;
 			lineWordForSelectedLevel.answer = datum.answer.ToUpper();
