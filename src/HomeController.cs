@@ -75,19 +75,19 @@ public class HomeController : BaseController {
       bool showingPromote = false;
       EventDispatcher.TriggerEvent<string,Action>(GlobalEvents.BackgroundReset,"bg",null);
         HandleShouldHide(true);
-        if((bool)MyCanvasController.instance){
+        if(MyCanvasController.instance){
             // While a daily reward dialog is open, its close is counted so a pending promote
             // dialog waits for it.
             if(MyCanvasController.instance._DailyReward()){
                 //Daily reward and promote cant show from home at same time
-                if((bool)DialogController.instance && (bool)DialogController.instance.current){
+                if(DialogController.instance && DialogController.instance.current){
                     DialogController.instance.current.onDialogClosed += OnFirstBatchDialogClosed;
                 }
                 FirstBatchShowingDialogCount ++;
             }else if(shouldShowPromoteDialog){
                 //Show Promote Dialog
                 showingPromote = true;
-                if((bool)PromoteController.Instance){
+                if(PromoteController.Instance){
                     PromoteController.Instance.ShowPromoteDialog();
                     PromoteController.Instance.ShowClaimFreeHintDialog();
                 }

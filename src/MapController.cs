@@ -49,7 +49,7 @@ public class MapController : BaseController
         if (!Prefs.hasPassGuide(6))
         {
             Prefs.setPassGuide(6);
-            var go = Instantiate(newSubworldGuidePrefab) as GameObject;
+            var go = Instantiate(newSubworldGuidePrefab);
             subGuideScript = go.GetComponent<SubGuideScript>();
         }
     }

@@ -125,7 +125,7 @@ public class SelectLevelController : BaseController {
                 positionY = -scrollContent.sizeDelta.y / 2;
             else
                 positionY = scrollContent.sizeDelta.y / 2 - scrollViewHight;
-            progress.fillAmount = (float)lvl / (float)totalLevel;
+            progress.fillAmount = (float)lvl / totalLevel;
         }
         else
         {

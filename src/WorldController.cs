@@ -181,7 +181,7 @@ public class WorldController : BaseController {
         // index.
         for (int i = 0; i < worldCount; i++)
         {
-            var worldObject = Instantiate(worldPrefab, scrollContent) as GameObject;
+            var worldObject = Instantiate(worldPrefab, scrollContent);
             WorldList.Add(worldObject);
         }
         worldScrollCtrl.worldList = WorldList;

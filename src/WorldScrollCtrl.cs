@@ -71,9 +71,9 @@ public class WorldScrollCtrl : MonoBehaviour
     {
         // Page width follows the canvas so one world fills the screen; content width is worldCount
         // pages.
-        baseWorldWidth = (canvasRect as RectTransform).sizeDelta.x;
-        worldCount = AppFacade.Instance.GetDataManager().WordData.WordInfo.worldCount; ;
-        (contentRect as RectTransform).sizeDelta = new Vector2(worldCount * baseWorldWidth, baseWorldHeight);
+        baseWorldWidth = canvasRect.sizeDelta.x;
+        worldCount = AppFacade.Instance.GetDataManager().WordData.WordInfo.worldCount;
+        contentRect.sizeDelta = new Vector2(worldCount * baseWorldWidth, baseWorldHeight);
         // colorList must hold at least worldCount colours, and worldList at least worldCount
         // entries.
         for (int i = 0; i < worldCount; i++)

@@ -45,7 +45,7 @@ public class WorldsPanel : BasePanel
             // Initialize.
             info.index = i;
 
-            GameObject item = Instantiate(infocard_worlds) as GameObject;
+            GameObject item = Instantiate(infocard_worlds);
             if (item == null)
             {
                 yield break;
@@ -60,7 +60,7 @@ public class WorldsPanel : BasePanel
             {
                 yield break;
             }
-            item.GetComponent<WorldsInfoCard>().Initialize(info);
+            worldsInfoCard.Initialize(info);
 
         }
     }
