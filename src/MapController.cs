@@ -46,9 +46,9 @@ public class MapController : BaseController
     void ReadyNewSubwordGuide()
     {
         // Guide flag 6 is set when the guide object is created, so it is created at most once.
-        if (!Prefs.hasPassGuide(6))
+        if (!Prefs.hasPassGuide(UserGuid.GuideNewSubworld))
         {
-            Prefs.setPassGuide(6);
+            Prefs.setPassGuide(UserGuid.GuideNewSubworld);
             var go = Instantiate(newSubworldGuidePrefab);
             subGuideScript = go.GetComponent<SubGuideScript>();
         }
@@ -111,7 +111,7 @@ public class MapController : BaseController
                     //每日挑战的时候才有一次引导
                     if (Language.settings.defaultLangCode == "EN")
                     {
-                        UserGuid.instance.ShowBoard(8, string.Empty);
+                        UserGuid.instance.ShowBoard(UserGuid.Daily2, string.Empty);
                         HomeController.TipsForButterFly = true;
                     }
                     CPlayerPrefs.SetBool("DailyHaveZhiYin", true);

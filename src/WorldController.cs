@@ -120,7 +120,7 @@ public class WorldController : BaseController {
 
             // The new-section hint appears only once, when the second section of the first world
             // opens and guide 6 has not been passed yet.
-            if (unlockWorld == 0 && unlockSubWorld == 1 && !Prefs.hasPassGuide(6))
+            if (unlockWorld == 0 && unlockSubWorld == 1 && !Prefs.hasPassGuide(UserGuid.GuideNewSubworld))
             {
                 ShowGuideBoard();
             }
@@ -157,13 +157,13 @@ public class WorldController : BaseController {
     private void ShowGuideBoard()
     {
         GuideNewSubworldBoard.SetActive(true);
-        Prefs.setPassGuide(6);
+        Prefs.setPassGuide(UserGuid.GuideNewSubworld);
     }
 
     public void HideGuideBoard()
     {
         GuideNewSubworldBoard.SetActive(false);
-        Prefs.setPassGuide(6);
+        Prefs.setPassGuide(UserGuid.GuideNewSubworld);
         Sound.instance.PlayButton(Sound.Button.Default);
     }
 
