@@ -46,7 +46,7 @@ public class ButtonListController : MonoBehaviour, IFireBaseListener
     public void OnValueChanged(object sender, ValueChangedEventArgs e)
     {
         FireBaseGragh.GetJsonFormFirebaseData(
-            $"{"androidGift"}/{FacebookController.FBUserID}"
+            $"androidGift/{FacebookController.FBUserID}"
             , SetGiftData);
     }
 
@@ -70,7 +70,7 @@ public class ButtonListController : MonoBehaviour, IFireBaseListener
     private void OnEnable()
     {
         EventDispatcher.AddEventListener(GlobalEvents.FaceBookLoginedSuccessful, OnFBLogined);
-        EventDispatcher.AddEventListener(GlobalEvents.FaceBookNeedRefreshGift, GetGiftDate);
+        EventDispatcher.AddEventListener(GlobalEvents.FaceBookNeedRefreshGift, GetGiftData);
 
         OnFBLogined();
 
@@ -89,7 +89,7 @@ public class ButtonListController : MonoBehaviour, IFireBaseListener
     private void OnDisable()
     {
         EventDispatcher.RemoveEventListener(GlobalEvents.FaceBookLoginedSuccessful, OnFBLogined);
-        EventDispatcher.RemoveEventListener(GlobalEvents.FaceBookNeedRefreshGift, GetGiftDate);
+        EventDispatcher.RemoveEventListener(GlobalEvents.FaceBookNeedRefreshGift, GetGiftData);
 
         if (FireBaseController.Instance == null)
             return;
@@ -98,19 +98,18 @@ public class ButtonListController : MonoBehaviour, IFireBaseListener
             FireBaseGragh.RemoveListener(this, FireBaseController.Instance.GetGiftPath());
         }
     }
-    void GetGiftDate()
+    void GetGiftData()
     {
         FireBaseGragh.GetJsonFormFirebaseData(
-            $"{"androidGift"}/{FacebookController.FBUserID}"
+            $"androidGift/{FacebookController.FBUserID}"
             , SetGiftData);
     }
     void SetGiftData(string result)
     {
         // Null or empty data resets the list to empty, which clears the inbox dot.
-        if (result != null && result != string.Empty && result != string.Empty)
+        if (result != null && result != string.Empty)
         {
-            var gifts = new List<Gift>();
-            gifts = JsonConvert.DeserializeObject<List<Gift>>(result);
+            var gifts = JsonConvert.DeserializeObject<List<Gift>>(result);
             FacebookController.Gifts = gifts;
             SetInboxTips(FacebookController.Gifts.Count);
         }
