@@ -78,7 +78,7 @@ public class HomeController : BaseController {
         if(MyCanvasController.instance){
             // While a daily reward dialog is open, its close is counted so a pending promote
             // dialog waits for it.
-            if(MyCanvasController.instance._DailyReward()){
+            if(MyCanvasController.instance.TryShowDailyReward()){
                 //Daily reward and promote cant show from home at same time
                 if(DialogController.instance && DialogController.instance.current){
                     DialogController.instance.current.onDialogClosed += OnFirstBatchDialogClosed;

@@ -178,12 +178,12 @@ public class MapController : BaseController
 
     IEnumerator SlideOpt(bool isIn, float delay = 0f)
     {
-        int slideSlideIndex = 0;
+        int slideSliceIndex = 0;
         ResetSlideSlice();
 
         yield return new WaitForSeconds(delay);
 
-        if (slideSlideIndex >= slideSliceNum.Length)
+        if (slideSliceIndex >= slideSliceNum.Length)
         {
             yield break;
         }
@@ -193,16 +193,16 @@ public class MapController : BaseController
             for (int i = 0; i < slideAniList.Length; i++)
             {
                 // Panels past the three groups are skipped and stay off screen.
-                if (slideSlideIndex >= slideSliceNum.Length)
+                if (slideSliceIndex >= slideSliceNum.Length)
                 {
                     continue;
                 }
-                slideSliceNum[slideSlideIndex]--;
+                slideSliceNum[slideSliceIndex]--;
                 slideAniList[i].DOLocalMoveX(0, 0.5f);
-                if (slideSliceNum[slideSlideIndex] <= 0)
+                if (slideSliceNum[slideSliceIndex] <= 0)
                 {
                     yield return new WaitForSeconds(0.15f);
-                    slideSlideIndex++;
+                    slideSliceIndex++;
                 }
             }
         }
@@ -210,16 +210,16 @@ public class MapController : BaseController
         {
             for (int i = 0; i < slideAniList.Length; i++)
             {
-                if (slideSlideIndex >= slideSliceNum.Length)
+                if (slideSliceIndex >= slideSliceNum.Length)
                 {
                     continue;
                 }
-                slideSliceNum[slideSlideIndex]--;
+                slideSliceNum[slideSliceIndex]--;
                 slideAniList[i].DOLocalMoveX(220, 0.3f);
-                if (slideSliceNum[slideSlideIndex] <= 0)
+                if (slideSliceNum[slideSliceIndex] <= 0)
                 {
                     yield return new WaitForSeconds(0.15f);
-                    slideSlideIndex++;
+                    slideSliceIndex++;
                 }
             }
         }

@@ -113,7 +113,7 @@ public class MyCanvasController : MonoBehaviour
     /// Shows the daily reward if one is due; true when a reward dialog opened. DailyReward opens
     /// none.
     /// </summary>
-    public bool _DailyReward()
+    public bool TryShowDailyReward()
     {
         DailyReward();
         return false;

@@ -223,10 +223,10 @@ public class SettingPanel : BasePanel
     public void OnClickEmail()
     {
         // Subject and body are left empty; only the recipient is filled in.
-        string s = string.Empty;
-        string b = string.Empty;
+        string subject = string.Empty;
+        string body = string.Empty;
         string emailAddress = "support@mail.example";
-        UnitySentEmail.Send(s, b, emailAddress);
+        UnitySentEmail.Send(subject, body, emailAddress);
         EventUtil.EventDispatcher.TriggerEvent<bool>(GlobalEvents.OnSettingSlideShow, false);
     }
     //   facebook button click

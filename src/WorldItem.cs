@@ -64,8 +64,8 @@ public class WorldItem : MonoBehaviour
             {
                 medal.SetActive(false);
                 playUnActive.gameObject.SetActive(false);
-                string tStr = string.Format("{0}_{1}_UnlockAni", world, subWorld);
-                if (!CPlayerPrefs.HasKey(tStr))
+                string key = string.Format("{0}_{1}_UnlockAni", world, subWorld);
+                if (!CPlayerPrefs.HasKey(key))
                 {
                     // Only the first time sub-world 1 of world 0 unlocks, the rate dialog is
                     // requested, and only if no other dialog is showing.
@@ -77,7 +77,7 @@ public class WorldItem : MonoBehaviour
                     StartCoroutine(ShowUnlockEffect());
                     // The key is set straight after starting the coroutine, so quitting mid-effect
                     // still counts as shown.
-                    CPlayerPrefs.SetBool(tStr, true);
+                    CPlayerPrefs.SetBool(key, true);
                 }
                 else
                 {
@@ -94,7 +94,7 @@ public class WorldItem : MonoBehaviour
                 string key = string.Format("{0}_{1}_WellDone", world, subWorld);
                 if (!CPlayerPrefs.HasKey(key))
                 {
-                    StartCoroutine(ShowMetalEffect());
+                    StartCoroutine(ShowMedalEffect());
                     CPlayerPrefs.SetBool(key, true);
                 }
                 playUnActive.gameObject.SetActive(false);
@@ -118,7 +118,7 @@ public class WorldItem : MonoBehaviour
         CUtils.LoadScene(2, true);
         Sound.instance.PlayButton(Sound.Button.Default);
     }
-    IEnumerator ShowMetalEffect()
+    IEnumerator ShowMedalEffect()
     {
         yield return new WaitForSeconds(0.2f);
         medalAnimator.enabled = true;
