@@ -26,7 +26,7 @@ public class HalfHintDialog : Dialog
         base.Close ();
         // One hour is 36,000,000,000 ticks of 100 ns each, so 2.5 hours yields 2 hours and 30
         // minutes.
-        System.TimeSpan span = new System.TimeSpan ((long) (_halfHintTime * 36000000000));
+        System.TimeSpan span = new System.TimeSpan ((long) (_halfHintTime * System.TimeSpan.TicksPerHour));
         AppFacade.Instance.GetDataManager ().SkillData.AddHintHalfTime (span.Hours, span.Minutes);
         AppFacade.Instance.GetDataManager ().SkillData.PurchaseHintHalfTime = System.DateTime.Now;
     }

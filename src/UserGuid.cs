@@ -96,7 +96,7 @@ public class UserGuid : MonoBehaviour {
 			TogetherCanvasGroup.alpha = 1f;
 			TogetherCanvasGroup.blocksRaycasts = true;
 			// Board 8 (Daily2) keeps the line drawer hidden after closing.
-			if (ShowBoardIndex != 8) {
+			if (ShowBoardIndex != Daily2) {
 					EventDispatcher.TriggerEvent<bool>(GlobalEvents.LineDrawerShow,true);
 			}
 
