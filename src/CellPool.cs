@@ -38,8 +38,7 @@ public class CellPool : MonoBehaviour
     {
         if (unUsedCellList.Count > 0)
         {
-            Cell cell = null;
-            cell = unUsedCellList[0];
+            Cell cell = unUsedCellList[0];
             // Taken out of the list so the same cell is never handed out twice.
             unUsedCellList.Remove(cell);
             return cell;

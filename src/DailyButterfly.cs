@@ -23,9 +23,6 @@ public class Butterfly : MonoBehaviour {
 		recttransform.anchorMax = Vector2.one * 0.5f;
         recttransform.anchorMin = Vector2.one * 0.5f;
 
-       	recttransform.anchorMax = Vector2.one * 0.5f;
-        recttransform.anchorMin = Vector2.one * 0.5f;
-
         recttransform.sizeDelta = parenTransform.sizeDelta;
         // Passing false keeps the local values set above when the butterfly moves to the second
         // base canvas.

@@ -102,7 +102,7 @@ public class ExtraWordBox : MonoBehaviour
         Vector3[] waypoints = { coinsStartTrans.position, middlePoint, rubyBalance.position };
         for (int i = 0; i < 5; i++)
         {
-            GameObject gameObj = Instantiate(rubyFly) as GameObject;
+            GameObject gameObj = Instantiate(rubyFly);
             gameObj.transform.position = waypoints[0];
             gameObj.transform.localScale = 0.5f * Vector3.one;
 

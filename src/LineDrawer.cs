@@ -72,7 +72,7 @@ public class LineDrawer : MonoBehaviour
 	{
 		// Input is ignored unless the Game canvas is up, no dialog is showing and letters are laid
 		// out. The last check keeps GetNearestPosition from returning -1.
-		if (MyCanvasController.instance == null || MyCanvasController.instance.GetCurrentCanvasType() != MyCanvasType.Game || ((bool)DialogController.instance && DialogController.instance.IsDialogShowing()) || letterPositions.Count == 0 || textPreview == null)
+		if (MyCanvasController.instance == null || MyCanvasController.instance.GetCurrentCanvasType() != MyCanvasType.Game || (DialogController.instance && DialogController.instance.IsDialogShowing()) || letterPositions.Count == 0 || textPreview == null)
 		{
 			return;
 		}
@@ -116,7 +116,7 @@ public class LineDrawer : MonoBehaviour
 			// pointer either way.
 			if (Vector3.Distance(b, mousePoint) < RADIUS)
 			{
-				if ((bool)WordRegion.instance && (bool)UserGuid.instance && UserGuid.instance.isShow)
+				if (WordRegion.instance && UserGuid.instance && UserGuid.instance.isShow)
 				{
 					UserGuid.instance.StopGuide();
 				}
@@ -156,12 +156,12 @@ public class LineDrawer : MonoBehaviour
 		{
 			// ResetLetterScale and CheckAnswer read currentIndexes, so both run before the lists
 			// are cleared.
-			if ((bool)Pan.instance)
+			if (Pan.instance)
 			{
 				Pan.instance.HideFakeImage();
 			}
 			ResetLetterScale();
-			if (currentIndexes.Count != 0 && (bool)WordRegion.instance)
+			if (currentIndexes.Count != 0 && WordRegion.instance)
 			{
 				WordRegion.instance.CheckAnswer(textPreview.GetText(), currentIndexes);
 			}

@@ -12,8 +12,7 @@ public class PanLetterPool : MonoBehaviour {
 	public PanLetter GetPanLetter(){
 
 		if(unUsedPanLetterList.Count > 0){
-			PanLetter _available = null;
-			_available = unUsedPanLetterList[0];
+			PanLetter _available = unUsedPanLetterList[0];
 			// The taken tile is removed from the list, so the same instance is never handed out
 			// twice.
 			unUsedPanLetterList.Remove (_available);

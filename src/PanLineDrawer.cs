@@ -23,7 +23,7 @@ public class PanLineDrawer : MonoBehaviour
         get
         {
             return canControl && pan.letters.Count > 0
-                && !((bool)DialogController.instance && DialogController.instance.IsDialogShowing());
+                && !(DialogController.instance && DialogController.instance.IsDialogShowing());
         }
     }
 

@@ -46,7 +46,7 @@ public class StoneClickDialog : Dialog
 
         pic.overrideSprite = DailySelectController.instance.CurrentClickSprite;
         // ToUpper hides the mixed casing in the array, e.g. "Humor" shows as "HUMOR".
-        textTheme.text = theme[id].ToUpper().ToString();
-        textThemedes.text = theme_des[id].ToString();
+        textTheme.text = theme[id].ToUpper();
+        textThemedes.text = theme_des[id];
     }
 }

@@ -100,7 +100,7 @@ public class WinDialog : Dialog
 		DoFriendsAnimator();
 		// StartCoroutine fails on an inactive object, so the fade sequence only starts while the
 		// dialog is shown.
-		if ((bool)base.gameObject && base.gameObject.activeSelf)
+		if (gameObject && gameObject.activeSelf)
 		{
 			Win_anicoroutine = StartCoroutine(AppearProgress());
 		}
@@ -145,7 +145,7 @@ public class WinDialog : Dialog
 
 	private void UpdateFBData()
 	{
-		if (!FB.IsLoggedIn || !(bool)FireBaseController.Instance || !FireBaseController.Instance.isLogIn)
+		if (!FB.IsLoggedIn || !FireBaseController.Instance || !FireBaseController.Instance.isLogIn)
 		{
 			return;
 		}
