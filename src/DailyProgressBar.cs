@@ -56,7 +56,7 @@ public class DailyProgressBar : MonoBehaviour
     /// <summary>
     /// Stars earned so far, 0 to 3.
     /// </summary>
-    public int GetCurrentCatchedNums()
+    public int GetCurrentStars()
     {
         int stars = 0;
         for (int i = 1; i <= 3; i++)
@@ -72,7 +72,7 @@ public class DailyProgressBar : MonoBehaviour
     /// <summary>
     /// Butterflies caught today.
     /// </summary>
-    public int getLengthA()
+    public int GetCatchedCount()
     {
         return CatchedCount;
     }
@@ -91,7 +91,7 @@ public class DailyProgressBar : MonoBehaviour
     {
         fillImage.fillAmount = totalCount == 0 ? 0f : Mathf.Clamp01((float)CatchedCount / totalCount);
         catchedText.text = CatchedCount + "/" + totalCount;
-        int stars = GetCurrentCatchedNums();
+        int stars = GetCurrentStars();
         for (int i = 0; i < starObjects.Length; i++)
         {
             starObjects[i].SetActive(i < stars);

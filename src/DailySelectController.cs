@@ -391,7 +391,7 @@ public class DailySelectController : BaseController
     public void PlayerWinThisLevel()
     {
         DateTime dateTime = DateTime.Now;
-        CUtils.SetDailyStars(dateTime.Year, dateTime.Month, dateTime.Day, FindObjectOfType<DailyProgressBar>().GetCurrentCatchedNums());
+        CUtils.SetDailyStars(dateTime.Year, dateTime.Month, dateTime.Day, FindObjectOfType<DailyProgressBar>().GetCurrentStars());
         GlobalGameValue.instance.isDailyLevel = false;
     }
 

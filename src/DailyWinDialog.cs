@@ -85,9 +85,9 @@ public class DailyWinDialog : Dialog
 
         // The caught count read here is taken before DailyProgressBar.Win runs below. It sets how
         // many stars show and is passed to the star effect.
-        num = DailyProgressBar.instance.GetCurrentCatchedNums();
+        num = DailyProgressBar.instance.GetCurrentStars();
         endscore = PlayerScore.Playerscore;
-        GetFlowersText.text ="x" + DailyProgressBar.instance.getLengthA();
+        GetFlowersText.text ="x" + DailyProgressBar.instance.GetCatchedCount();
         GetCoinsText.text = "x" + 25;
 
         MainController.instance.HandleShouldHide(true);

@@ -144,9 +144,9 @@ namespace PlayLogic
         {
             oldScore = PlayerScore.All_PlayerScore;
             // The star count comes from the progress bar before Win() is called on it.
-            num = dailyProgressBar.GetCurrentCatchedNums();
+            num = dailyProgressBar.GetCurrentStars();
             endscore = PlayerScore.Playerscore;
-            GetFlowersText.text = "x" + dailyProgressBar.getLengthA();
+            GetFlowersText.text = "x" + dailyProgressBar.GetCatchedCount();
             // Shows 25, matching the amount credited in ClaimCoroutine.
             GetCoinsText.text = "x" + 25;
             AppFacade.Instance.GetDataManager().ProcessData.dailyGetStar = num;
@@ -164,7 +164,7 @@ namespace PlayLogic
         private void SaveTodayData()
         {
             DateTime time = DateTime.Now;
-            CUtils.SetDailyStars(time.Year, time.Month, time.Day,dailyProgressBar.GetCurrentCatchedNums());
+            CUtils.SetDailyStars(time.Year, time.Month, time.Day,dailyProgressBar.GetCurrentStars());
         }
 
         //顶部日期以下部分 顺序渐入
