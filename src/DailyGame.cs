@@ -307,7 +307,7 @@ public class DailyGame : BaseGame {
 
     public override bool CheckAnswer(string word)
     {
-        bool isCombo = false; 
+        bool catchesButterfly = false; 
         int index = gameLevelData.answerList.IndexOf(word);
         if (index != -1)
         { 
@@ -332,7 +332,7 @@ public class DailyGame : BaseGame {
                     if (item.hasButterfly || item.overLappingCell.Exists(twin => twin.hasButterfly))
                     {
                         // Finding a word over the butterfly's square catches it.
-                        isCombo = true;
+                        catchesButterfly = true;
                     }
 
                     item.AnswerAnimate(i); 
@@ -351,7 +351,7 @@ public class DailyGame : BaseGame {
                     answerHasFindIndex.Add(idx);
                 }
 
-                if (isCombo)
+                if (catchesButterfly)
                 {
                     ButterflyBeCatched();
                 }

@@ -270,8 +270,8 @@ public class SpecificHint : HintBase
             bool showPromote = false;
             // Players tagged user_free see a promotion first; the shop opens only if no promotion
             // was shown.
-            bool isCoinFree =  AppFacade.Instance.GetDataManager().BusinessData.PlayerTag.Equals(PlayerTagEnum.user_free.ToString());
-            if(isCoinFree)
+            bool isFreeUser =  AppFacade.Instance.GetDataManager().BusinessData.PlayerTag.Equals(PlayerTagEnum.user_free.ToString());
+            if(isFreeUser)
             {
                 showPromote = PromoteController.Instance.ShowPromoteDialog();
             }

@@ -274,13 +274,13 @@ public class WinDialog : Dialog
 			}
 			// Ranks are one plus the number of friends strictly ahead: three friends above
 			// oldScore gives rank 4 before, and fewer above newScore gives the rank after.
-			List<FBFriendItem> list = listfb_noself.FindAll((FBFriendItem x) => x.GetScore() > oldScore);
-			List<FBFriendItem> list2 = listfb_noself.FindAll((FBFriendItem x) => x.GetScore() > newScore);
-			List<FBFriendItem> colors = listfb_noself.OrderBy((FBFriendItem x) => x.GetScore()).ToList();
+			List<FBFriendItem> aboveOld = listfb_noself.FindAll((FBFriendItem x) => x.GetScore() > oldScore);
+			List<FBFriendItem> aboveNew = listfb_noself.FindAll((FBFriendItem x) => x.GetScore() > newScore);
+			List<FBFriendItem> ordered = listfb_noself.OrderBy((FBFriendItem x) => x.GetScore()).ToList();
 			// A single friend or none shows rank 1 with no list.
-			if (colors.Count > 1 && list != null && list2 != null)
+			if (ordered.Count > 1 && aboveOld != null && aboveNew != null)
 			{
-				_winFriendComp.StartFunc(list.Count + 1, list2.Count + 1, colors);
+				_winFriendComp.StartFunc(aboveOld.Count + 1, aboveNew.Count + 1, ordered);
 			}
 			else if (_winFriendComp != null)
 			{
