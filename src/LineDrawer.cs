@@ -197,13 +197,13 @@ public class LineDrawer : MonoBehaviour
 		{
 			num = indexes.Count - 1;
 		}
-		int num2 = indexes[num];
-		if (num2 >= letterList.Count)
+		int letterIndex = indexes[num];
+		if (letterIndex >= letterList.Count)
 		{
-			num2 = letterList.Count - 1;
+			letterIndex = letterList.Count - 1;
 		}
-		letterList[num2].GetComponent<Animator>().enabled = false;
-		letterList[num2].transform.DOScale(1.2f, 0.2f);
+		letterList[letterIndex].GetComponent<Animator>().enabled = false;
+		letterList[letterIndex].transform.DOScale(1.2f, 0.2f);
 	}
 
 	private void ResizeLetterSize(int index)
@@ -213,12 +213,12 @@ public class LineDrawer : MonoBehaviour
 		{
 			num = indexes.Count - 1;
 		}
-		int num2 = indexes[num];
-		if (num2 >= letterList.Count)
+		int letterIndex = indexes[num];
+		if (letterIndex >= letterList.Count)
 		{
-			num2 = letterList.Count - 1;
+			letterIndex = letterList.Count - 1;
 		}
-		letterList[num2].transform.DOScale(1f, 0.2f);
+		letterList[letterIndex].transform.DOScale(1f, 0.2f);
 	}
 
 	/// <summary>
@@ -262,14 +262,14 @@ public class LineDrawer : MonoBehaviour
 
 	private int GetNearestPosition(Vector3 point, List<Vector3> letters)
 	{
-		float num = float.MaxValue;
+		float minDistance = float.MaxValue;
 		int result = -1;
 		for (int i = 0; i < letters.Count; i++)
 		{
-			float num2 = Vector3.Distance(point, letters[i]);
-			if (num2 < num)
+			float distance = Vector3.Distance(point, letters[i]);
+			if (distance < minDistance)
 			{
-				num = num2;
+				minDistance = distance;
 				result = i;
 			}
 		}

@@ -110,16 +110,16 @@ public class MultiHint : HintBase
             return;
         }
         int coins = AppFacade.Instance.GetDataManager().CurrencyData.CurrentBalance;
-        int hintTenCost1 = AppFacade.Instance.GetDataManager().SkillData.MultiHintCost;
+        int cost = AppFacade.Instance.GetDataManager().SkillData.MultiHintCost;
         if (AppFacade.Instance.GetDataManager().SkillData.IsMultiHintHalfTime())
         {
             payType = HintPayType.SALE;
         }
-        _hint_Cost.text = hintTenCost1.ToString();
+        _hint_Cost.text = cost.ToString();
         tempCellList.Clear();
         // A free use allows the hint even when coins are short. Free uses are checked first at the
         // payment step.
-        if (coins >= hintTenCost1 || AppFacade.Instance.GetDataManager().SkillData.MultiHintRemainCount > 0)
+        if (coins >= cost || AppFacade.Instance.GetDataManager().SkillData.MultiHintRemainCount > 0)
         {
             cellsDictionary = _levelMaster.gamePtr.GetCellsDictionary();
             answerHasFindIndex = _levelMaster.gamePtr.GetAnswerHasFindIndex();
@@ -163,7 +163,7 @@ public class MultiHint : HintBase
             }
             else
             {
-                AppFacade.Instance.GetDataManager().CurrencyData.DebitBalance(hintTenCost1);
+                AppFacade.Instance.GetDataManager().CurrencyData.DebitBalance(cost);
             }
             // The grid update only happens when some cell was revealed, but payment and reporting
             // happen even with none.
