@@ -288,7 +288,7 @@ public class DailySelectController : BaseController
                 if (CUtils.GetTodayisnotPlayed(year, month, currentmonth[i]))
                 {
                     SetTodayState(false);
-                    SetToadyStars(TodayGameObject, CUtils.GetDailyStars(year, month, currentmonth[i]));
+                    SetTodayStars(TodayGameObject, CUtils.GetDailyStars(year, month, currentmonth[i]));
                 }
                 else
                 {
@@ -367,7 +367,7 @@ public class DailySelectController : BaseController
         }
     }
 
-    private void SetToadyStars(Image starImage, int nums)
+    private void SetTodayStars(Image starImage, int nums)
     {
         MapDailyTodayStars mdts = starImage.GetComponent<MapDailyTodayStars>();
         if(mdts)

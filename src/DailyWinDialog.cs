@@ -59,7 +59,7 @@ public class DailyWinDialog : Dialog
         UpdateFBData();
 
         StartCoroutine(AppearProgress());
-        StartCoroutine(DoProgerssBarIncrease());
+        StartCoroutine(DoProgressBarIncrease());
     }
 
     private void UpdateFBData()
@@ -178,7 +178,7 @@ public class DailyWinDialog : Dialog
         }
     }
 
-    IEnumerator DoProgerssBarIncrease()
+    IEnumerator DoProgressBarIncrease()
     {
         TotalText.text = string.Format("{0}",oldScore);
         yield return new WaitForSeconds(2.1f);

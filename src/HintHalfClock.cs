@@ -38,8 +38,8 @@ public class HintHalfClock : MonoBehaviour
 	public TimeSpan CheckHintHalf()
 	{
 		DateTime now = DateTime.Now;
-		DateTime DestTiem = DataManager.Instance.PlayerData.HintHalfTime;
-		TimeSpan timeSpan = DestTiem.Subtract(now);
+		DateTime DestTime = DataManager.Instance.PlayerData.HintHalfTime;
+		TimeSpan timeSpan = DestTime.Subtract(now);
 		if (timeSpan.TotalSeconds > 0.0)
 		{
 			HintText.text = 25.ToString();

@@ -35,7 +35,7 @@ public class ItemPool : MonoBehaviour
         return butterfly;
     }
 
-    public void RetureButterFly(ButterFly butterfly)
+    public void ReturnButterFly(ButterFly butterfly)
     {
         // Once five objects are idle, any further returned object is destroyed instead of kept.
         if (unUsedButterFlyList.Count < ButterflyListCount)

@@ -411,7 +411,7 @@ public class MainController : BaseController
             // appearing.
             Timer.Schedule(this, 2.5f, delegate
             {
-                UserGuid.instance.AnswerWord = WordRegion.instance.GetFristNoShowedWord(); // 让引导知道第一个字母是哪个
+                UserGuid.instance.AnswerWord = WordRegion.instance.GetFirstNoShowedWord(); // 让引导知道第一个字母是哪个
                 UserGuid.instance.StartGuide();
             });
         }

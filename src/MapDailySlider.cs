@@ -85,10 +85,10 @@ public class MapDailySlider : MonoBehaviour
 
         Sound.instance.Play(Sound.Others.PanelShow);
 
-        StartCoroutine(hideBanenr());
+        StartCoroutine(hideBanner());
     }
 
-    IEnumerator hideBanenr()
+    IEnumerator hideBanner()
     {
         yield return new WaitForSeconds(0.01f);
         EventDispatcher.TriggerEvent(GlobalEvents.HideBanner);

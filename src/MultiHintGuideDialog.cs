@@ -95,7 +95,7 @@ public class MultiHintGuideDialog :Dialog
         foreach (var item in AnimateCellList)
         {
             item.ShowHint(HintIconTransform, HintType.MultiHint);
-            Transform muliDownTrans = item.multiDownEffect.transform;
+            Transform multiDownTrans = item.multiDownEffect.transform;
 
             // Scales against an 80-unit reference cell, so 60 / 80 gives 0.75.
             Vector3 scale = Vector3.one * (_cellSize / 80);
@@ -104,7 +104,7 @@ public class MultiHintGuideDialog :Dialog
 
             item.specificSelectEffect.transform.localScale = scale;
 
-            muliDownTrans.localScale = scale;
+            multiDownTrans.localScale = scale;
         }
     }
 

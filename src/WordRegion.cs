@@ -66,7 +66,7 @@ public class WordRegion : MonoBehaviour
         OnlyCheckComplete();
     }
 
-    public string GetFristNoShowedWord()
+    public string GetFirstNoShowedWord()
     {
         LineWord line = lines.Find(x => !x.isShown);
         return line == null ? string.Empty : line.answer;

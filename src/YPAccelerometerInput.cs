@@ -19,9 +19,9 @@ public class YPAccelerometerInput : MonoBehaviour {
 
 	void Update () {
 
-		float moveX = getProperAisValue (Input.acceleration.x, UnityMaxX, acceleratorMaxX);
+		float moveX = getProperAxisValue (Input.acceleration.x, UnityMaxX, acceleratorMaxX);
 		// The z tilt drives the Y position.
-		float moveZ = getProperAisValue (Input.acceleration.z, UnityMaxY, acceleratorMaxY);
+		float moveZ = getProperAxisValue (Input.acceleration.z, UnityMaxY, acceleratorMaxY);
 
 		this.transform.SetX(moveX);
 
@@ -36,7 +36,7 @@ public class YPAccelerometerInput : MonoBehaviour {
 	/// Clamps the magnitude to max, scales it into 0..UMx and restores the sign; input -1.5 with
 	/// max 1 and UMx 0.1 gives -0.1.
 	/// </summary>
-	private float getProperAisValue(float inputValue, float UMx, float max){
+	private float getProperAxisValue(float inputValue, float UMx, float max){
 		float moveAmount = 0.0f;
 		float inputValueAbs = System.Math.Abs (inputValue);
 		if (inputValueAbs > max) {

@@ -72,7 +72,7 @@ namespace PlayLogic
             DoFriendsAnimator(_winFriendComp, oldScore, newScore);
             UpdateFBData();
             StartCoroutine(AppearProgress());
-            StartCoroutine(DoProgerssBarIncrease());
+            StartCoroutine(DoProgressBarIncrease());
             Sound.instance.Play(Sound.Others.PanelShow,1);
 
             AppFacade.Instance.GetDataSyncManager().OnCompleteLevel();
@@ -245,7 +245,7 @@ namespace PlayLogic
         }
 
         //星星进度条增长数字
-        private IEnumerator DoProgerssBarIncrease()
+        private IEnumerator DoProgressBarIncrease()
         {
             TotalText.text = $"{oldScore}";
             // The delay matches AppearProgress, so counting starts near the shake.
