@@ -223,13 +223,13 @@ namespace PlayLogic
                 // Rank is 1 plus the number of friends scoring above the player, before and after
                 // this win. For example, 3 friends above the old score and 1 above the new one
                 // give rank 4 to rank 2.
-                List<FBFriendItem> old = allFriends.FindAll(x => x.GetScore() > oldScore);
-                List<FBFriendItem> New = allFriends.FindAll(x => x.GetScore() > newScore);
-                List<FBFriendItem> Order = allFriends.OrderBy(x => x.GetScore()).ToList();
+                List<FBFriendItem> aboveOld = allFriends.FindAll(x => x.GetScore() > oldScore);
+                List<FBFriendItem> aboveNew = allFriends.FindAll(x => x.GetScore() > newScore);
+                List<FBFriendItem> ordered = allFriends.OrderBy(x => x.GetScore()).ToList();
                 // With fewer than two other friends, rank 1 is shown with no list.
-                if (Order.Count > 1)
+                if (ordered.Count > 1)
                 {
-                    _winFriendComp.StartFunc(old.Count + 1, New.Count + 1, Order);
+                    _winFriendComp.StartFunc(aboveOld.Count + 1, aboveNew.Count + 1, ordered);
                 }
                 else
                 {
