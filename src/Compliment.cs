@@ -37,21 +37,21 @@ public class Compliment : MonoBehaviour
 
     }
 
-    public void showComboNum(int correcTimes)
+    public void showComboNum(int correctTimes)
     {
 		// Flying combo numbers appear only on the last level or the daily level.
 		if (DataManager.Instance.LevelData.IsLastLevel() || GlobalGameValue.instance.isDailyLevel)
 		{
-			StartCoroutine(ShowComboNum(correcTimes));
+			StartCoroutine(ShowComboNum(correctTimes));
 		}
     }
 
-    IEnumerator ShowComboNum(int correcTimes)
+    IEnumerator ShowComboNum(int correctTimes)
     {
         yield return new WaitForSeconds(0.8f);
-        // Sprite index is correcTimes minus two, capped at 6, so correcTimes of 2 to 7 or more
+        // Sprite index is correctTimes minus two, capped at 6, so correctTimes of 2 to 7 or more
         // picks sprites 0 to 5. A value of 1 or less gives a negative index.
-        int score = correcTimes-1;
+        int score = correctTimes-1;
         if(score>6)
         {
             score = 6;

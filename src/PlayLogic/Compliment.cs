@@ -38,7 +38,7 @@ namespace PlayLogic
             }
         }
 
-        public void showComboNum(int correcTimes)
+        public void showComboNum(int correctTimes)
         {
             // Counted only when the combo number is shown, since only its animation decrements
             // the count.
@@ -46,17 +46,17 @@ namespace PlayLogic
                 || AppFacade.Instance.GetDataManager().LevelData.gameMode == LevelData.GameMode.Daily)
             {
                 addScoreCount++;
-                StartCoroutine(ShowComboNum(correcTimes));
+                StartCoroutine(ShowComboNum(correctTimes));
             }
         }
 
-        private IEnumerator ShowComboNum(int correcTimes)
+        private IEnumerator ShowComboNum(int correctTimes)
         {
             yield return new WaitForSeconds(0.8f);
 
             // The sprite index is correctTimes - 2, capped at 5. For example, 3 correct gives
             // sprite 1 and 10 correct gives sprite 5. A value of 1 or less gives a negative index.
-            int score = correcTimes - 1;
+            int score = correctTimes - 1;
             if (score > 6)
             {
                 score = 6;
