@@ -151,7 +151,7 @@ public class WinDialog : Dialog
 		}
 		// Returns early when there is no Facebook user id, so the player's own entry is never
 		// uploaded or re-added to the friend list without one.
-		if (FacebookController.FBUserID == string.Empty || FacebookController.FBUserID == string.Empty || FacebookController.FBUserID == null)
+		if (FacebookController.FBUserID == string.Empty || FacebookController.FBUserID == null)
 		{
 			return;
 		}
