@@ -288,7 +288,7 @@ public class DailySelectController : BaseController
                 if (CUtils.IsDailyPlayed(year, month, currentmonth[i]))
                 {
                     SetTodayState(false);
-                    SetToadyStars(TodayGameObject, CUtils.GetDailyStars(year, month, currentmonth[i]));
+                    SetTodayStars(TodayGameObject, CUtils.GetDailyStars(year, month, currentmonth[i]));
                 }
                 else
                 {
@@ -367,7 +367,7 @@ public class DailySelectController : BaseController
         }
     }
 
-    private void SetToadyStars(Image starImage, int nums)
+    private void SetTodayStars(Image starImage, int nums)
     {
         MapDailyTodayStars mdts = starImage.GetComponent<MapDailyTodayStars>();
         if(mdts)
@@ -391,7 +391,7 @@ public class DailySelectController : BaseController
     public void PlayerWinThisLevel()
     {
         DateTime dateTime = DateTime.Now;
-        CUtils.SetDailyStars(dateTime.Year, dateTime.Month, dateTime.Day, FindObjectOfType<DailyProgressBar>().GetCurrentCatchedNums());
+        CUtils.SetDailyStars(dateTime.Year, dateTime.Month, dateTime.Day, FindObjectOfType<DailyProgressBar>().GetCurrentStars());
         GlobalGameValue.instance.isDailyLevel = false;
     }
 

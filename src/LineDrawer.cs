@@ -72,7 +72,7 @@ public class LineDrawer : MonoBehaviour
 	{
 		// Input is ignored unless the Game canvas is up, no dialog is showing and letters are laid
 		// out. The last check keeps GetNearestPosition from returning -1.
-		if (MyCanvasController.instance == null || MyCanvasController.instance.GetCurrentCanvasType() != MyCanvasType.Game || ((bool)DialogController.instance && DialogController.instance.IsDialogShowing()) || letterPositions.Count == 0 || textPreview == null)
+		if (MyCanvasController.instance == null || MyCanvasController.instance.GetCurrentCanvasType() != MyCanvasType.Game || (DialogController.instance && DialogController.instance.IsDialogShowing()) || letterPositions.Count == 0 || textPreview == null)
 		{
 			return;
 		}
@@ -116,7 +116,7 @@ public class LineDrawer : MonoBehaviour
 			// pointer either way.
 			if (Vector3.Distance(b, mousePoint) < RADIUS)
 			{
-				if ((bool)WordRegion.instance && (bool)UserGuid.instance && UserGuid.instance.isShow)
+				if (WordRegion.instance && UserGuid.instance && UserGuid.instance.isShow)
 				{
 					UserGuid.instance.StopGuide();
 				}
@@ -156,12 +156,12 @@ public class LineDrawer : MonoBehaviour
 		{
 			// ResetLetterScale and CheckAnswer read currentIndexes, so both run before the lists
 			// are cleared.
-			if ((bool)Pan.instance)
+			if (Pan.instance)
 			{
 				Pan.instance.HideFakeImage();
 			}
 			ResetLetterScale();
-			if (currentIndexes.Count != 0 && (bool)WordRegion.instance)
+			if (currentIndexes.Count != 0 && WordRegion.instance)
 			{
 				WordRegion.instance.CheckAnswer(textPreview.GetText(), currentIndexes);
 			}
@@ -197,13 +197,13 @@ public class LineDrawer : MonoBehaviour
 		{
 			num = indexes.Count - 1;
 		}
-		int num2 = indexes[num];
-		if (num2 >= letterList.Count)
+		int letterIndex = indexes[num];
+		if (letterIndex >= letterList.Count)
 		{
-			num2 = letterList.Count - 1;
+			letterIndex = letterList.Count - 1;
 		}
-		letterList[num2].GetComponent<Animator>().enabled = false;
-		letterList[num2].transform.DOScale(1.2f, 0.2f);
+		letterList[letterIndex].GetComponent<Animator>().enabled = false;
+		letterList[letterIndex].transform.DOScale(1.2f, 0.2f);
 	}
 
 	private void ResizeLetterSize(int index)
@@ -213,12 +213,12 @@ public class LineDrawer : MonoBehaviour
 		{
 			num = indexes.Count - 1;
 		}
-		int num2 = indexes[num];
-		if (num2 >= letterList.Count)
+		int letterIndex = indexes[num];
+		if (letterIndex >= letterList.Count)
 		{
-			num2 = letterList.Count - 1;
+			letterIndex = letterList.Count - 1;
 		}
-		letterList[num2].transform.DOScale(1f, 0.2f);
+		letterList[letterIndex].transform.DOScale(1f, 0.2f);
 	}
 
 	/// <summary>
@@ -262,14 +262,14 @@ public class LineDrawer : MonoBehaviour
 
 	private int GetNearestPosition(Vector3 point, List<Vector3> letters)
 	{
-		float num = float.MaxValue;
+		float minDistance = float.MaxValue;
 		int result = -1;
 		for (int i = 0; i < letters.Count; i++)
 		{
-			float num2 = Vector3.Distance(point, letters[i]);
-			if (num2 < num)
+			float distance = Vector3.Distance(point, letters[i]);
+			if (distance < minDistance)
 			{
-				num = num2;
+				minDistance = distance;
 				result = i;
 			}
 		}

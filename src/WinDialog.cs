@@ -100,7 +100,7 @@ public class WinDialog : Dialog
 		DoFriendsAnimator();
 		// StartCoroutine fails on an inactive object, so the fade sequence only starts while the
 		// dialog is shown.
-		if ((bool)base.gameObject && base.gameObject.activeSelf)
+		if (gameObject && gameObject.activeSelf)
 		{
 			Win_anicoroutine = StartCoroutine(AppearProgress());
 		}
@@ -145,13 +145,13 @@ public class WinDialog : Dialog
 
 	private void UpdateFBData()
 	{
-		if (!FB.IsLoggedIn || !(bool)FireBaseController.Instance || !FireBaseController.Instance.isLogIn)
+		if (!FB.IsLoggedIn || !FireBaseController.Instance || !FireBaseController.Instance.isLogIn)
 		{
 			return;
 		}
 		// Returns early when there is no Facebook user id, so the player's own entry is never
 		// uploaded or re-added to the friend list without one.
-		if (FacebookController.FBUserID == string.Empty || FacebookController.FBUserID == string.Empty || FacebookController.FBUserID == null)
+		if (FacebookController.FBUserID == string.Empty || FacebookController.FBUserID == null)
 		{
 			return;
 		}
@@ -274,13 +274,13 @@ public class WinDialog : Dialog
 			}
 			// Ranks are one plus the number of friends strictly ahead: three friends above
 			// oldScore gives rank 4 before, and fewer above newScore gives the rank after.
-			List<FBFriendItem> list = listfb_noself.FindAll((FBFriendItem x) => x.GetScore() > oldScore);
-			List<FBFriendItem> list2 = listfb_noself.FindAll((FBFriendItem x) => x.GetScore() > newScore);
-			List<FBFriendItem> colors = listfb_noself.OrderBy((FBFriendItem x) => x.GetScore()).ToList();
+			List<FBFriendItem> aboveOld = listfb_noself.FindAll((FBFriendItem x) => x.GetScore() > oldScore);
+			List<FBFriendItem> aboveNew = listfb_noself.FindAll((FBFriendItem x) => x.GetScore() > newScore);
+			List<FBFriendItem> ordered = listfb_noself.OrderBy((FBFriendItem x) => x.GetScore()).ToList();
 			// A single friend or none shows rank 1 with no list.
-			if (colors.Count > 1 && list != null && list2 != null)
+			if (ordered.Count > 1 && aboveOld != null && aboveNew != null)
 			{
-				_winFriendComp.StartFunc(list.Count + 1, list2.Count + 1, colors);
+				_winFriendComp.StartFunc(aboveOld.Count + 1, aboveNew.Count + 1, ordered);
 			}
 			else if (_winFriendComp != null)
 			{

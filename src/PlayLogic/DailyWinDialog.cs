@@ -72,7 +72,7 @@ namespace PlayLogic
             DoFriendsAnimator(_winFriendComp, oldScore, newScore);
             UpdateFBData();
             StartCoroutine(AppearProgress());
-            StartCoroutine(DoProgerssBarIncrease());
+            StartCoroutine(DoProgressBarIncrease());
             Sound.instance.Play(Sound.Others.PanelShow,1);
 
             AppFacade.Instance.GetDataSyncManager().OnCompleteLevel();
@@ -144,9 +144,9 @@ namespace PlayLogic
         {
             oldScore = PlayerScore.All_PlayerScore;
             // The star count comes from the progress bar before Win() is called on it.
-            num = dailyProgressBar.GetCurrentCatchedNums();
+            num = dailyProgressBar.GetCurrentStars();
             endscore = PlayerScore.Playerscore;
-            GetFlowersText.text = "x" + dailyProgressBar.getLengthA();
+            GetFlowersText.text = "x" + dailyProgressBar.GetCatchedCount();
             // Shows 25, matching the amount credited in ClaimCoroutine.
             GetCoinsText.text = "x" + 25;
             AppFacade.Instance.GetDataManager().ProcessData.dailyGetStar = num;
@@ -164,7 +164,7 @@ namespace PlayLogic
         private void SaveTodayData()
         {
             DateTime time = DateTime.Now;
-            CUtils.SetDailyStars(time.Year, time.Month, time.Day,dailyProgressBar.GetCurrentCatchedNums());
+            CUtils.SetDailyStars(time.Year, time.Month, time.Day,dailyProgressBar.GetCurrentStars());
         }
 
         //顶部日期以下部分 顺序渐入
@@ -223,13 +223,13 @@ namespace PlayLogic
                 // Rank is 1 plus the number of friends scoring above the player, before and after
                 // this win. For example, 3 friends above the old score and 1 above the new one
                 // give rank 4 to rank 2.
-                List<FBFriendItem> old = allFriends.FindAll(x => x.GetScore() > oldScore);
-                List<FBFriendItem> New = allFriends.FindAll(x => x.GetScore() > newScore);
-                List<FBFriendItem> Order = allFriends.OrderBy(x => x.GetScore()).ToList();
+                List<FBFriendItem> aboveOld = allFriends.FindAll(x => x.GetScore() > oldScore);
+                List<FBFriendItem> aboveNew = allFriends.FindAll(x => x.GetScore() > newScore);
+                List<FBFriendItem> ordered = allFriends.OrderBy(x => x.GetScore()).ToList();
                 // With fewer than two other friends, rank 1 is shown with no list.
-                if (Order.Count > 1)
+                if (ordered.Count > 1)
                 {
-                    _winFriendComp.StartFunc(old.Count + 1, New.Count + 1, Order);
+                    _winFriendComp.StartFunc(aboveOld.Count + 1, aboveNew.Count + 1, ordered);
                 }
                 else
                 {
@@ -245,7 +245,7 @@ namespace PlayLogic
         }
 
         //星星进度条增长数字
-        private IEnumerator DoProgerssBarIncrease()
+        private IEnumerator DoProgressBarIncrease()
         {
             TotalText.text = $"{oldScore}";
             // The delay matches AppearProgress, so counting starts near the shake.
