@@ -125,7 +125,7 @@ public class InBoxItem : MonoBehaviour
         {
             if (req)
             {
-                cliamone = true;
+                claimDone = true;
 
             }
             else
@@ -142,9 +142,9 @@ public class InBoxItem : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if (cliamone)
+        if (claimDone)
         {
-            cliamone = false;
+            claimDone = false;
             StartCoroutine(GetCoinDialog());
             buton.interactable = true;
             EventUtil.EventDispatcher.TriggerEvent(GlobalEvents.FaceBookNeedRefreshGift);
@@ -163,7 +163,7 @@ public class InBoxItem : MonoBehaviour
     /// <summary>
     /// These flags are written by the Firebase callback and consumed once in Update.
     /// </summary>
-    bool cliamone = false;
+    bool claimDone = false;
     bool getFailed = false;
 
     IEnumerator GetCoinDialog()

@@ -122,8 +122,8 @@ public class SevenDaysAwardsController : MonoBehaviour
     {
         // Step is curve(progress)*0.02 + 0.005; the floor of 0.005 per frame keeps the scroll
         // moving at the end.
-        float deta = curve.Evaluate((scrollbar.value - values[index]) / distance) * 0.02f + 0.005f;
-        scrollbar.value -= deta;
+        float step = curve.Evaluate((scrollbar.value - values[index]) / distance) * 0.02f + 0.005f;
+        scrollbar.value -= step;
         yield return null;
     }
 

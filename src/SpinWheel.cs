@@ -35,7 +35,7 @@ public class SpinWheel : MonoBehaviour
     int awardIndex;
     int giftCoins;
     public static string lastReward = string.Empty;
-    private bool ClisckAds;
+    private bool clickedAds;
     public GameObject pointer;
     int total_probability;
     private void Awake()
@@ -44,7 +44,7 @@ public class SpinWheel : MonoBehaviour
         TogetherCanvasController.instance.scorePart.SetActive(false);
         PlayerPrefs.SetString("Dialy", "true");
         MainCanvas.worldCamera = Camera.main;
-        Button_Watchviedo.onClick.AddListener(() => { WatchViewBtnOnCliack(); });
+        Button_Watchviedo.onClick.AddListener(() => { WatchVideoBtnOnClick(); });
         Wheel.transform.DOScale(1, 0.5f);
     }
 
@@ -60,10 +60,10 @@ public class SpinWheel : MonoBehaviour
         }
     }
 
-    void WatchViewBtnOnCliack()
+    void WatchVideoBtnOnClick()
     {
         UnityReportData.AdDailyWheel();
-        ClisckAds = true;
+        clickedAds = true;
         Button_Watchviedo.gameObject.SetActive(false);
         Button_Close.gameObject.SetActive(false);
         // Wait time defaults to 30 when channel ad data is missing or not numeric.
@@ -258,7 +258,7 @@ public class SpinWheel : MonoBehaviour
         title.gameObject.SetActive(true);
         Button_Watchviedo.gameObject.SetActive(true);
         // After the ad spin only closing is offered; otherwise the watch-video button comes back.
-        if (ClisckAds)
+        if (clickedAds)
         {
             stopButton.gameObject.SetActive(false);
             Button_Watchviedo.gameObject.SetActive(false);
@@ -297,7 +297,7 @@ public class SpinWheel : MonoBehaviour
         LightEffect.SetActive(false);
         Button_Watchviedo.gameObject.SetActive(true);
         title.gameObject.SetActive(true);
-        if (ClisckAds)
+        if (clickedAds)
         {
             stopButton.gameObject.SetActive(false);
             Button_Watchviedo.gameObject.SetActive(false);
