@@ -12,12 +12,12 @@ public class CommentDialog : Dialog
 {
     public InputField input;
     private string comment = "app is bad, too much ad";
-    private int startCount;
+    private int starCount;
     private bool GiveCoin;
 
     public override void Show()
     {
-        startCount = dialogParams.getExtraInt("rateStarCount");
+        starCount = dialogParams.getExtraInt("rateStarCount");
 
         // Without source data GiveCoin stays false, so no gift is offered.
         if(AppFacade.Instance.GetDataManager().SourceData != null)
@@ -36,14 +36,14 @@ public class CommentDialog : Dialog
 
         platform = "android";
 
-        Log.Info(">>>> " + model + "-- " + osVersion + "-- " + startCount + "-- " + appVersion + "platform " + platform + "-- " + comment);
+        Log.Info(">>>> " + model + "-- " + osVersion + "-- " + starCount + "-- " + appVersion + "platform " + platform + "-- " + comment);
 
         JObject row = new JObject(
                 new JProperty("appVersion", appVersion),
                 new JProperty("model", model),
                 new JProperty("osVersion", osVersion),
                 new JProperty("platform", platform),
-                new JProperty("rate", startCount.ToString()),
+                new JProperty("rate", starCount.ToString()),
                 new JProperty("comment", comment)
             );
 
@@ -61,7 +61,7 @@ public class CommentDialog : Dialog
         Log.Info("give coin >>>> " + GiveCoin);
         // A gift is given only when the config allows it, it has not been given before, and the
         // rating is 4 or higher.
-        if (GiveCoin && !CPlayerPrefs.GetBool("rateGiveCoin",false) && startCount >= 4)
+        if (GiveCoin && !CPlayerPrefs.GetBool("rateGiveCoin",false) && starCount >= OldRateDialog.goodCount)
         {
             //reward
             DialogController.instance.ShowDialog(DialogType.RateGiftDialog, DialogShow.REPLACE_CURRENT, new DialogData(25, null), null);

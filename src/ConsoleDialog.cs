@@ -66,7 +66,7 @@ public class ConsoleDialog : Dialog
         // Remaining videos, found by taking the times already shown from the maximum; for example
         // 10 - 3 = 7.
         int adTimes = AppFacade.Instance.GetDataManager().BusinessData.ConfigData.ADsConfig.VideoMaxCount - AppFacade.Instance.GetDataManager().PlayerData.VideoShowTimes;
-        bool aioff = AppFacade.Instance.GetDataManager().AdData.IsHasConversionData;
+        bool hasConversionData = AppFacade.Instance.GetDataManager().AdData.IsHasConversionData;
         string aiMediaSource = AppFacade.Instance.GetDataManager().AdData.ChannelConversion;
         string aiCampainName = AppFacade.Instance.GetDataManager().AdData.ChannelGroupId;
         float money = AppFacade.Instance.GetDataManager().BusinessData.PlayerCostAllMoneyNums;
@@ -85,7 +85,7 @@ public class ConsoleDialog : Dialog
         strContentList.Add(MonoSingleton<zcode.AssetBundlePacker.AssetBundleManager>.Instance.Version.ToString());      
         strContentList.Add(adTimes.ToString());
         strContentList.Add(AppFacade.Instance.GetDataManager().BusinessData.ConfigData.ADsConfig.InterstitialMaxCount.ToString());
-        strContentList.Add(aioff.ToString());
+        strContentList.Add(hasConversionData.ToString());
         strContentList.Add(aiMediaSource);
         strContentList.Add(aiCampainName);
         strContentList.Add(money.ToString());
@@ -221,8 +221,8 @@ public class ConsoleDialog : Dialog
         AppFacade.Instance.GetEventQuestManager().RefreshItem();
     }
 
-    private void Addcoin(string level) {
-        AppFacade.Instance.GetDataManager().CurrencyData.CreditBalance(int.Parse(level));
+    private void Addcoin(string coins) {
+        AppFacade.Instance.GetDataManager().CurrencyData.CreditBalance(int.Parse(coins));
         Close();
     }
 

@@ -19,7 +19,7 @@ public class DialogOverlay : MonoBehaviour {
     /// Static, so only the first DialogOverlay to reach Start subscribes to the events. Later
     /// instances never listen.
     /// </summary>
-    private static bool finished = false;
+    private static bool subscribed = false;
 
     private void Awake(){
         overlay = GetComponent<Image>();
@@ -27,9 +27,9 @@ public class DialogOverlay : MonoBehaviour {
 
     void Start()
     {
-        if (!finished)
+        if (!subscribed)
         {
-            finished = true;
+            subscribed = true;
 
             rankStack.Clear();
             EventUtil.EventDispatcher.AddEventListener<float, int>(GlobalEvents.DialogOverlayShow, OnDialogOverlayShow);

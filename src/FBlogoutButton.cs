@@ -17,31 +17,31 @@ public class FBlogoutButton : MyButton
         {
             // A localized label may carry "Text^Size". For example, "Sign out^36" shows "Sign out"
             // at font size 36. A size part that is not an integer makes int.Parse throw.
-            string log = Language.Get("FBSignOut");
-            if (log.Contains("^"))
+            string signOut = Language.Get("FBSignOut");
+            if (signOut.Contains("^"))
             {
-                string[] list = log.Split('^');
+                string[] list = signOut.Split('^');
                 txt_name.text = list[0];
                 txt_name.fontSize = int.Parse(list[1]);
             }
             else
             {
-                txt_name.text = log;
+                txt_name.text = signOut;
             }
 
         }
         else
         {
-            string logout = Language.Get("FBSignIn");
-            if (logout.Contains("^"))
+            string signIn = Language.Get("FBSignIn");
+            if (signIn.Contains("^"))
             {
-                string[] list = logout.Split('^');
+                string[] list = signIn.Split('^');
                 txt_name.text = list[0];
                 txt_name.fontSize = int.Parse(list[1]);
             }
             else
             {
-                txt_name.text = logout;
+                txt_name.text = signIn;
             }
 
         }
@@ -56,31 +56,31 @@ public class FBlogoutButton : MyButton
     {
         if (FB.IsLoggedIn)
         {
-            string log = Language.Get("FBSignOut");
-            if (log.Contains("^"))
+            string signOut = Language.Get("FBSignOut");
+            if (signOut.Contains("^"))
             {
-                string[] list = log.Split('^');
+                string[] list = signOut.Split('^');
                 txt_name.text = list[0];
                 txt_name.fontSize = int.Parse(list[1]);
             }
             else
             {
-                txt_name.text = log;
+                txt_name.text = signOut;
             }
 
         }
         else
         {
-            string logout = Language.Get("FBSignIn");
-            if (logout.Contains("^"))
+            string signIn = Language.Get("FBSignIn");
+            if (signIn.Contains("^"))
             {
-                string[] list = logout.Split('^');
+                string[] list = signIn.Split('^');
                 txt_name.text = list[0];
                 txt_name.fontSize = int.Parse(list[1]);
             }
             else
             {
-                txt_name.text = logout;
+                txt_name.text = signIn;
             }
 
         }
@@ -99,16 +99,16 @@ public class FBlogoutButton : MyButton
             // After logout, the label flips to the sign-in text.
             FBLogin.FBLogout();
             ButtonClickFB.Instance.SetLogin();
-            string Logout = Language.Get("FBSignIn");
-            if (Logout.Contains("^"))
+            string signIn = Language.Get("FBSignIn");
+            if (signIn.Contains("^"))
             {
-                string[] list = Logout.Split('^');
+                string[] list = signIn.Split('^');
                 txt_name.text = list[0];
                 txt_name.fontSize = int.Parse(list[1]);
             }
             else
             {
-                txt_name.text = Logout;
+                txt_name.text = signIn;
             }
 
         }
@@ -127,16 +127,16 @@ public class FBlogoutButton : MyButton
             }
 
             // The label flips to sign-out on both paths, before the login outcome is known.
-            string Login = Language.Get("FBSignOut");
-            if (Login.Contains("^"))
+            string signOut = Language.Get("FBSignOut");
+            if (signOut.Contains("^"))
             {
-                string[] list = Login.Split('^');
+                string[] list = signOut.Split('^');
                 txt_name.text = list[0];
                 txt_name.fontSize = int.Parse(list[1]);
             }
             else
             {
-                txt_name.text = Login;
+                txt_name.text = signOut;
             }
         }
 

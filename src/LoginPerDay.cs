@@ -15,7 +15,7 @@ public class LoginPerDay
 
 		// A new calendar day is any nonzero difference. Dec 31 to Jan 1 gives 1 - 365 = -364,
 		// which still counts.
-		int lastDay = DateTime.Now.DayOfYear - AppFacade.Instance.GetDataManager().PlayerData.NearLoginTime.DayOfYear;
+		int dayDiff = DateTime.Now.DayOfYear - AppFacade.Instance.GetDataManager().PlayerData.NearLoginTime.DayOfYear;
 		// NearLoginTime is read here before Init overwrites it with now.
 		TimeSpan lastTime = DateTime.Now - AppFacade.Instance.GetDataManager ().PlayerData.NearLoginTime;
 
@@ -30,7 +30,7 @@ public class LoginPerDay
 		}
 
 		//玩家第二天登录游戏
-		if( lastDay != 0 ){
+		if( dayDiff != 0 ){
 			PlayerLoginPerDay ();
 		}
 

@@ -38,7 +38,7 @@ public class ShareRankDialog : Dialog
         AppFacade.Instance.GetResourceManager().LoadTexture(stringBuilder.ToString(), OnIconLoaded, 480, 252, true);
     }
 
-    void OnIconLoaded(string url, Texture2D textrue)
+    void OnIconLoaded(string url, Texture2D texture)
     {
         // Unity's == reports a destroyed image as null, so a download that finishes after the
         // dialog is gone is ignored.
@@ -48,7 +48,7 @@ public class ShareRankDialog : Dialog
 
         }
 
-        imagePhoto.texture = textrue;
+        imagePhoto.texture = texture;
 
     }
 

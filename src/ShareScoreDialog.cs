@@ -27,16 +27,16 @@ public class ShareScoreDialog : Dialog
         AppFacade.Instance.GetResourceManager().LoadTexture(stringBuilder.ToString(), OnIconLoaded, 480, 360, true);
     }
 
-    void OnIconLoaded(string url, Texture2D textrue)
+    void OnIconLoaded(string url, Texture2D texture)
     {
         // A destroyed image or a failed load leaves the current texture in place.
-        if (imagePhoto == null || textrue==null)
+        if (imagePhoto == null || texture==null)
         {
             return;
 
         }
 
-        imagePhoto.texture = textrue;
+        imagePhoto.texture = texture;
 
     }
 

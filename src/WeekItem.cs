@@ -162,11 +162,11 @@ public class WeekItem : MonoBehaviour
     /// <summary>
     /// 点击领取按钮
     /// </summary>
-    /// <param name="count"></param>
-    public void ClaimOnClick(int count)
+    /// <param name="day"></param>
+    public void ClaimOnClick(int day)
     {
-        // Uses the count argument to pick the card, so the clicked card need not be this one.
-        SevenDaysAwardsController.Instance.Days[count].SetStates(DayState.Seal);
+        // Uses the day argument to pick the card, so the clicked card need not be this one.
+        SevenDaysAwardsController.Instance.Days[day].SetStates(DayState.Seal);
         // Counts claims; reaching 7 in FlyCoin triggers the skin change, and repeated clicks on
         // one card add to it each time.
         PlayerPrefs.SetInt("GetGiftDay", PlayerPrefs.GetInt("GetGiftDay") + 1);
