@@ -219,7 +219,7 @@ public class FireBaseController : MonoBehaviour {
         return string.Format("{0}/{1}/{2}", "androidUserInfo", FacebookController.FBUserID, data);
     }
 
-    public void SendInvitedGift(string fromFBid, string type, Action<bool> rquAction = null)
+    public void SendInvitedGift(string fromFBid, string type, Action<bool> reqAction = null)
     {
         FBFriendItem friendData = new FBFriendItem();
 
@@ -240,11 +240,11 @@ public class FireBaseController : MonoBehaviour {
         _requestForm.AddField("time", CUtils.GetTimeStamp().ToString());
         _requestForm.AddField("photoUrl", friendData.photoUrl);
 
-        StartCoroutine(SendGet(_url, _requestForm, rquAction));
+        StartCoroutine(SendGet(_url, _requestForm, reqAction));
     }
 
     //普通send礼物
-    public void SendNormalGift(string toFBid, string type, Action<bool> rquAction = null)
+    public void SendNormalGift(string toFBid, string type, Action<bool> reqAction = null)
     {
         string pramData = "";
 
@@ -262,7 +262,7 @@ public class FireBaseController : MonoBehaviour {
         _requestForm.AddField("time", CUtils.GetTimeStamp().ToString());
         _requestForm.AddField("photoUrl", FacebookController.playerImgUrl);
 
-        StartCoroutine(SendGet(_url, _requestForm, rquAction));
+        StartCoroutine(SendGet(_url, _requestForm, reqAction));
 
         pramData += "id=" + toFBid;
         pramData += "&friend=" + FacebookController.FBUserID;
@@ -280,7 +280,7 @@ public class FireBaseController : MonoBehaviour {
     /// WWW with a WWWForm sends a POST. The callback gets false on any request error; the analytics
     /// report fires only on success.
     /// </summary>
-    IEnumerator SendGet(string _url, WWWForm formData, Action<bool> rquAction = null)
+    IEnumerator SendGet(string _url, WWWForm formData, Action<bool> reqAction = null)
     {
         WWW _getData = new WWW(_url, formData);
 
@@ -292,18 +292,18 @@ public class FireBaseController : MonoBehaviour {
         {
             Debug.Log("发送失败" + _getData.error);
 
-            if (rquAction != null)
+            if (reqAction != null)
             {
-                rquAction(false);
+                reqAction(false);
             }
         }
         else
         {
             Debug.Log("发送成功" + _getData.text);
 
-            if (rquAction != null)
+            if (reqAction != null)
             {
-                rquAction(true);
+                reqAction(true);
             }
 
             UnityReportData.FBSendGiftSucess();
@@ -321,7 +321,7 @@ public class FireBaseController : MonoBehaviour {
     /// CheckFakeFriends passes no callback, so only the fetch that follows a successful reply has
     /// an effect.
     /// </summary>
-    IEnumerator SendCheck(string json, Action<bool> rquAction = null)
+    IEnumerator SendCheck(string json, Action<bool> reqAction = null)
     {
         string _url = "https://functions.example/checkFriends";
 
@@ -337,9 +337,9 @@ public class FireBaseController : MonoBehaviour {
         {
             Debug.Log("发送失败" + _getData.error);
 
-            if (rquAction != null)
+            if (reqAction != null)
             {
-                rquAction(false);
+                reqAction(false);
             }
         }
         else
@@ -348,9 +348,9 @@ public class FireBaseController : MonoBehaviour {
 
             GetFakeFriends();
 
-            if (rquAction != null)
+            if (reqAction != null)
             {
-                rquAction(true);
+                reqAction(true);
             }
         }
     }

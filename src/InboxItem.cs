@@ -10,7 +10,7 @@ using System;
 public class InBoxItem : MonoBehaviour
 {
     public Text NameText;
-    private Gift gifts;
+    private Gift gift;
     public Photo ImagePhoto;
     public Text DesText;
     public Button buton;
@@ -19,7 +19,7 @@ public class InBoxItem : MonoBehaviour
     int times = 1;
     public void SetInfo(Gift gift, Action<string> action, int times, Action hidePanel)
     {
-        gifts = gift;
+        this.gift = gift;
         this.times = times;
         this.hidePanel = hidePanel;
         // Rank rewards show their own count; friend gifts show the configured per-gift coins
@@ -107,23 +107,23 @@ public class InBoxItem : MonoBehaviour
         // A rank reward is kept on this device: it leaves the saved queue and pays its own amount.
         if (isRank)
         {
-            AppFacade.Instance.GetDataManager().FireBaseData.giftList.Remove(gifts);
+            AppFacade.Instance.GetDataManager().FireBaseData.giftList.Remove(gift);
             AppFacade.Instance.GetDataManager().FireBaseData.SaveGiftList();
             StartCoroutine(GetCoinDialogRank());
             return;
         }
         // Every gift from the same sender is removed locally before the upload, so one claim
         // clears all of that sender's entries.
-        List<Gift> gifs = AppFacade.Instance.GetDataManager().FireBaseData.Gifts.FindAll(x => x.fromfbid == gifts.fromfbid);
-        for (int i = 0; i < gifs.Count; i++)
+        List<Gift> senderGifts = AppFacade.Instance.GetDataManager().FireBaseData.Gifts.FindAll(x => x.fromfbid == gift.fromfbid);
+        for (int i = 0; i < senderGifts.Count; i++)
         {
-            AppFacade.Instance.GetDataManager().FireBaseData.Gifts.Remove(gifs[i]);
+            AppFacade.Instance.GetDataManager().FireBaseData.Gifts.Remove(senderGifts[i]);
         }
         // The callback may run off the main thread, so it only sets flags, and Update acts on them
         // on Unity's thread.
-        AppFacade.Instance.GetFireBaseManager().UpdateGifts(req =>
+        AppFacade.Instance.GetFireBaseManager().UpdateGifts(success =>
         {
-            if (req)
+            if (success)
             {
                 claimDone = true;
 
@@ -188,7 +188,7 @@ public class InBoxItem : MonoBehaviour
             hidePanel.Invoke();
         }
         yield return null;//必须等上层关闭完成
-        DialogController.instance.ShowDialog(DialogType.Gift, DialogShow.STACK, new DialogData(int.Parse(gifts.RankRewardGifts), null), null);
+        DialogController.instance.ShowDialog(DialogType.Gift, DialogShow.STACK, new DialogData(int.Parse(gift.RankRewardGifts), null), null);
         ReportDataManager.PlayerGetGiftCoin();
         Destroy(this.gameObject);
     }

@@ -201,8 +201,8 @@ public class InviteFriendDialog : Dialog
         {
             selectFriendID.Clear();
         }
-        FriendItem[] g = contentTransform.GetComponentsInChildren<FriendItem>();
-        foreach (var item in g)
+        FriendItem[] items = contentTransform.GetComponentsInChildren<FriendItem>();
+        foreach (var item in items)
         {
             // Setting isOn fires Select for each row. Its Contains guards make this harmless after
             // the bulk change above.
