@@ -22,17 +22,15 @@ public class ActivitysRewardDialog : Dialog
         Log.Error(dialogData.RewardType + "奖励dialog的类型");
         if (dialogData.RewardType == 0)
         {
-            List<ActivityGiftData> listrewards = dialogData.giftList;
             Sound.instance.Play(Sound.Others.missionconpleted, 1);
-            StartCoroutine(SetGift(listrewards));
+            StartCoroutine(SetGift(dialogData.giftList));
             TittleText.text = dialogData.RewardDes;
             
         }
         else
         {
-            Dictionary<string, int> giftDic = dialogData.RewarDictionary;
             Sound.instance.Play(Sound.Others.missionconpleted, 1);
-            StartCoroutine(SetGift_Event(giftDic));
+            StartCoroutine(SetGift_Event(dialogData.RewarDictionary));
             TittleText.text = dialogData.RewardDes;
         }
         

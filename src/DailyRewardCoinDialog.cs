@@ -140,7 +140,7 @@ public class DailyRewardCoinDialog : Dialog
         }
 
         // Credited after all five coins have launched, about 0.5 s after Claim.
-        CurrencyController.CreditBalance((int)(reward_value));
+        CurrencyController.CreditBalance(reward_value);
 
         base.Close();
 

@@ -138,8 +138,7 @@ public class FacebookController : MonoBehaviour
         {
             listScore.Add(listFriend[key]);
         }
-        List<FBFriendItem> list = listScore.OrderBy(x => x.GetScore()).ToList();
-        return list;
+        return listScore.OrderBy(x => x.GetScore()).ToList();
     }
 
     public static FBFriendItem GetFriendByID(string id)

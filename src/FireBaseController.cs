@@ -221,9 +221,7 @@ public class FireBaseController : MonoBehaviour {
 
     public void SendInvitedGift(string fromFBid, string type, Action<bool> reqAction = null)
     {
-        FBFriendItem friendData = new FBFriendItem();
-
-        friendData = FacebookController.GetFriendByID(fromFBid);
+        FBFriendItem friendData = FacebookController.GetFriendByID(fromFBid);
 
         string _url = "https://functions.example/sendGift?";
 

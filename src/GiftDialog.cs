@@ -26,12 +26,10 @@ public class GiftDialog : Dialog {
 
     public override void RefreshData () {
         base.RefreshData ();
-        giftCoins = 25;
         // The amount comes from dialogData.coin, so it reflects whatever data was set before this
         // call.
         giftCoins = dialogData.coin;
         description.text = string.Format (Language.Get ("Gift_Dialog_Des"), giftCoins);
-        int purchaseItemCount = CPlayerPrefs.GetInt ("IapItemCount", 0);
     }
 
     public override void Close () {

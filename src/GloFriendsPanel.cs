@@ -343,7 +343,6 @@ public class GloFriendsPanel : MonoBehaviour
         // fills two slots. A malformed entry throws at int.Parse.
         string[] rankRewardCoins = AppFacade.Instance.GetDataManager().SourceData.RankRewardCoins.Split('|');
 
-        int i = 0;
         for (int j = 0; j < rewardGifts.Length; j++)
         {
             DeleteChild(rewardGifts[j]);

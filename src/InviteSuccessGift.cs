@@ -18,13 +18,8 @@ public class InviteSuccessGift : MonoBehaviour
     public GameObject[] check;
     public Text value;
 
-    private string test1 = "5,10,20,40,80";
-    private string test2 = "25,50,80,100,250";
-
     void Start()
     {
-        test1 = "5,10,20,40,80";
-        test2 = "25,50,80,100,250";
         try
         {
 

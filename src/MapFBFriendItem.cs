@@ -37,7 +37,7 @@ public class MapFBFriendItem : Photo
         {
             return;
         }
-        Sprite sp = Sprite.Create(texture, new Rect(0.0f, 0.0f, (float)width, (float)height), new Vector2(0.5f, 0.5f));
+        Sprite sp = Sprite.Create(texture, new Rect(0.0f, 0.0f, width, height), new Vector2(0.5f, 0.5f));
         if (sp == null)
         {
             return;

@@ -75,7 +75,7 @@ public class SpinWheel : MonoBehaviour
         catch (Exception) { }
 
         // Only a rewarded-video callback starts the extra spin; buttons stay hidden meanwhile.
-        IronSourceRewardVideoCallback.StartListening("wheel_rewarded_video", onShopRewardedVideoAdRewarded, Convert.ToInt32(Waittime));
+        IronSourceRewardVideoCallback.StartListening("wheel_rewarded_video", onShopRewardedVideoAdRewarded, Waittime);
         ChannelAdsController.instance.ShowRewardBasedVideo();
     }
 

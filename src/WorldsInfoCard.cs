@@ -74,7 +74,7 @@ public class WorldsInfoCard : MonoBehaviour
             levelProgrcessBar.color = CUtils.ConvertColor(worldInfo.GetSubWorldByIndex(0).gameinfo.mapColor);
             Sound.instance.Play(Sound.Others.ProgressIncrease);
             // Fills over 1 s after a 1 s delay. The label truncates, so 41 of 60 reads 68%.
-            levelProgrcessBar.DOFillAmount((float)lightened / (float)total, 1).SetDelay(1).OnUpdate(() =>
+            levelProgrcessBar.DOFillAmount((float)lightened / total, 1).SetDelay(1).OnUpdate(() =>
             {
                 progressText.text = string.Format("{0}%", (int)(levelProgrcessBar.fillAmount * 100));
             });
@@ -109,7 +109,7 @@ public class WorldsInfoCard : MonoBehaviour
             List<FBFriendItem> friendlist = FaceBookManager.GetFriendsByWorld(worldInfo.index);
             for (int i = 0; i < friendlist.Count; i++)
             {
-                GameObject pic = Instantiate(fbFriendObj) as GameObject;
+                GameObject pic = Instantiate(fbFriendObj);
                 // Yielding a plain object waits one frame, so one friend icon is added per frame.
                 yield return pic;
                 pic.transform.SetParent(fbContent,false);
@@ -123,8 +123,7 @@ public class WorldsInfoCard : MonoBehaviour
         // Icon names are one-based and always use the first sub-world: world index 2 loads
         // "icon_3_1".
         sb.AppendFormat("icon_{0}_{1}", worldInfo.index + 1, (0) + 1);
-        Texture tex = null;
-        tex = AppFacade.Instance.GetResourceManager().LoadLocalAsset<Texture2D>("icons/" + sb.ToString(), sb.ToString());
+        Texture tex = AppFacade.Instance.GetResourceManager().LoadLocalAsset<Texture2D>("icons/" + sb.ToString(), sb.ToString());
         // A failed load keeps the prefab's texture.
         if (tex != null)
         {
