@@ -60,10 +60,10 @@ public class DailyRewardCoinDialog : Dialog
         CoinText1.text = reward_value.ToString();
         CoinText2.text = "You earned " + reward_value.ToString() + " coins!";
 
-        StartCoroutine(DofadeOut());
+        StartCoroutine(DoFadeIn());
     }
 
-    IEnumerator DofadeOut()
+    IEnumerator DoFadeIn()
     {
         yield return new WaitForSeconds(0.0f);
         CgCanvasGroup.DOFade(1f, 0.3f);

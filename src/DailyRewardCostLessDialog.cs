@@ -20,9 +20,9 @@ public class DailyRewardCostLessDialog : Dialog {
     {
         base.Start();
 		SkeletonGraphic.AnimationState.SetAnimation (1, "get"+DailyGiftButton.index, false);
-		StartCoroutine (DofadeOut());
+		StartCoroutine (DoFadeIn());
     }
-	IEnumerator DofadeOut(){
+	IEnumerator DoFadeIn(){
 		yield return new WaitForSeconds (0f);
 
 		CgCanvasGroup.DOFade (1f, 0.3f);

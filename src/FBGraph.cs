@@ -107,7 +107,7 @@ public static class FBGraph
     /// Sends the invite to the friends with these ids; once sent, uploadRecord records them under
     /// the player's "sentInvited" so an invite that turns into a player counts toward the rewards.
     /// </summary>
-    public static void InvitaFriendWithIDs(List<string> ids, bool uploadRecord)
+    public static void InviteFriendsWithIDs(List<string> ids, bool uploadRecord)
     {
         List<string> invited = new List<string>(ids);
         FB.AppRequest("Come and play this word game with me!", invited, null, null, null, "invite", "Invite", result =>

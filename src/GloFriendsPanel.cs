@@ -175,7 +175,7 @@ public class GloFriendsPanel : MonoBehaviour
     /// <summary>
     /// 删掉用户自己的数据
     /// </summary>
-    void DeleteSelfDate()
+    void DeleteSelfData()
     {
         AppFacade.Instance.GetDataManager().RankData.ScoreRankData.data.gloInfoList.Remove(AppFacade.Instance.GetDataManager().RankData.ScoreRankData.data.gloInfoList.Find(x => x.deviceId == AppFacade.Instance.GetDataManager().RankData.IdfaID));
     }

@@ -214,7 +214,7 @@ public class InviteFriendDialog : Dialog
         // Nothing is sent or reported when no friend is checked.
         if (selectFriendID.Count > 0)
         {
-            FBGraph.InvitaFriendWithIDs(selectFriendID, true);
+            FBGraph.InviteFriendsWithIDs(selectFriendID, true);
 
             ReportDataManager.FacebookInviteSend();
             ReportDataManager.FacebookInviteSendCount(selectFriendID.Count);

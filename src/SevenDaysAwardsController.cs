@@ -127,7 +127,7 @@ public class SevenDaysAwardsController : MonoBehaviour
         yield return null;
     }
 
-    void ClosetBtnOnClick()
+    void CloseBtnOnClick()
     {
         PlayerPrefs.SetString("Dialy", "false");
 
