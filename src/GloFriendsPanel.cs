@@ -175,7 +175,7 @@ public class GloFriendsPanel : MonoBehaviour
     /// <summary>
     /// 删掉用户自己的数据
     /// </summary>
-    void DeleteSelfDate()
+    void DeleteSelfData()
     {
         AppFacade.Instance.GetDataManager().RankData.ScoreRankData.data.gloInfoList.Remove(AppFacade.Instance.GetDataManager().RankData.ScoreRankData.data.gloInfoList.Find(x => x.deviceId == AppFacade.Instance.GetDataManager().RankData.IdfaID));
     }
@@ -343,7 +343,6 @@ public class GloFriendsPanel : MonoBehaviour
         // fills two slots. A malformed entry throws at int.Parse.
         string[] rankRewardCoins = AppFacade.Instance.GetDataManager().SourceData.RankRewardCoins.Split('|');
 
-        int i = 0;
         for (int j = 0; j < rewardGifts.Length; j++)
         {
             DeleteChild(rewardGifts[j]);
